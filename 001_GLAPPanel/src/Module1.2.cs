@@ -138,12 +138,12 @@ internal partial class Module1
 
 	internal static unsafe void ResetViewport(HKViewport* e)
 	{
-		lv(e, 0);
+		SetViewDirection(e, 0);
 	}
 
 	internal static unsafe void RefreshTrackBallSize(HKViewport* e)
 	{
-		qb((GARTETROTrackBall*)((byte*)e + ViewportTrackBall), *(int*)((byte*)e + ViewportWidth), *(int*)((byte*)e + ViewportHeight));
+		SetTrackBallSize((GARTETROTrackBall*)((byte*)e + ViewportTrackBall), *(int*)((byte*)e + ViewportWidth), *(int*)((byte*)e + ViewportHeight));
 	}
 
 	/// <summary>

@@ -148,6 +148,18 @@ internal partial class Module1
         return a->x == b->x && a->y == b->y && a->z == b->z && a->w == b->w ? false : true;
     }
 
+    // Compare if a and b are equal
+    internal static unsafe bool ayg(vector3* a, vector3* b)
+    {
+        return a->x == b->x && a->y == b->y && a->z == b->z;
+    }
+
+    // Compare if a and b are not equal
+    internal static unsafe bool ayh(vector3* a, vector3* b)
+    {
+        return !ayg(a, b);
+    }
+
     // ======================================================================
     // ============ Basic Vector Computation Out of One Object Data============
     // ======================================================================
@@ -435,6 +447,22 @@ internal partial class Module1
         a->_20 *= f;
         a->_21 *= f;
         a->_22 *= f;
+        return a;
+    }
+
+    // Multiply a by m (a = a * m, row-major), and store back in a
+    internal static unsafe matrix33* azr(matrix33* a, matrix33* m)
+    {
+        matrix33 t = *a;
+        a->_00 = t._00 * m->_00 + t._01 * m->_10 + t._02 * m->_20;
+        a->_01 = t._00 * m->_01 + t._01 * m->_11 + t._02 * m->_21;
+        a->_02 = t._00 * m->_02 + t._01 * m->_12 + t._02 * m->_22;
+        a->_10 = t._10 * m->_00 + t._11 * m->_10 + t._12 * m->_20;
+        a->_11 = t._10 * m->_01 + t._11 * m->_11 + t._12 * m->_21;
+        a->_12 = t._10 * m->_02 + t._11 * m->_12 + t._12 * m->_22;
+        a->_20 = t._20 * m->_00 + t._21 * m->_10 + t._22 * m->_20;
+        a->_21 = t._20 * m->_01 + t._21 * m->_11 + t._22 * m->_21;
+        a->_22 = t._20 * m->_02 + t._21 * m->_12 + t._22 * m->_22;
         return a;
     }
 

@@ -50,6 +50,15 @@ namespace GLAPPanel
         protected uint m_pitch;
 
         /// <summary>
+        /// Starts with the values the [DefaultValue] attributes below state.
+        /// </summary>
+        public GARTETROFont2DType()
+        {
+            this.m_font = new System.Drawing.Font("Arial", 12f);
+            this.m_color = System.Drawing.Color.FromArgb(0, 0, 0);
+        }
+
+        /// <summary>
         /// Disposes the held font; the color and the numeric fields need no release.
         /// </summary>
         public virtual void Dispose()

@@ -246,16 +246,16 @@ namespace GLAPPanel {
 			// trigger a repaint, since color is applied per draw call.
 			switch(mcvar.Property)
 			{
-				case mcFont2DTypeProperty.Height:
+				case mcFont2DTypeProperty.Font:
 					Build2DFont();
 					break;
-				case mcFont2DTypeProperty.FontFamily:
+				case mcFont2DTypeProperty.Bold:
 					Build2DFont();
 					break;
-				case mcFont2DTypeProperty.FontStyle:
+				case mcFont2DTypeProperty.Charset:
 					Build2DFont();
 					break;
-				case mcFont2DTypeProperty.FontGDI:
+				case mcFont2DTypeProperty.Pitch:
 					Build2DFont();
 					break;
 			}//END SWITCH
@@ -284,16 +284,16 @@ namespace GLAPPanel {
 			// Mirror of the 2D handler, but it rebuilds the outline-font lists.
 			switch(mcvar.Property)
 			{
-				case mcFont2DTypeProperty.Height:
+				case mcFont2DTypeProperty.Font:
 					Build3DFont();
 					break;
-				case mcFont2DTypeProperty.FontFamily:
+				case mcFont2DTypeProperty.Bold:
 					Build3DFont();
 					break;
-				case mcFont2DTypeProperty.FontStyle:
+				case mcFont2DTypeProperty.Charset:
 					Build3DFont();
 					break;
-				case mcFont2DTypeProperty.FontGDI:
+				case mcFont2DTypeProperty.Pitch:
 					Build3DFont();
 					break;
 			}//END SWITCH		

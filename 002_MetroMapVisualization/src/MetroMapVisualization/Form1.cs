@@ -135,32 +135,32 @@ namespace MetroMapVisualization
 			//
 			// hkglapPanelControl1
 			//
-			this.hkglapPanelControl1.Accum_Buffer = BOOLTYPE.FALSE;
-			this.hkglapPanelControl1.Alpha_Buffer = BOOLTYPE.FALSE;
-			this.hkglapPanelControl1.Aux_Buffer = BOOLTYPE.FALSE;
+			this.hkglapPanelControl1.Accum_Buffer = BOOLTYPE.False;
+			this.hkglapPanelControl1.Alpha_Buffer = BOOLTYPE.False;
+			this.hkglapPanelControl1.Aux_Buffer = BOOLTYPE.False;
 
 			Color color = Color.White;
 			this.hkglapPanelControl1.BackColor = color;
 
-			this.hkglapPanelControl1.Color_Bit = COLORBITS.COLOR_32BITS;
-			this.hkglapPanelControl1.Default_Setting = BOOLTYPE.TRUE;
-			this.hkglapPanelControl1.Default_Viewport = BOOLTYPE.TRUE;
-			this.hkglapPanelControl1.Depth_Bit = DEPTHBITS.DEPTH_16BITS;
-			this.hkglapPanelControl1.Draw_Axis = BOOLTYPE.FALSE;
-			this.hkglapPanelControl1.Draw_Axis_Pos = DRAWAXISPOS.BOTTOM_LEFT;
-			this.hkglapPanelControl1.Draw_Grid = BOOLTYPE.FALSE;
-			this.hkglapPanelControl1.Font2D_Enable = BOOLTYPE.TRUE;
-			this.hkglapPanelControl1.Font2D_Type.Bold = FONTBOLD.FALSE;
-			this.hkglapPanelControl1.Font2D_Type.Charset = FONTCHARSET.ANSI;
+			this.hkglapPanelControl1.Color_Bit = COLORBITS.COLOR_BIT_32;
+			this.hkglapPanelControl1.Default_Setting = BOOLTYPE.True;
+			this.hkglapPanelControl1.Default_Viewport = BOOLTYPE.True;
+			this.hkglapPanelControl1.Depth_Bit = DEPTHBITS.DEPTH_BIT_16;
+			this.hkglapPanelControl1.Draw_Axis = BOOLTYPE.False;
+			this.hkglapPanelControl1.Draw_Axis_Pos = DRAWAXISPOS.Corner;
+			this.hkglapPanelControl1.Draw_Grid = BOOLTYPE.False;
+			this.hkglapPanelControl1.Font2D_Enable = BOOLTYPE.True;
+			this.hkglapPanelControl1.Font2D_Type.Bold = FONTBOLD.DONTCARE;
+			this.hkglapPanelControl1.Font2D_Type.Charset = FONTCHARSET.ANSI_SET;
 			Color color2 = Color.FromArgb(0, 0, 0);
 			this.hkglapPanelControl1.Font2D_Type.Color = color2;
 			Font font = new Font("Arial", 12f, FontStyle.Bold);
 			this.hkglapPanelControl1.Font2D_Type.Font = font;
 			this.hkglapPanelControl1.Font2D_Type.Pitch = FONTPITCH.DEFAULT;
-			this.hkglapPanelControl1.Font3D_DrawMode = OUTLINEFONTDRAWMODE.OUTLINE;
-			this.hkglapPanelControl1.Font3D_Enable = BOOLTYPE.FALSE;
-			this.hkglapPanelControl1.Font3D_Type.Bold = FONTBOLD.FALSE;
-			this.hkglapPanelControl1.Font3D_Type.Charset = FONTCHARSET.ANSI;
+			this.hkglapPanelControl1.Font3D_DrawMode = OUTLINEFONTDRAWMODE.FONT_LINES;
+			this.hkglapPanelControl1.Font3D_Enable = BOOLTYPE.False;
+			this.hkglapPanelControl1.Font3D_Type.Bold = FONTBOLD.DONTCARE;
+			this.hkglapPanelControl1.Font3D_Type.Charset = FONTCHARSET.ANSI_SET;
 			Color color3 = Color.FromArgb(0, 0, 0);
 			this.hkglapPanelControl1.Font3D_Type.Color = color3;
 			Font font2 = new Font("Arial", 12f, FontStyle.Bold);
@@ -175,7 +175,7 @@ namespace MetroMapVisualization
 			this.hkglapPanelControl1.Location = location2;
 
 			this.hkglapPanelControl1.Name = "hkglapPanelControl1";
-			this.hkglapPanelControl1.SceneSlide_KeyBtn = KEYMODIFIERS.NO_KEY;
+			this.hkglapPanelControl1.SceneSlide_KeyBtn = KEYMODIFIERS.None;
 			this.hkglapPanelControl1.SceneSlide_MouseBtn = MouseButtons.Middle;
 			this.hkglapPanelControl1.SceneSlide_Resolution = 100f;
 			this.hkglapPanelControl1.SceneZoom_Resolution = 1000f;
@@ -183,13 +183,13 @@ namespace MetroMapVisualization
 			Size size2 = new Size(753, 529);
 			this.hkglapPanelControl1.Size = size2;
 
-			this.hkglapPanelControl1.Stencil_Buffer = BOOLTYPE.FALSE;
+			this.hkglapPanelControl1.Stencil_Buffer = BOOLTYPE.False;
 			this.hkglapPanelControl1.TabIndex = 1;
-			this.hkglapPanelControl1.Track_KeyBtn = KEYMODIFIERS.SHIFT;
+			this.hkglapPanelControl1.Track_KeyBtn = KEYMODIFIERS.Shift;
 			this.hkglapPanelControl1.Track_MouseBtn = MouseButtons.Middle;
-			this.hkglapPanelControl1.Viewport_Change = BOOLTYPE.FALSE;
-			this.hkglapPanelControl1.Viewport_Control = BOOLTYPE.TRUE;
-			this.hkglapPanelControl1.Viewport_Tag = BOOLTYPE.TRUE;
+			this.hkglapPanelControl1.Viewport_Change = BOOLTYPE.False;
+			this.hkglapPanelControl1.Viewport_Control = BOOLTYPE.True;
+			this.hkglapPanelControl1.Viewport_Tag = BOOLTYPE.True;
 			this.hkglapPanelControl1.Load += new EventHandler(this.hkglapPanelControl1_Load);
 			this.hkglapPanelControl1.Paint += new PaintEventHandler(this.hkglapPanelControl1_Paint);
 			this.hkglapPanelControl1.MouseMove += new MouseEventHandler(this.hkglapPanelControl1_MouseMove);
