@@ -14,6 +14,8 @@ namespace MetroMapVisualization
 		public Form1()
 		{
 			InitializeComponent();
+			// Lays the panels out again after the form's automatic scaling to the system font.
+			Form1_Resize(this, EventArgs.Empty);
 		}
 
 		/// <summary>
