@@ -7,7 +7,7 @@ namespace MetroMapVisualization
 	public partial class Form1
 	{
 		// The native core this form drives; made when the panel's GL context exists.
-		private unsafe SysManager* gc;
+		internal unsafe SysManager* gc;
 
 		/// <summary>
 		/// The panel's GL context exists now: the map's manager is made with the panel's size as
