@@ -48,7 +48,7 @@ static Display *open_display(void)
 	return display;
 }
 
-/* The record for a window (a device context), made on first use; NULL when the table is full. */
+/* The record for a window (a device context), made on first use; -1 when the table is full. */
 static int window_slot(void *dc)
 {
 	for (int i = 0; i < MAX_WINDOWS; i++)
@@ -121,7 +121,8 @@ int wglDeleteContext(void *context)
 
 int SwapBuffers(void *dc)
 {
-	if (!display || !dc) return 0;
+	int slot = window_slot(dc);
+	if (!display || !dc || slot < 0 || !windows[slot].format.nSize) return 0;
 	glXSwapBuffers(display, (Window)dc);
 	return 1;
 }
