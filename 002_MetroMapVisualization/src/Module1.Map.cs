@@ -118,7 +118,8 @@ internal unsafe partial class Module1
 
 	private static bool ReadNumber(sbyte* line, int index, sbyte* field, float* value)
 	{
-		return ReadField(line, index, field) && float.TryParse(new string(field), NumberStyles.Float, CultureInfo.InvariantCulture, out *value);
+		// NaN and infinities parse but are no numbers: one of them would spoil the fit of every station.
+		return ReadField(line, index, field) && float.TryParse(new string(field), NumberStyles.Float, CultureInfo.InvariantCulture, out *value) && !float.IsNaN(*value) && !float.IsInfinity(*value);
 	}
 
 	private static int FindStation(SysManager* manager, sbyte* name)
