@@ -148,8 +148,10 @@ public unsafe class MapRuleTests
 		std.db* vector = Vector(capacity, Enumerable.Range(100, size).ToArray());
 		std.db* source = sourceSize < 0 ? vector : Vector(sourceSize, Enumerable.Range(1, sourceSize).ToArray());
 		int[] expected = Ints(source);
+		int first = *(int*)((byte*)vector + 4);
 		Module1.AssignIntVector(vector, source);
 		Assert.Equal(expected, Ints(vector));
+		if (sourceSize <= capacity) Assert.Equal(first, *(int*)((byte*)vector + 4));
 		Module1.ResizeIntVector(vector, 20);
 		*(int*)*(int*)((byte*)vector + 4) = -1;
 		if (source != vector) Assert.Equal(expected, Ints(source));
