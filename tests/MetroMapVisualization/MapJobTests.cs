@@ -3,7 +3,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
-using System.Reflection.Emit;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using glap::GLAPPanel;
@@ -31,19 +30,6 @@ public unsafe class MapJobTests
 
 	private static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args); }
 
-	/// <summary>
-	/// Form1's gc, read by IL: Mono's reflection boxes pointer fields wrongly.
-	/// </summary>
-	private static SysManager* Manager(Form1 form)
-	{
-		DynamicMethod read = new DynamicMethod("gc", typeof(IntPtr), new[] { typeof(Form1) }, typeof(Form1), true);
-		ILGenerator il = read.GetILGenerator();
-		il.Emit(OpCodes.Ldarg_0);
-		il.Emit(OpCodes.Ldfld, typeof(Form1).GetField("gc", BindingFlags.NonPublic | BindingFlags.Instance));
-		il.Emit(OpCodes.Ret);
-		return (SysManager*)(IntPtr)read.Invoke(null, new object[] { form });
-	}
-
 	private static float F(SysManager* gc, int offset) { return *(float*)((byte*)gc + offset); }
 
 	/// <summary>
@@ -64,7 +50,7 @@ public unsafe class MapJobTests
 				};
 				form.Show();
 				Ui.Pump();
-				body(form, panel, Manager(form));
+				body(form, panel, form.gc);
 			}
 		});
 	}
