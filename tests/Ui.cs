@@ -63,4 +63,18 @@ internal static class Ui
 		glReadPixels(x, y, 1, 1, 0x1907, 0x1401, rgb); // GL_RGB, GL_UNSIGNED_BYTE
 		return new int[] { rgb[0], rgb[1], rgb[2] };
 	}
+
+	/// <summary>
+	/// How many pixels of the width×height block at (x, y), counted from the bottom-left, have an
+	/// RGB colour that match accepts, in the current context.
+	/// </summary>
+	public static unsafe int Count(int x, int y, int width, int height, Func<int, int, int, bool> match)
+	{
+		byte[] rgba = new byte[width * height * 4];
+		fixed (byte* p = rgba) glReadPixels(x, y, width, height, 0x1908, 0x1401, p); // GL_RGBA, GL_UNSIGNED_BYTE
+		int count = 0;
+		for (int i = 0; i < rgba.Length; i += 4)
+			if (match(rgba[i], rgba[i + 1], rgba[i + 2])) count++;
+		return count;
+	}
 }
