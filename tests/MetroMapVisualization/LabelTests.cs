@@ -23,7 +23,7 @@ public unsafe class LabelTests
 	{
 		LayoutMap.WithForm(form =>
 		{
-			SysManager* gc = LayoutMap.Gc(form);
+			SysManager* gc = form.gc;
 			// Aa's link leaves eastward; Cc sits a few pixels below Bb.
 			LayoutMap.Open(gc, "S,Aa,0,50;S,Bb,100,50;S,Cc,100,51;S,Dd,50,0;L,Aa,Bb,1,0,0;L,Bb,Dd,0,0,1");
 			Assert.True(AtEast(gc, 0));
@@ -46,7 +46,7 @@ public unsafe class LabelTests
 	{
 		LayoutMap.WithForm(form =>
 		{
-			SysManager* gc = LayoutMap.Gc(form);
+			SysManager* gc = form.gc;
 			// Xx (one link) and Yy (three links) sit a few pixels apart and both want E.
 			LayoutMap.Open(gc, "S,Xx,50,50;S,Yy,50,51;S,Ww,0,50;S,Pp,0,100;S,Qq,50,100;S,Zz,100,0;L,Xx,Ww,1,0,0;L,Yy,Ww,1,0,0;L,Yy,Pp,1,0,0;L,Yy,Qq,1,0,0");
 			CheckBox box = LayoutMap.Get<CheckBox>(form, "checkBox3");

@@ -14,7 +14,7 @@ public unsafe class LayoutJobTests
 	{
 		LayoutMap.WithForm(form =>
 		{
-			SysManager* gc = LayoutMap.Gc(form);
+			SysManager* gc = form.gc;
 			LayoutMap.Get<RadioButton>(form, mode).Checked = true;
 			LayoutMap.Open(gc, Bent);
 			LayoutMap.Raise(form, "button1_Click");
@@ -40,7 +40,7 @@ public unsafe class LayoutJobTests
 	{
 		LayoutMap.WithForm(form =>
 		{
-			SysManager* gc = LayoutMap.Gc(form);
+			SysManager* gc = form.gc;
 			LayoutMap.Raise(form, "button1_Click");
 			Assert.False(LayoutMap.Get<Timer>(form, "timer1").Enabled);
 			LayoutMap.Open(gc, Bent);
@@ -62,7 +62,7 @@ public unsafe class LayoutJobTests
 	{
 		LayoutMap.WithForm(form =>
 		{
-			SysManager* gc = LayoutMap.Gc(form);
+			SysManager* gc = form.gc;
 			Control panel = LayoutMap.Get<Control>(form, "hkglapPanelControl1");
 			CheckBox box = LayoutMap.Get<CheckBox>(form, "checkBox1");
 			int grey = 0;
@@ -84,7 +84,7 @@ public unsafe class LayoutJobTests
 	{
 		LayoutMap.WithForm(form =>
 		{
-			SysManager* gc = LayoutMap.Gc(form);
+			SysManager* gc = form.gc;
 			float* size = (float*)((byte*)gc + 32);
 			float width = size[0], height = size[1];
 			LayoutMap.Open(gc, "S,Aa,0,0;S,Bb,100,40;L,Aa,Bb,1,0,0");
@@ -104,7 +104,7 @@ public unsafe class LayoutJobTests
 	{
 		LayoutMap.WithForm(form =>
 		{
-			SysManager* gc = LayoutMap.Gc(form);
+			SysManager* gc = form.gc;
 			LayoutMap.Get<RadioButton>(form, "radioButton2").Checked = true;
 			LayoutMap.Open(gc, Bent + ";S,Dd,20,8;L,Cc,Dd,0,1,0");
 			double[] before = { LayoutMap.Angle(gc, 0, 276), LayoutMap.Angle(gc, 1, 276), LayoutMap.Angle(gc, 2, 276) };

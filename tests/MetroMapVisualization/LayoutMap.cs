@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.Reflection.Emit;
 using System.Text;
 using System.Windows.Forms;
 using MetroMapVisualization;
@@ -57,19 +56,6 @@ internal static unsafe class LayoutMap
 	}
 
 	public static T Get<T>(Form1 form, string name) { return (T)typeof(Form1).GetField(name, Private).GetValue(form); }
-
-	/// <summary>
-	/// Form1's gc, read by IL: Mono's reflection boxes a pointer field wrongly.
-	/// </summary>
-	public static SysManager* Gc(Form1 form)
-	{
-		DynamicMethod read = new DynamicMethod("gc", typeof(IntPtr), new[] { typeof(Form1) }, typeof(Form1), true);
-		ILGenerator il = read.GetILGenerator();
-		il.Emit(OpCodes.Ldarg_0);
-		il.Emit(OpCodes.Ldfld, typeof(Form1).GetField("gc", Private));
-		il.Emit(OpCodes.Ret);
-		return (SysManager*)(IntPtr)read.Invoke(null, new object[] { form });
-	}
 
 	/// <summary>
 	/// Calls a private handler as its event would.
