@@ -417,17 +417,20 @@ internal unsafe partial class Module1
 			vectors[2 * k + 1] = to[1] - from[1];
 			meanLength += (float)Math.Sqrt(vectors[2 * k] * vectors[2 * k] + vectors[2 * k + 1] * vectors[2 * k + 1]) / links;
 		}
+		// Each link's vector becomes its target vector.
+		for (int k = 0; k < links; k++)
+		{
+			double length = Math.Sqrt(vectors[2 * k] * vectors[2 * k] + vectors[2 * k + 1] * vectors[2 * k + 1]);
+			double angle = Math.Atan2(vectors[2 * k + 1], vectors[2 * k]);
+			if (GetLayoutMode(manager) == LayoutSmooth) length = length > 0d ? meanLength : 0d;
+			else angle = Math.Round(angle / (Math.PI / 4d)) * (Math.PI / 4d);
+			vectors[2 * k] = (float)(length * Math.Cos(angle));
+			vectors[2 * k + 1] = (float)(length * Math.Sin(angle));
+		}
 		float* rhs = (float*)bku((uint)rows * 4);
 		for (int axis = 0; axis < 2; axis++)
 		{
-			for (int k = 0; k < links; k++)
-			{
-				double length = Math.Sqrt(vectors[2 * k] * vectors[2 * k] + vectors[2 * k + 1] * vectors[2 * k + 1]);
-				double angle = Math.Atan2(vectors[2 * k + 1], vectors[2 * k]);
-				if (GetLayoutMode(manager) == LayoutSmooth) length = length > 0d ? meanLength : 0d;
-				else angle = Math.Round(angle / (Math.PI / 4d)) * (Math.PI / 4d);
-				rhs[k] = (float)(length * (axis == 0 ? Math.Cos(angle) : Math.Sin(angle)));
-			}
+			for (int k = 0; k < links; k++) rhs[k] = vectors[2 * k + axis];
 			for (int i = 0; i < n; i++) rhs[links + i] = StayWeight * Position(manager, i, NodeShown)[axis];
 			SetCoefficients(solver, rhs);
 			SolveIterative(solver, 0.0001f, 10);
