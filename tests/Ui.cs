@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -49,6 +50,15 @@ internal static class Ui
 			Application.DoEvents();
 			Thread.Sleep(10);
 		}
+	}
+
+	/// <summary>
+	/// Acts as the user on the X display with xdotool (e.g. "key Escape"), then lets the form take it in.
+	/// </summary>
+	public static void User(string xdotool)
+	{
+		using (Process user = Process.Start("xdotool", xdotool)) user.WaitForExit();
+		Pump();
 	}
 
 	[DllImport("libGL.so.1")]

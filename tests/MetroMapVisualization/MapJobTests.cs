@@ -1,5 +1,6 @@
 extern alias glap;
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
@@ -194,7 +195,14 @@ public unsafe class MapJobTests
 	{
 		Shown((form, panel, gc) =>
 		{
-			Call(form, "hkglapPanelControl1_KeyDown", panel, new KeyEventArgs(Keys.Escape));
+			// Open Map, cancelled: the keyboard focus stays with the button until the map is clicked.
+			Control open = (Control)Get(form, "button2");
+			Point button = open.PointToScreen(new Point(open.Width / 2, open.Height / 2));
+			Process.Start("xdotool", $"mousemove {button.X} {button.Y} click 1 search --sync --onlyvisible --name ^Look.in:$ key Escape");
+			Ui.Pump();
+			Point centre = panel.PointToScreen(new Point(panel.Width / 2, panel.Height / 2));
+			Ui.User($"mousemove {centre.X} {centre.Y} click 1");
+			Ui.User("key Escape");
 			Assert.True(form.IsDisposed);
 		});
 	}

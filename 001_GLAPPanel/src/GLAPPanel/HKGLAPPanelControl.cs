@@ -1338,6 +1338,7 @@ namespace GLAPPanel {
 		}//END KEY UP
 		
 		unsafe protected override void OnMouseDown(MouseEventArgs e) {
+			Focus();
 			if(IfDefaultSetting != 0 && IfDefaultViewport != 0 && IfViewportCtrl != 0) {
 				if(e.Button==TrackMouseBtn) {
 					IfTrackMouseDown=true;
