@@ -26,9 +26,9 @@ public unsafe class FontRuleTests
 	[InlineData("Charset", FONTCHARSET.GREEK_SET, 161u, FONTCHARSET.GREEK_SET)]
 	[InlineData("Charset", FONTCHARSET.RUSSIAN_SET, 204u, FONTCHARSET.RUSSIAN_SET)]
 	[InlineData("Charset", (FONTCHARSET)9, 0u, FONTCHARSET.ANSI_SET)] // unknown stores 0
-	[InlineData("Pitch", FONTPITCH.FIXED, 0u, FONTPITCH.FIXED)]
+	[InlineData("Pitch", FONTPITCH.FIXED, 1u, FONTPITCH.FIXED)]
 	[InlineData("Pitch", FONTPITCH.VARIABLE, 2u, FONTPITCH.VARIABLE)]
-	[InlineData("Pitch", FONTPITCH.DEFAULT, 0u, FONTPITCH.FIXED)] // only 0 reads FIXED
+	[InlineData("Pitch", FONTPITCH.DEFAULT, 0u, FONTPITCH.DEFAULT)]
 	public void FontSettingStoresItsNumberAndRaisesOnlyWhenTheNumberChanges(string property, object value, uint stored, object read)
 	{
 		GARTETROFont2DType type = new GARTETROFont2DType();

@@ -246,6 +246,18 @@ public unsafe class PanelJobTests
 			panel.Paint += (sender, e) => seen = draw();
 			Ui.Pump(100);
 			Assert.True(seen?[2] > 0, "no repaint in the new colour");
+
+			// A new font object is built at once and its later changes reach the panel.
+			int big = seen[2];
+			GARTETROFont2DType swapped = new GARTETROFont2DType { Color = Color.FromArgb(0, 255, 0) };
+			panel.Font2D_Type = swapped;
+			Assert.True(Paint(panel, draw)[2] < big / 2, "the 24 pt lists stayed");
+			swapped.Bold = FONTBOLD.BOLD;
+			Assert.Equal(mcFont2DTypeProperty.Bold, raised.Property);
+			panel.Font3D_Type = new GARTETROFont2DType();
+			panel.Font3DTypePropertyChanged += (sender, e) => raised = e;
+			panel.Font3D_Type.Charset = FONTCHARSET.GREEK_SET;
+			Assert.Equal(mcFont2DTypeProperty.Charset, raised.Property);
 		}, panel => panel.Font2D_Type.Color = Color.FromArgb(255, 0, 255));
 	}
 

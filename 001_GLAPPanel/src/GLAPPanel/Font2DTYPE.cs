@@ -273,8 +273,12 @@ namespace GLAPPanel
         {
             get
             {
-                // Only 0 reads as FIXED. Every other stored number reads as VARIABLE.
+                // 0 reads as DEFAULT and 1 as FIXED. Every other stored number reads as VARIABLE.
                 if (this.m_pitch == 0)
+                {
+                    return FONTPITCH.DEFAULT;
+                }
+                if (this.m_pitch == 1)
                 {
                     return FONTPITCH.FIXED;
                 }
@@ -284,8 +288,8 @@ namespace GLAPPanel
             {
                 uint newValue;
 
-                // FIXED and any unlisted enum value both store 0, and VARIABLE stores 2. So a
-                // round trip through this property always returns FIXED or VARIABLE.
+                // FIXED stores 1, VARIABLE stores 2, and DEFAULT or any unlisted enum value stores 0,
+                // which reads back as DEFAULT.
                 if (value != FONTPITCH.FIXED)
                 {
                     if (value == FONTPITCH.VARIABLE)
@@ -299,7 +303,7 @@ namespace GLAPPanel
                 }
                 else
                 {
-                    newValue = 0;
+                    newValue = 1;
                 }
                 if (this.m_pitch != newValue)
                 {

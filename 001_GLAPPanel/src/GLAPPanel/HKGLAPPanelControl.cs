@@ -475,10 +475,13 @@ namespace GLAPPanel {
 				return m_Font2D_Type;
 			}
 			set {
-				// Swapping in a new font object does not move the PropertyChanged subscription
-				// made in InitializeComponent and does not rebuild the font.
+				// A new font object takes over the PropertyChanged subscription and rebuilds the font.
 				if(m_Font2D_Type != value) {
+					m_Font2D_Type.PropertyChanged-=new Font2DTypePropertyEventHandler(m_font2d_type_PropertyChanged);
 					m_Font2D_Type=value;	
+					m_Font2D_Type.PropertyChanged+=new Font2DTypePropertyEventHandler(m_font2d_type_PropertyChanged);
+					Build2DFont();
+					this.Invalidate();
 				}//END IF
 			}
 		}//END FONT2D TYPE
@@ -517,7 +520,11 @@ namespace GLAPPanel {
 			}
 			set {
 				if(m_Font3D_Type != value) {
+					m_Font3D_Type.PropertyChanged-=new Font2DTypePropertyEventHandler(m_font3d_type_PropertyChanged);
 					m_Font3D_Type=value;
+					m_Font3D_Type.PropertyChanged+=new Font2DTypePropertyEventHandler(m_font3d_type_PropertyChanged);
+					Build3DFont();
+					this.Invalidate();
 				}//END IF
 			}
 		}//END FONT3D TYPE
@@ -1273,37 +1280,30 @@ namespace GLAPPanel {
 				{
 					switch(e.KeyValue) {
 						case 'B':
-						case 'b':
 							Module1.SetViewDirection(ViewPortControl, 4);
 							this.Invalidate();
 							break;
 						case 'F':
-						case 'f':
 							Module1.SetViewDirection(ViewPortControl, 5);
 							this.Invalidate();
 							break;
 						case 'L':
-						case 'l':
 							Module1.SetViewDirection(ViewPortControl, 2);
 							this.Invalidate();
 							break;
 						case 'T':
-						case 't':
 							Module1.SetViewDirection(ViewPortControl, 3);
 							this.Invalidate();
 							break;
 						case 'U':
-						case 'u':
 							Module1.SetViewDirection(ViewPortControl, 0);
 							this.Invalidate();
 							break;
 						case 'V':
-						case 'v':
 							Module1.SetViewDirection(ViewPortControl, 6);
 							this.Invalidate();
 							break;
 						case 'R':
-						case 'r':
 							Module1.SetViewDirection(ViewPortControl, 1);
 							this.Invalidate();
 							break;
