@@ -99,6 +99,9 @@ public unsafe class MapJobTests
 		{
 			Assert.True(gc != null);
 			Assert.Equal(new[] { (float)panel.Width, panel.Height }, new[] { F(gc, 32), F(gc, 36) });
+			Control side = (Control)Get(form, "panel2");
+			Assert.Equal(form.Width - 16, side.Right);
+			Assert.True(((Control)Get(form, "trackBar2")).Right <= side.ClientSize.Width, "track bar cut off");
 			Repaint(panel);
 			Assert.All(frame, b => Assert.Equal(255, b));
 		});

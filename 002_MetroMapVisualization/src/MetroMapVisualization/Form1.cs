@@ -71,14 +71,14 @@ namespace MetroMapVisualization
 			Size v2 = base.Size;
 			Size size = this.panel2.Size;
 			// The 32 and 56 margins come from the outer window size, so they absorb the borders
-			// and title bar. At 1024x600 with panel2 at 215 wide, panel1 is 777x544.
+			// and title bar. At 1024x600 with panel2 at 225 wide, panel1 is 767x544.
 			Size size2 = new Size(v2.Width - size.Width - 32, v.Height - 56);
 			this.panel1.Size = size2;
 			Point point = new Point(this.panel1.Size.Width + 16, 8);
 			this.panel2.Location = point;
 			Size v3 = base.Size;
-			// Fixes the side panel at 215 wide, narrower than its designer width of 225.
-			Size size3 = new Size(215, v3.Height - 56);
+			// Keeps the side panel at its own width, the one panel1 was sized for.
+			Size size3 = new Size(size.Width, v3.Height - 56);
 			this.panel2.Size = size3;
 			Point location2 = new Point(8, 8);
 			hkglapPanelControl1.Location = location2;
