@@ -39,51 +39,51 @@ internal partial class Module1 {
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 	internal static bool NeedsInitialization() {
-		return wx() && !Module1.kr || wy() && !Module1.kt && __native_startup_state == __enative_startup_state.__uninitialized;
+		return HasPerProcess() && !Module1.InitializedPerProcess || HasNative() && !Module1.InitializedNative && __native_startup_state == __enative_startup_state.__uninitialized;
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 	internal static bool IsInitialized() {
-		return Module1.ks;
+		return Module1.Initialized;
 	}
 
 	internal static void ResetLoadedFlag() {
-		Module1.kj = 0;
+		Module1.Loaded = 0;
 	}
 
 	internal static void ResetUnloadingFlag() {
-		Module1.jz = 0;
+		Module1.Unloading = 0;
 	}
 
 	internal static void ClearStartedFlag() {
-		Module1.ke = false;
+		Module1.Started = false;
 	}
 
 	internal static void ResetVtablesProgress() {
-		Module1.km = g.Progress.State.NotStarted;
+		Module1.VtablesProgress = CrtImplementationDetails.Progress.State.NotStarted;
 	}
 
 	internal static void ResetNativeProgress() {
-		Module1.kh = g.Progress.State.NotStarted;
+		Module1.NativeProgress = CrtImplementationDetails.Progress.State.NotStarted;
 	}
 
 	internal static void ResetProcessProgress() {
-		Module1.kp = g.Progress.State.NotStarted;
+		Module1.ProcessProgress = CrtImplementationDetails.Progress.State.NotStarted;
 	}
 
 	internal static void ResetDomainProgress() {
-		Module1.kc = g.Progress.State.NotStarted;
+		Module1.DomainProgress = CrtImplementationDetails.Progress.State.NotStarted;
 	}
 
-	internal unsafe static void ThrowDefaultDomainLoadError(g.LanguageSupport* support) {
-		SetHandleTarget((o*)support, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		Module1.xb();
+	internal unsafe static void ThrowDefaultDomainLoadError(CrtImplementationDetails.LanguageSupport* support) {
+		SetHandleTarget((gcroot*)support, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		Module1.InitializeDefaultDomain();
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
-	internal unsafe static void RegisterUnloadHandler(g.LanguageSupport* support) {
-		SetHandleTarget((o*)support, "The C++ module failed to load during registration for the unload events.\n");
-		Module1.bjm(new System.EventHandler(Module1.OnDomainUnload));
+	internal unsafe static void RegisterUnloadHandler(CrtImplementationDetails.LanguageSupport* support) {
+		SetHandleTarget((gcroot*)support, "The C++ module failed to load during registration for the unload events.\n");
+		Module1.AddDomainUnloadHandler(new System.EventHandler(Module1.OnDomainUnload));
 	}
 
 	internal static void InvokeAppExitCallback() {
@@ -92,19 +92,19 @@ internal partial class Module1 {
 
 	/// <summary>
 	/// Clearing these states lets a later load start initialization again. _cexit runs only when
-	/// the flag at lc was set.
+	/// NativeStartedByModule was set.
 	/// </summary>
 	internal unsafe static int RunNativeExit(void* cookie) {
 		_exit_callback();
-		Module1.kr = false;
+		Module1.InitializedPerProcess = false;
 
-		if(Module1.lc) {
+		if(Module1.NativeStartedByModule) {
 			_cexit();
 			__native_startup_state = __enative_startup_state.__uninitialized;
-			Module1.lc = false;
+			Module1.NativeStartedByModule = false;
 		}
 
-		Module1.kt = false;
+		Module1.InitializedNative = false;
 		return 0;
 	}
 
@@ -112,31 +112,31 @@ internal partial class Module1 {
 	internal static void OnDomainUnload(object source, System.EventArgs arguments) {
 		// The exchange makes teardown run at most once per domain. Only the call that drops the
 		// count to zero does the final release.
-		if(Module1.kj != 0 && System.Threading.Interlocked.Exchange(ref Module1.jz, 1) == 0) {
-			bool lastReference = System.Threading.Interlocked.Decrement(ref Module1.ku) == 0;
+		if(Module1.Loaded != 0 && System.Threading.Interlocked.Exchange(ref Module1.Unloading, 1) == 0) {
+			bool lastReference = System.Threading.Interlocked.Decrement(ref Module1.ModuleReferenceCount) == 0;
 			_app_exit_callback();
 
 			if(lastReference) {
-				Module1.xs();
+				Module1.UninitializeDefaultDomain();
 			}
 		}
 	}
 
 	[System.Diagnostics.DebuggerStepThrough, System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-	internal unsafe static void CleanupAfterFailure(g.LanguageSupport* support, System.Exception innerException) {
+	internal unsafe static void CleanupAfterFailure(CrtImplementationDetails.LanguageSupport* support, System.Exception innerException) {
 		try {
-			bool lastReference = System.Threading.Interlocked.Decrement(ref Module1.ku) == 0;
+			bool lastReference = System.Threading.Interlocked.Decrement(ref Module1.ModuleReferenceCount) == 0;
 			Module1.InvokeAppExitCallback();
 
 			if(lastReference) {
-				Module1.xs();
+				Module1.UninitializeDefaultDomain();
 			}
 		}
 		catch(System.Exception ex) {
-			Module1.bjl(innerException, ex);
+			Module1.ThrowNestedModuleLoadException(innerException, ex);
 		}
 		catch {
-			Module1.bjl(innerException, null);
+			Module1.ThrowNestedModuleLoadException(innerException, null);
 		}
 	}
 
@@ -146,22 +146,22 @@ internal partial class Module1 {
 	/// to undo.
 	/// </summary>
 	[System.Diagnostics.DebuggerStepThrough, System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-	internal unsafe static void InitializeModule(g.LanguageSupport* support) {
+	internal unsafe static void InitializeModule(CrtImplementationDetails.LanguageSupport* support) {
 		bool referenceTaken = false;
 		System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
 
 		try {
-			Module1.SetHandleTarget((o*)support, "The C++ module failed to load.\n");
+			Module1.SetHandleTarget((gcroot*)support, "The C++ module failed to load.\n");
 			System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
 
 			try {
 			}
 			finally {
-				System.Threading.Interlocked.Increment(ref Module1.ku);
+				System.Threading.Interlocked.Increment(ref Module1.ModuleReferenceCount);
 				referenceTaken = true;
 			}
 
-			Module1.xp(support);
+			Module1.InitializeLanguageSupport(support);
 		}
 		catch(System.Exception ex) {
 			// The cleanup decrements the count only if it was incremented, keeping it balanced on
@@ -170,28 +170,28 @@ internal partial class Module1 {
 				Module1.CleanupAfterFailure(support, ex);
 			}
 
-			Module1.bjj(Module1.GetHandleTarget((o*)support), ex);
+			Module1.ThrowModuleLoadException(Module1.GetHandleTarget((gcroot*)support), ex);
 		}
 		catch {
 			if(referenceTaken) {
 				Module1.CleanupAfterFailure(support, null);
 			}
 
-			Module1.bjj(Module1.GetHandleTarget((o*)support), (System.Exception)null);
+			Module1.ThrowModuleLoadException(Module1.GetHandleTarget((gcroot*)support), (System.Exception)null);
 		}
 	}
 
-	internal unsafe static g.LanguageSupport* ConstructLanguageSupport(g.LanguageSupport* support) {
-		Module1.AllocateHandle((o*)support);
+	internal unsafe static CrtImplementationDetails.LanguageSupport* ConstructLanguageSupport(CrtImplementationDetails.LanguageSupport* support) {
+		Module1.AllocateHandle((gcroot*)support);
 		return support;
 	}
 
-	internal unsafe static void DestructLanguageSupport(g.LanguageSupport* support) {
-		Module1.FreeHandle((o*)support);
+	internal unsafe static void DestructLanguageSupport(CrtImplementationDetails.LanguageSupport* support) {
+		Module1.FreeHandle((gcroot*)support);
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
-	internal unsafe static o* AllocateHandle(o* slot) {
+	internal unsafe static gcroot* AllocateHandle(gcroot* slot) {
 		// The handle starts with no target and is stored as a 32-bit int in the slot.
 		// SetHandleTarget later points it at the failure message.
 		System.IntPtr handle = (System.IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(null);
@@ -200,28 +200,28 @@ internal partial class Module1 {
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
-	internal unsafe static void FreeHandle(o* slot) {
+	internal unsafe static void FreeHandle(gcroot* slot) {
 		System.Runtime.InteropServices.GCHandle handle = System.Runtime.InteropServices.GCHandle.FromIntPtr(new System.IntPtr(*(int*)slot));
 		handle.Free();
 		*(int*)slot = 0;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
-	internal unsafe static o* SetHandleTarget(o* slot, string text) {
+	internal unsafe static gcroot* SetHandleTarget(gcroot* slot, string text) {
 		System.Runtime.InteropServices.GCHandle handle = System.Runtime.InteropServices.GCHandle.FromIntPtr(new System.IntPtr(*(int*)slot));
 		handle.Target = text;
 		return slot;
 	}
 
-	internal unsafe static string GetHandleTarget(o* slot) {
+	internal unsafe static string GetHandleTarget(gcroot* slot) {
 		System.Runtime.InteropServices.GCHandle handle = System.Runtime.InteropServices.GCHandle.FromIntPtr(new System.IntPtr(*(int*)slot));
 		return (string)handle.Target;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal unsafe static System.ValueType GetLockHandle() {
-		if(Module1.lj != null) {
-			System.IntPtr handle = new System.IntPtr(Module1.lj);
+		if(Module1.LockHandle != null) {
+			System.IntPtr handle = new System.IntPtr(Module1.LockHandle);
 			return (System.ValueType)System.Runtime.InteropServices.GCHandle.FromIntPtr(handle);
 		}
 
@@ -230,46 +230,46 @@ internal partial class Module1 {
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal unsafe static void SetLockObject(object value) {
-		Module1.lj = null;
-		Module1.yf(value);
+		Module1.LockHandle = null;
+		Module1.StoreLockObject(value);
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 	internal static bool IsLockCreated() {
-		return Module1.yg() != null;
+		return Module1.GetLockObject() != null;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal unsafe static void AddLockReference() {
 		if(!Module1.IsLockCreated()) {
 			object lockObject = new object();
-			Module1.lj = null;
-			Module1.yf(lockObject);
-			Module1.lk = 0;
+			Module1.LockHandle = null;
+			Module1.StoreLockObject(lockObject);
+			Module1.LockReferenceCount = 0;
 		}
 
-		Module1.lk = Module1.lk + 1;
+		Module1.LockReferenceCount = Module1.LockReferenceCount + 1;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static void ReleaseLockReference() {
 		// When the last reference is dropped, the lock object is released.
-		Module1.lk = Module1.lk - 1;
+		Module1.LockReferenceCount = Module1.LockReferenceCount - 1;
 
-		if(Module1.lk == 0) {
-			Module1.yh();
+		if(Module1.LockReferenceCount == 0) {
+			Module1.FreeLockObject();
 		}
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static void EnterLock() {
-		System.Threading.Monitor.Enter(Module1.yg());
+		System.Threading.Monitor.Enter(Module1.GetLockObject());
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static void ExitLock() {
-		System.Threading.Monitor.Exit(Module1.yg());
+		System.Threading.Monitor.Exit(Module1.GetLockObject());
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
@@ -278,7 +278,7 @@ internal partial class Module1 {
 		bool entered = false;
 
 		if(Module1.IsLockCreated()) {
-			System.Threading.Monitor.Enter(Module1.yg());
+			System.Threading.Monitor.Enter(Module1.GetLockObject());
 			entered = true;
 		}
 
@@ -291,7 +291,7 @@ internal partial class Module1 {
 		bool exited = false;
 
 		if(Module1.IsLockCreated()) {
-			System.Threading.Monitor.Exit(Module1.yg());
+			System.Threading.Monitor.Exit(Module1.GetLockObject());
 			exited = true;
 		}
 
@@ -307,10 +307,10 @@ internal partial class Module1 {
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static void ReleaseLock() {
-		Module1.lk = Module1.lk - 1;
+		Module1.LockReferenceCount = Module1.LockReferenceCount - 1;
 
-		if(Module1.lk == 0) {
-			Module1.yh();
+		if(Module1.LockReferenceCount == 0) {
+			Module1.FreeLockObject();
 		}
 	}
 
@@ -322,9 +322,9 @@ internal partial class Module1 {
 			// 128 bytes holds 32 four-byte function pointers, which matches the list size of 32.
 			// Begin and end start out equal, so the list is empty.
 			System.IntPtr table = System.Runtime.InteropServices.Marshal.AllocHGlobal(128);
-			Module1.lh = (delegate*<void>*)_encode_pointer(table.ToPointer());
-			Module1.li = Module1.lh;
-			Module1.lg = 32u;
+			Module1.__onexitbegin_m = (delegate*<void>*)_encode_pointer(table.ToPointer());
+			Module1.__onexitend_m = Module1.__onexitbegin_m;
+			Module1.__exit_list_size = 32u;
 			result = 1;
 		}
 
@@ -346,7 +346,7 @@ internal partial class Module1 {
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static System.ModuleHandle GetModuleHandle() {
-		return typeof(g.ThisModule).Module.ModuleHandle;
+		return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
