@@ -73,9 +73,9 @@ internal unsafe partial class Module1
 	internal static Edge* GetLink(SysManager* manager, int i) { return (Edge*)(*(int*)((byte*)manager + ManagerLinks + 4) + i * EdgeSize); }
 	private static float* Position(SysManager* manager, int i, int offset) { return (float*)((byte*)GetStation(manager, i) + offset); }
 
-	private static void PushInt(std.db* vector, int value)
+	private static void PushInt(std.IntVector* vector, int value)
 	{
-		uint count = acb(vector);
+		uint count = IntVectorSize(vector);
 		ResizeIntVector(vector, count + 1);
 		((int*)*(int*)((byte*)vector + 4))[count] = value;
 	}
@@ -88,13 +88,13 @@ internal unsafe partial class Module1
 		for (int i = 0; i < StationCount(manager); i++)
 		{
 			byte* node = (byte*)GetStation(manager, i);
-			foreach (int vector in new[] { NodeLinks, NodeNeighbours, NodeVectorA, NodeVectorB }) TidyIntVector((std.db*)(node + vector));
+			foreach (int vector in new[] { NodeLinks, NodeNeighbours, NodeVectorA, NodeVectorB }) TidyIntVector((std.IntVector*)(node + vector));
 		}
 		for (int i = 0; i < LinkCount(manager); i++)
 		{
 			byte* edge = (byte*)GetLink(manager, i);
-			TidyIntVector((std.db*)(edge + EdgeVectorA));
-			TidyIntVector((std.db*)(edge + EdgeVectorB));
+			TidyIntVector((std.IntVector*)(edge + EdgeVectorA));
+			TidyIntVector((std.IntVector*)(edge + EdgeVectorB));
 		}
 		FreeElements((byte*)manager + ManagerStations);
 		FreeElements((byte*)manager + ManagerLinks);
@@ -189,12 +189,12 @@ internal unsafe partial class Module1
 	/// stations fitted into the screen boundary. False, with the open map kept, when the file
 	/// cannot be read.
 	/// </summary>
-	internal static bool LoadMap(SysManager* manager, std.bq* path)
+	internal static bool LoadMap(SysManager* manager, std.NativeString* path)
 	{
 		string[] lines;
 		try
 		{
-			lines = File.ReadAllLines(new string(bkd(path)), Encoding.Default);
+			lines = File.ReadAllLines(new string(GetCString(path)), Encoding.Default);
 		}
 		catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException)
 		{
@@ -221,10 +221,10 @@ internal unsafe partial class Module1
 		{
 			byte* edge = (byte*)GetLink(manager, k);
 			int from = *(int*)(edge + EdgeFrom), to = *(int*)(edge + EdgeTo);
-			PushInt((std.db*)((byte*)GetStation(manager, from) + NodeLinks), k);
-			PushInt((std.db*)((byte*)GetStation(manager, to) + NodeLinks), k);
-			PushInt((std.db*)((byte*)GetStation(manager, from) + NodeNeighbours), to);
-			PushInt((std.db*)((byte*)GetStation(manager, to) + NodeNeighbours), from);
+			PushInt((std.IntVector*)((byte*)GetStation(manager, from) + NodeLinks), k);
+			PushInt((std.IntVector*)((byte*)GetStation(manager, to) + NodeLinks), k);
+			PushInt((std.IntVector*)((byte*)GetStation(manager, from) + NodeNeighbours), to);
+			PushInt((std.IntVector*)((byte*)GetStation(manager, to) + NodeNeighbours), from);
 		}
 		float height = *(float*)((byte*)manager + ManagerFontSize) * 96f / 72f;
 		for (int i = 0; i < StationCount(manager); i++)
@@ -288,7 +288,7 @@ internal unsafe partial class Module1
 	/// Draws each link as a line in its colour between its stations, then each station as a
 	/// white circle with a black outline, at their shown positions.
 	/// </summary>
-	internal static void abv(SysManager* manager, std.cc* stations, std.cb* links)
+	internal static void abv(SysManager* manager, std.StationVector* stations, std.LinkVector* links)
 	{
 		glLineWidth(4f);
 		glBegin(1);
@@ -427,7 +427,7 @@ internal unsafe partial class Module1
 			vectors[2 * k] = (float)(length * Math.Cos(angle));
 			vectors[2 * k + 1] = (float)(length * Math.Sin(angle));
 		}
-		float* rhs = (float*)bku((uint)rows * 4);
+		float* rhs = (float*)malloc((uint)rows * 4);
 		for (int axis = 0; axis < 2; axis++)
 		{
 			for (int k = 0; k < links; k++) rhs[k] = vectors[2 * k + axis];
@@ -437,7 +437,7 @@ internal unsafe partial class Module1
 			float* solution = (float*)*(int*)((byte*)solver + SolverSolution);
 			for (int i = 0; i < n; i++) Position(manager, i, NodeTarget)[axis] = solution[i];
 		}
-		bkr((uint)rhs);
+		free((uint)rhs);
 		*(int*)((byte*)solver + SolverRightHandSide) = 0;
 		FitToBoundary(manager, NodeTarget, NodeTarget);
 		return true;
@@ -477,7 +477,7 @@ internal unsafe partial class Module1
 		int[] order = Enumerable.Range(0, n).ToArray();
 		if (*(fields + ManagerLabelOrder) != 0)
 		{
-			order = order.OrderByDescending(i => acb((std.db*)((byte*)GetStation(manager, i) + NodeLinks))).ToArray();
+			order = order.OrderByDescending(i => IntVectorSize((std.IntVector*)((byte*)GetStation(manager, i) + NodeLinks))).ToArray();
 		}
 		float* boxes = stackalloc float[4 * Math.Max(n, 1)];
 		for (int placed = 0; placed < n; placed++)

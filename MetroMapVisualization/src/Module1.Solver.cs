@@ -55,12 +55,12 @@ internal unsafe partial class Module1
 		for (int j = 0; j < n; j++)
 			for (int k = Np[j]; k < Np[j + 1]; k++)
 				if (Ni[k] >= j) lower++;
-		byte* matrix = (byte*)bku(24);
+		byte* matrix = (byte*)malloc(24);
 		*(int*)(matrix + TaucsN) = n;
 		*(int*)(matrix + TaucsM) = n;
 		*(int*)(matrix + TaucsFlags) = TaucsSymmetric | TaucsLower | TaucsSingle;
-		int* columns = (int*)bku((uint)(n + 1) * 4), rows = (int*)bku((uint)lower * 4 + 4);
-		float* values = (float*)bku((uint)lower * 4 + 4);
+		int* columns = (int*)malloc((uint)(n + 1) * 4), rows = (int*)malloc((uint)lower * 4 + 4);
+		float* values = (float*)malloc((uint)lower * 4 + 4);
 		*(int*)(matrix + TaucsColumns) = (int)columns;
 		*(int*)(matrix + TaucsRows) = (int)rows;
 		*(int*)(matrix + TaucsValues) = (int)values;
@@ -81,7 +81,7 @@ internal unsafe partial class Module1
 
 		if (*(int*)(fields + SolverAtb) == 0)
 		{
-			*(int*)(fields + SolverAtb) = (int)bku((uint)n * 4);
+			*(int*)(fields + SolverAtb) = (int)malloc((uint)n * 4);
 		}
 		int A = *(int*)(fields + SolverMatrix);
 		int* Ap = (int*)*(int*)((uint)A + 12), Ai = (int*)*(int*)((uint)A + 16);
@@ -113,7 +113,7 @@ internal unsafe partial class Module1
 		float* x = (float*)*(int*)(fields + SolverSolution);
 		float* atb = (float*)*(int*)(fields + SolverAtb);
 		cs_sparse* normal = (cs_sparse*)*(int*)(fields + SolverNormalMatrix);
-		float* product = (float*)bku((uint)n * 4), residual = (float*)bku((uint)n * 4), step = (float*)bku((uint)n * 4);
+		float* product = (float*)malloc((uint)n * 4), residual = (float*)malloc((uint)n * 4), step = (float*)malloc((uint)n * 4);
 
 		taucs_linsolve(matrix, factor, 1, (int)x, (int)atb, 0, 0);
 		for (int iteration = 0; iteration < maxIter; iteration++)
@@ -125,9 +125,9 @@ internal unsafe partial class Module1
 			ScaleAddParallel(solver, x, 1f, step, 1f, n);
 		}
 
-		bkr((uint)product);
-		bkr((uint)residual);
-		bkr((uint)step);
+		free((uint)product);
+		free((uint)residual);
+		free((uint)step);
 	}
 
 	/// <summary>

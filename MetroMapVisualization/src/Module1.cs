@@ -370,11 +370,11 @@ internal partial class Module1 {
 	}
 
 	internal unsafe static sbyte* GetLogicErrorMessage(std.logic_error* error) {
-		return bkd((std.bq*)((byte*)error + 12));
+		return GetCString((std.NativeString*)((byte*)error + 12));
 	}
 
 	internal unsafe static sbyte* GetRuntimeErrorMessage(std.runtime_error* error) {
-		return bkd((std.bq*)((byte*)error + 12));
+		return GetCString((std.NativeString*)((byte*)error + 12));
 	}
 
 	internal static float fabsf(float _X) {
@@ -467,7 +467,7 @@ internal partial class Module1 {
 		// counts ask for uint.MaxValue bytes instead, so the request fails rather than wrapping to
 		// a small size. For example, 1000 columns gives 4000 bytes, one 4-byte float per column.
 		uint bytes = columns <= 1073741823u ? columns << 2 : uint.MaxValue;
-		*(int*)((byte*)solver + 40) = (int)bku(bytes);
+		*(int*)((byte*)solver + 40) = (int)malloc(bytes);
 	}
 
 	/// <summary>
@@ -483,7 +483,7 @@ internal partial class Module1 {
 		aak(solver);
 		uint columns = (uint)*(int*)solver;
 		uint bytes = columns <= 1073741823u ? columns << 2 : uint.MaxValue;
-		*(int*)((byte*)solver + 40) = (int)bku(bytes);
+		*(int*)((byte*)solver + 40) = (int)malloc(bytes);
 	}
 
 	/// <summary>
@@ -534,13 +534,13 @@ internal partial class Module1 {
 
 		uint buffer = (uint)*(int*)(fields + 32);
 		if(buffer != 0u) {
-			bkr(buffer);
+			free(buffer);
 			*(int*)(fields + 32) = 0;
 		}
 
 		uint solution = (uint)*(int*)(fields + 40);
 		if(solution != 0u) {
-			bkr(solution);
+			free(solution);
 			*(int*)(fields + 40) = 0;
 		}
 
@@ -574,7 +574,7 @@ internal partial class Module1 {
 	internal unsafe static void AllocateSolution(LeastSquaresSparseSolver* solver) {
 		uint columns = (uint)*(int*)solver;
 		uint bytes = columns <= 1073741823u ? columns << 2 : uint.MaxValue;
-		*(int*)((byte*)solver + 40) = (int)bku(bytes);
+		*(int*)((byte*)solver + 40) = (int)malloc(bytes);
 	}
 
 	/// <summary>
@@ -805,10 +805,10 @@ internal partial class Module1 {
 		*(float*)(target + 284 + 4) = *(float*)(origin + 284 + 4);
 		*(float*)(target + 292) = *(float*)(origin + 292);
 		*(float*)(target + 292 + 4) = *(float*)(origin + 292 + 4);
-		Module1.AssignIntVector((std.db*)(target + 300), (std.db*)(origin + 300));
-		Module1.AssignIntVector((std.db*)(target + 316), (std.db*)(origin + 316));
-		Module1.acj((std.dd*)(target + 332), (std.dd*)(origin + 332));
-		Module1.acp((std.de*)(target + 348), (std.de*)(origin + 348));
+		Module1.AssignIntVector((std.IntVector*)(target + 300), (std.IntVector*)(origin + 300));
+		Module1.AssignIntVector((std.IntVector*)(target + 316), (std.IntVector*)(origin + 316));
+		Module1.AssignVector((std.NodeVectorA*)(target + 332), (std.NodeVectorA*)(origin + 332));
+		Module1.AssignVector((std.NodeVectorB*)(target + 348), (std.NodeVectorB*)(origin + 348));
 		return destination;
 	}
 
@@ -882,8 +882,8 @@ internal partial class Module1 {
 		*(int*)(target + 524) = *(int*)(origin + 524);
 		*(int*)(target + 528) = *(int*)(origin + 528);
 		*(int*)(target + 532) = *(int*)(origin + 532);
-		Module1.AssignIntVector((std.db*)(target + 536), (std.db*)(origin + 536));
-		Module1.acw((std.df*)(target + 552), (std.df*)(origin + 552));
+		Module1.AssignIntVector((std.IntVector*)(target + 536), (std.IntVector*)(origin + 536));
+		Module1.AssignVector((std.EdgeVectorB*)(target + 552), (std.EdgeVectorB*)(origin + 552));
 		*(int*)(target + 572) = *(int*)(origin + 572);
 		return destination;
 	}
@@ -898,7 +898,7 @@ internal partial class Module1 {
 		// translation comes first, panning is in screen units and does not scale.
 		glTranslatef(*(float*)(fields + 24), *(float*)(fields + 28), 0);
 		glScaled(*(float*)(fields + 12), *(float*)(fields + 12), *(float*)(fields + 12));
-		Module1.abv(manager, (std.cc*)(fields + 40), (std.cb*)(fields + 72));
+		Module1.abv(manager, (std.StationVector*)(fields + 40), (std.LinkVector*)(fields + 72));
 		glLineWidth(1f);
 		glColor3f(0.3f, 0.3f, 0.3f);
 
@@ -917,7 +917,7 @@ internal partial class Module1 {
 		glPopMatrix();
 	}
 
-	internal unsafe static std.db* InitIntVector(std.db* vector) {
+	internal unsafe static std.IntVector* InitIntVector(std.IntVector* vector) {
 		*(int*)((byte*)vector + 4) = 0;
 		*(int*)((byte*)vector + 8) = 0;
 		*(int*)((byte*)vector + 12) = 0;
@@ -928,7 +928,7 @@ internal partial class Module1 {
 	/// The pointers are zeroed after the buffer is freed, so a later tidy or assign sees an empty
 	/// vector.
 	/// </summary>
-	internal unsafe static void TidyIntVector(std.db* vector) {
+	internal unsafe static void TidyIntVector(std.IntVector* vector) {
 		uint first = (uint)*(int*)((byte*)vector + 4);
 
 		if(first != 0u) {
@@ -945,7 +945,7 @@ internal partial class Module1 {
 	/// elements, fill up to the existing capacity, or free and reallocate. Assigning a vector to
 	/// itself does nothing.
 	/// </summary>
-	internal unsafe static std.db* AssignIntVector(std.db* vector, std.db* _Right) {
+	internal unsafe static std.IntVector* AssignIntVector(std.IntVector* vector, std.IntVector* _Right) {
 		if(vector != _Right) {
 			uint sourceFirst = (uint)*(int*)((byte*)_Right + 4);
 			int sourceLast = 0;
@@ -957,14 +957,14 @@ internal partial class Module1 {
 			}
 
 			if(count == 0) {
-				acg(vector);
+				ClearIntVector(vector);
 			}
 			else {
 				uint targetFirst = (uint)*(int*)((byte*)vector + 4);
 				int targetSize = targetFirst == 0u ? 0 : *(int*)((byte*)vector + 8) - (int)targetFirst >> 2;
 
 				if((uint)count <= (uint)targetSize) {
-					amk(sourceFirst, sourceLast, targetFirst);
+					CopyInts(sourceFirst, sourceLast, targetFirst);
 					uint first = (uint)*(int*)((byte*)_Right + 4);
 					int newSize = first == 0u ? 0 : *(int*)((byte*)_Right + 8) - (int)first >> 2;
 					*(int*)((byte*)vector + 8) = newSize * 4 + *(int*)((byte*)vector + 4);
@@ -973,17 +973,17 @@ internal partial class Module1 {
 					int capacity = targetFirst == 0u ? 0 : *(int*)((byte*)vector + 12) - (int)targetFirst >> 2;
 
 					if((uint)count <= (uint)capacity) {
-						int* middle = (int*)(acb(vector) * 4u + sourceFirst);
-						amk(sourceFirst, middle, targetFirst);
-						*(int*)((byte*)vector + 8) = (int)aml(vector, middle, *(int*)((byte*)_Right + 8), *(int*)((byte*)vector + 8));
+						int* middle = (int*)(IntVectorSize(vector) * 4u + sourceFirst);
+						CopyInts(sourceFirst, middle, targetFirst);
+						*(int*)((byte*)vector + 8) = (int)CopyIntsToUnused(vector, middle, *(int*)((byte*)_Right + 8), *(int*)((byte*)vector + 8));
 					}
 					else {
 						if(targetFirst != 0u) {
 							Module1.delete(targetFirst);
 						}
 
-						if(aeh(vector, acb(_Right))) {
-							*(int*)((byte*)vector + 8) = (int)aml(vector, *(int*)((byte*)_Right + 4), *(int*)((byte*)_Right + 8), *(int*)((byte*)vector + 4));
+						if(AllocateIntVector(vector, IntVectorSize(_Right))) {
+							*(int*)((byte*)vector + 8) = (int)CopyIntsToUnused(vector, *(int*)((byte*)_Right + 4), *(int*)((byte*)_Right + 8), *(int*)((byte*)vector + 4));
 						}
 					}
 				}
@@ -993,7 +993,7 @@ internal partial class Module1 {
 		return vector;
 	}
 
-	internal unsafe static void ResizeIntVector(std.db* vector, uint _Newsize) {
-		Module1.aca(vector, _Newsize, 0);
+	internal unsafe static void ResizeIntVector(std.IntVector* vector, uint _Newsize) {
+		Module1.ResizeIntVector(vector, _Newsize, 0);
 	}
 }

@@ -16,14 +16,14 @@ internal unsafe partial class Module1
 
 	internal static int cs_spalloc(int m, int n, int nzmax, int values, int triplet)
 	{
-		int A = (int)bku(28);
+		int A = (int)malloc(28);
 		if (nzmax < 1) nzmax = 1;
 		*CsField(A, CsNzMax) = nzmax;
 		*CsField(A, CsRows) = m;
 		*CsField(A, CsColumns) = n;
-		*CsField(A, CsP) = (int)bku((uint)(triplet != 0 ? nzmax : n + 1) * 4);
-		*CsField(A, CsI) = (int)bku((uint)nzmax * 4);
-		*CsField(A, CsX) = values != 0 ? (int)bku((uint)nzmax * 4) : 0;
+		*CsField(A, CsP) = (int)malloc((uint)(triplet != 0 ? nzmax : n + 1) * 4);
+		*CsField(A, CsI) = (int)malloc((uint)nzmax * 4);
+		*CsField(A, CsX) = values != 0 ? (int)malloc((uint)nzmax * 4) : 0;
 		*CsField(A, CsNz) = triplet != 0 ? 0 : -1;
 		return A;
 	}
@@ -40,9 +40,9 @@ internal unsafe partial class Module1
 			int nzmax = 2 * nz;
 			foreach (int field in new[] { CsP, CsI, CsX })
 			{
-				int grown = (int)bku((uint)nzmax * 4);
-				amk((uint)*CsField(T, field), *CsField(T, field) + nz * 4, (uint)grown);
-				bkr((uint)*CsField(T, field));
+				int grown = (int)malloc((uint)nzmax * 4);
+				CopyInts((uint)*CsField(T, field), *CsField(T, field) + nz * 4, (uint)grown);
+				free((uint)*CsField(T, field));
 				*CsField(T, field) = grown;
 			}
 			*CsField(T, CsNzMax) = nzmax;
@@ -145,10 +145,10 @@ internal unsafe partial class Module1
 	internal static void cs_spfree(uint A)
 	{
 		if (A == 0) return;
-		bkr((uint)*CsField((int)A, CsP));
-		bkr((uint)*CsField((int)A, CsI));
-		bkr((uint)*CsField((int)A, CsX));
-		bkr(A);
+		free((uint)*CsField((int)A, CsP));
+		free((uint)*CsField((int)A, CsI));
+		free((uint)*CsField((int)A, CsX));
+		free(A);
 	}
 
 	internal static void cs_spfree(int A) { cs_spfree((uint)A); }

@@ -1,5 +1,5 @@
-// Stand-in for the C runtime heap the map program's native core used (malloc as bku, free as
-// bkr, operator new and delete). Its data keeps pointers in 4-byte int fields, as a 32-bit
+// Stand-in for the C runtime heap the map program's native core used (malloc, free, operator new
+// and delete). Its data keeps pointers in 4-byte int fields, as a 32-bit
 // process did, so every block is served from memory mapped below 2 GB (libc mmap with
 // MAP_FIXED_NOREPLACE at low addresses, moving past ranges already taken). Blocks carry an
 // 8-byte header with their power-of-two size class; freed blocks are kept for reuse by class.
@@ -21,7 +21,7 @@ internal unsafe partial class Module1
 	private static readonly IntPtr[] LowHeapFree = new IntPtr[32];
 	private static long LowHeapProbe = 0x10000000, LowHeapNext, LowHeapEnd;
 
-	internal static void* bku(uint size)
+	internal static void* malloc(uint size)
 	{
 		int sizeClass = 4;
 		while ((1L << sizeClass) < (long)size + 8) sizeClass++;
@@ -62,7 +62,7 @@ internal unsafe partial class Module1
 		throw new OutOfMemoryException("no address space left below 2 GB");
 	}
 
-	internal static void bkr(uint pointer)
+	internal static void free(uint pointer)
 	{
 		if (pointer == 0) return;
 		byte* block = (byte*)pointer - 8;
@@ -73,7 +73,7 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static void* @new(uint size) { return bku(size); }
+	internal static void* @new(uint size) { return malloc(size); }
 
-	internal static void delete(uint pointer) { bkr(pointer); }
+	internal static void delete(uint pointer) { free(pointer); }
 }

@@ -1,19 +1,20 @@
 // Stand-in for the parts of the C++ standard library the map program's native core used, with
 // their 32-bit layouts. A vector is 16 bytes: first, last and end pointers at +4, +8 and +12,
-// kept as 4-byte ints. A string (std.bq) is 28 bytes: its text at +4, held inline while shorter
-// than 16 bytes and otherwise through a pointer there, the size at +20 and the capacity at +24.
+// kept as 4-byte ints. A string (std.NativeString) is 28 bytes: its text at +4, held inline
+// while shorter than 16 bytes and otherwise through a pointer there, the size at +20 and the
+// capacity at +24.
 // All their memory comes from the low heap (LowHeap.cs).
 using System.Runtime.InteropServices;
 
 namespace std
 {
-	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct db { }
-	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct dd { }
-	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct de { }
-	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct df { }
-	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct cb { }
-	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct cc { }
-	[StructLayout(LayoutKind.Sequential, Size = 28)] internal struct bq { }
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct IntVector { }
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct NodeVectorA { }
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct NodeVectorB { }
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct EdgeVectorB { }
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct LinkVector { }
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct StationVector { }
+	[StructLayout(LayoutKind.Sequential, Size = 28)] internal struct NativeString { }
 	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct _Iterator_base { }
 	[StructLayout(LayoutKind.Sequential, Size = 40)] internal struct logic_error { }
 	[StructLayout(LayoutKind.Sequential, Size = 40)] internal struct runtime_error { }
@@ -26,7 +27,7 @@ internal unsafe partial class Module1
 
 	// ---- std::string ----
 
-	internal static std.bq* InitString(std.bq* s)
+	internal static std.NativeString* InitString(std.NativeString* s)
 	{
 		*(int*)((byte*)s + StringSize) = 0;
 		*(int*)((byte*)s + StringCapacity) = StringInline;
@@ -34,31 +35,31 @@ internal unsafe partial class Module1
 		return s;
 	}
 
-	internal static void ReleaseString(std.bq* s)
+	internal static void ReleaseString(std.NativeString* s)
 	{
-		if (*(int*)((byte*)s + StringCapacity) > StringInline) bkr((uint)*(int*)((byte*)s + StringText));
+		if (*(int*)((byte*)s + StringCapacity) > StringInline) free((uint)*(int*)((byte*)s + StringText));
 		InitString(s);
 	}
 
 	// c_str()
-	internal static sbyte* bkd(std.bq* s)
+	internal static sbyte* GetCString(std.NativeString* s)
 	{
 		byte* text = (byte*)s + StringText;
 		return *(int*)((byte*)s + StringCapacity) > StringInline ? (sbyte*)*(int*)text : (sbyte*)text;
 	}
 
 	// assign(const char*)
-	internal static std.bq* blc(std.bq* s, sbyte* text)
+	internal static std.NativeString* AssignCString(std.NativeString* s, sbyte* text)
 	{
 		int length = 0;
 		while (text[length] != 0) length++;
 		if (length > *(int*)((byte*)s + StringCapacity))
 		{
 			ReleaseString(s);
-			*(int*)((byte*)s + StringText) = (int)bku((uint)length + 1);
+			*(int*)((byte*)s + StringText) = (int)malloc((uint)length + 1);
 			*(int*)((byte*)s + StringCapacity) = length;
 		}
-		sbyte* target = bkd(s);
+		sbyte* target = GetCString(s);
 		for (int i = 0; i <= length; i++) target[i] = text[i];
 		*(int*)((byte*)s + StringSize) = length;
 		return s;
@@ -67,20 +68,20 @@ internal unsafe partial class Module1
 	// ---- std::vector<int> ----
 
 	// size()
-	internal static uint acb(std.db* v)
+	internal static uint IntVectorSize(std.IntVector* v)
 	{
 		int first = *(int*)((byte*)v + VectorFirst);
 		return first == 0 ? 0u : (uint)(*(int*)((byte*)v + VectorLast) - first) >> 2;
 	}
 
 	// clear()
-	internal static void acg(std.db* v)
+	internal static void ClearIntVector(std.IntVector* v)
 	{
 		*(int*)((byte*)v + VectorLast) = *(int*)((byte*)v + VectorFirst);
 	}
 
 	// _Buy(capacity): fresh storage for capacity elements, none used yet
-	internal static bool aeh(std.db* v, uint capacity)
+	internal static bool AllocateIntVector(std.IntVector* v, uint capacity)
 	{
 		int block = capacity == 0 ? 0 : (int)@new(capacity * 4);
 		*(int*)((byte*)v + VectorFirst) = block;
@@ -90,30 +91,30 @@ internal unsafe partial class Module1
 	}
 
 	// copy(first, last, dest): returns the end of what was written
-	internal static int* amk(uint first, int last, uint dest)
+	internal static int* CopyInts(uint first, int last, uint dest)
 	{
 		int* target = (int*)dest;
 		for (int* source = (int*)first; source < (int*)last; source++, target++) *target = *source;
 		return target;
 	}
 
-	internal static int* amk(uint first, int* last, uint dest) { return amk(first, (int)last, dest); }
+	internal static int* CopyInts(uint first, int* last, uint dest) { return CopyInts(first, (int)last, dest); }
 
 	// _Ucopy(first, last, dest): copy into unused storage, returns its new end
-	internal static int* aml(std.db* v, int first, int last, int dest) { return amk((uint)first, last, (uint)dest); }
+	internal static int* CopyIntsToUnused(std.IntVector* v, int first, int last, int dest) { return CopyInts((uint)first, last, (uint)dest); }
 
-	internal static int* aml(std.db* v, int* first, int last, int dest) { return amk((uint)first, last, (uint)dest); }
+	internal static int* CopyIntsToUnused(std.IntVector* v, int* first, int last, int dest) { return CopyInts((uint)first, last, (uint)dest); }
 
 	// resize(size, value)
-	internal static void aca(std.db* v, uint size, int value)
+	internal static void ResizeIntVector(std.IntVector* v, uint size, int value)
 	{
-		uint count = acb(v);
+		uint count = IntVectorSize(v);
 		int first = *(int*)((byte*)v + VectorFirst);
 		uint capacity = first == 0 ? 0u : (uint)(*(int*)((byte*)v + VectorEnd) - first) >> 2;
 		if (size > capacity)
 		{
-			aeh(v, System.Math.Max(size, capacity * 2));
-			*(int*)((byte*)v + VectorLast) = (int)amk((uint)first, first + (int)count * 4, (uint)*(int*)((byte*)v + VectorFirst));
+			AllocateIntVector(v, System.Math.Max(size, capacity * 2));
+			*(int*)((byte*)v + VectorLast) = (int)CopyInts((uint)first, first + (int)count * 4, (uint)*(int*)((byte*)v + VectorFirst));
 			if (first != 0) delete((uint)first);
 		}
 		int* data = (int*)*(int*)((byte*)v + VectorFirst);
@@ -122,9 +123,9 @@ internal unsafe partial class Module1
 	}
 
 	// operator= of the other vectors of 4-byte elements
-	internal static std.dd* acj(std.dd* v, std.dd* right) { AssignIntVector((std.db*)v, (std.db*)right); return v; }
-	internal static std.de* acp(std.de* v, std.de* right) { AssignIntVector((std.db*)v, (std.db*)right); return v; }
-	internal static std.df* acw(std.df* v, std.df* right) { AssignIntVector((std.db*)v, (std.db*)right); return v; }
+	internal static std.NodeVectorA* AssignVector(std.NodeVectorA* v, std.NodeVectorA* right) { AssignIntVector((std.IntVector*)v, (std.IntVector*)right); return v; }
+	internal static std.NodeVectorB* AssignVector(std.NodeVectorB* v, std.NodeVectorB* right) { AssignIntVector((std.IntVector*)v, (std.IntVector*)right); return v; }
+	internal static std.EdgeVectorB* AssignVector(std.EdgeVectorB* v, std.EdgeVectorB* right) { AssignIntVector((std.IntVector*)v, (std.IntVector*)right); return v; }
 
 	// ---- std::vector<Node>, std::vector<Edge> ----
 

@@ -11,10 +11,10 @@ internal unsafe partial class Module1
 	internal static void taucs_ccs_free(uint A)
 	{
 		if (A == 0) return;
-		bkr((uint)*(int*)(A + TaucsColumns));
-		bkr((uint)*(int*)(A + TaucsRows));
-		bkr((uint)*(int*)(A + TaucsValues));
-		bkr(A);
+		free((uint)*(int*)(A + TaucsColumns));
+		free((uint)*(int*)(A + TaucsRows));
+		free((uint)*(int*)(A + TaucsValues));
+		free(A);
 	}
 
 	/// <summary>
@@ -27,7 +27,7 @@ internal unsafe partial class Module1
 		int* slot = (int*)F;
 		if (nrhs == 0 && A == 0)
 		{
-			bkr((uint)*slot);
+			free((uint)*slot);
 			*slot = 0;
 			return 0;
 		}
@@ -36,7 +36,7 @@ internal unsafe partial class Module1
 			int n = *(int*)((uint)A + TaucsN);
 			int* columns = (int*)*(int*)((uint)A + TaucsColumns), rows = (int*)*(int*)((uint)A + TaucsRows);
 			float* values = (float*)*(int*)((uint)A + TaucsValues);
-			byte* factor = (byte*)bku((uint)(8 + 8 * n * n));
+			byte* factor = (byte*)malloc((uint)(8 + 8 * n * n));
 			*(int*)factor = n;
 			double* L = (double*)(factor + 8);
 			for (int k = 0; k < n * n; k++) L[k] = 0d;
@@ -47,7 +47,7 @@ internal unsafe partial class Module1
 			{
 				double d = L[j * n + j];
 				for (int k = 0; k < j; k++) d -= L[j * n + k] * L[j * n + k];
-				if (!(d > 0d)) { bkr((uint)factor); *slot = 0; return -1; }
+				if (!(d > 0d)) { free((uint)factor); *slot = 0; return -1; }
 				L[j * n + j] = System.Math.Sqrt(d);
 				for (int i = j + 1; i < n; i++)
 				{

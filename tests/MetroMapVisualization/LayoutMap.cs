@@ -19,9 +19,9 @@ internal static unsafe class LayoutMap
 	{
 		string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
 		File.WriteAllText(file, records.Replace(';', '\n'));
-		std.bq path;
+		std.NativeString path;
 		Module1.InitString(&path);
-		fixed (byte* text = Encoding.Default.GetBytes(file + "\0")) Module1.blc(&path, (sbyte*)text);
+		fixed (byte* text = Encoding.Default.GetBytes(file + "\0")) Module1.AssignCString(&path, (sbyte*)text);
 		Module1.LoadMap(gc, &path);
 		Module1.ReleaseString(&path);
 		File.Delete(file);

@@ -17,7 +17,7 @@ public unsafe class MapJobTests
 {
 	private unsafe delegate void Body(Form1 form, HKGLAPPanelControl panel, SysManager* gc);
 
-	private unsafe delegate void MarshalString(string s, std.bq* os);
+	private unsafe delegate void MarshalString(string s, std.NativeString* os);
 
 	[DllImport("libGL.so.1")]
 	private static extern void glReadPixels(int x, int y, int width, int height, uint format, uint type, byte* pixels);
@@ -85,9 +85,9 @@ public unsafe class MapJobTests
 	internal static void Load(SysManager* gc, string file)
 	{
 		byte[] text = System.Text.Encoding.Default.GetBytes(file + "\0");
-		std.bq path;
+		std.NativeString path;
 		Module1.InitString(&path);
-		fixed (byte* chars = text) Module1.blc(&path, (sbyte*)chars);
+		fixed (byte* chars = text) Module1.AssignCString(&path, (sbyte*)chars);
 		Module1.LoadMap(gc, &path);
 		Module1.ReleaseString(&path);
 	}
@@ -112,7 +112,7 @@ public unsafe class MapJobTests
 	{
 		Shown((form, panel, gc) =>
 		{
-			std.bq path;
+			std.NativeString path;
 			Module1.InitString(&path);
 			MarshalString marshal = (MarshalString)Delegate.CreateDelegate(typeof(MarshalString), form, "MarshalString");
 			marshal(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "maps", "sample.txt"), &path);

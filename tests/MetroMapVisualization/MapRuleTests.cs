@@ -22,15 +22,15 @@ public unsafe class MapRuleTests
 	private static int[] Ints(void* vector)
 	{
 		int* first = (int*)*(int*)((byte*)vector + 4);
-		return Enumerable.Range(0, (int)Module1.acb((std.db*)vector)).Select(i => first[i]).ToArray();
+		return Enumerable.Range(0, (int)Module1.IntVectorSize((std.IntVector*)vector)).Select(i => first[i]).ToArray();
 	}
 
 	/// <summary>
 	/// A fresh vector in the low heap holding values, with room for capacity of them.
 	/// </summary>
-	private static std.db* Vector(int capacity, params int[] values)
+	private static std.IntVector* Vector(int capacity, params int[] values)
 	{
-		std.db* vector = Module1.InitIntVector((std.db*)Module1.bku(16));
+		std.IntVector* vector = Module1.InitIntVector((std.IntVector*)Module1.malloc(16));
 		Module1.ResizeIntVector(vector, (uint)capacity);
 		Module1.ResizeIntVector(vector, (uint)values.Length);
 		for (int i = 0; i < values.Length; i++) ((int*)*(int*)((byte*)vector + 4))[i] = values[i];
@@ -145,8 +145,8 @@ public unsafe class MapRuleTests
 	[InlineData(3, 3, -1)]
 	public void AssignIntVectorCopiesTheSourceIntoAnIndependentVector(int size, int capacity, int sourceSize)
 	{
-		std.db* vector = Vector(capacity, Enumerable.Range(100, size).ToArray());
-		std.db* source = sourceSize < 0 ? vector : Vector(sourceSize, Enumerable.Range(1, sourceSize).ToArray());
+		std.IntVector* vector = Vector(capacity, Enumerable.Range(100, size).ToArray());
+		std.IntVector* source = sourceSize < 0 ? vector : Vector(sourceSize, Enumerable.Range(1, sourceSize).ToArray());
 		int[] expected = Ints(source);
 		int first = *(int*)((byte*)vector + 4);
 		Module1.AssignIntVector(vector, source);
@@ -162,9 +162,9 @@ public unsafe class MapRuleTests
 	[InlineData(576, new[] { 536, 552 })]
 	public void CopyNodeAndCopyEdgeGiveAnIndependentCopy(int size, int[] vectors)
 	{
-		byte* source = (byte*)Module1.bku((uint)size), copy = (byte*)Module1.bku((uint)size);
+		byte* source = (byte*)Module1.malloc((uint)size), copy = (byte*)Module1.malloc((uint)size);
 		for (int i = 0; i < size; i++) { source[i] = (byte)(i * 7 + 1); copy[i] = 0; }
-		foreach (int v in vectors) *(std.db*)(source + v) = *Vector(3, v, v + 1, v + 2);
+		foreach (int v in vectors) *(std.IntVector*)(source + v) = *Vector(3, v, v + 1, v + 2);
 		if (size == 364) Module1.CopyNode((Node*)copy, (Node*)source);
 		else Module1.CopyEdge((Edge*)copy, (Edge*)source);
 		// Edge bytes 522-523 are padding and 568-571 belong to the container at 552.
@@ -176,7 +176,7 @@ public unsafe class MapRuleTests
 		{
 			Assert.Equal(new[] { v, v + 1, v + 2 }, Ints(copy + v));
 			*(int*)*(int*)(copy + v + 4) = -1;
-			Module1.ResizeIntVector((std.db*)(copy + v), 40);
+			Module1.ResizeIntVector((std.IntVector*)(copy + v), 40);
 			Assert.Equal(new[] { v, v + 1, v + 2 }, Ints(source + v));
 		}
 	}

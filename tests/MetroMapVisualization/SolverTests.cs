@@ -7,7 +7,7 @@ public unsafe class SolverTests
 	/// </summary>
 	private static LeastSquaresSparseSolver* Solver()
 	{
-		LeastSquaresSparseSolver* solver = (LeastSquaresSparseSolver*)Module1.bku(44);
+		LeastSquaresSparseSolver* solver = (LeastSquaresSparseSolver*)Module1.malloc(44);
 		for (int i = 0; i < 44; i++) ((byte*)solver)[i] = 0;
 		Module1.InitializeSolver(solver, 3, 2);
 		Fill(solver);
@@ -27,7 +27,7 @@ public unsafe class SolverTests
 	/// </summary>
 	private static void Solve(LeastSquaresSparseSolver* solver, float b0, float b1, float b2, float x0, float x1)
 	{
-		float* b = (float*)Module1.bku(12);
+		float* b = (float*)Module1.malloc(12);
 		b[0] = b0; b[1] = b1; b[2] = b2;
 		Module1.SetCoefficients(solver, b);
 		Module1.SolveIterative(solver, 0.0001f, 10);

@@ -31,15 +31,15 @@ namespace MetroMapVisualization
 			}
 		}
 
-		private unsafe void MarshalString(String s, std.bq* os)
+		private unsafe void MarshalString(String s, std.NativeString* os)
 		{
 			// The string is copied into unmanaged ANSI memory, so characters outside the current
-			// code page are lost before Module1.blc sees them.
+			// code page are lost before Module1.AssignCString sees them.
 			sbyte* ptr = (sbyte*)((void*)Marshal.StringToHGlobalAnsi(s));
-			Module1.blc(os, ptr);
+			Module1.AssignCString(os, ptr);
 			IntPtr ptr4 = new IntPtr((void*) ptr);
-			// The buffer is freed only after blc returns, so blc must not keep the pointer; an
-			// exception from blc would leak it.
+			// The buffer is freed only after AssignCString returns, so AssignCString must not keep the
+			// pointer; an exception from AssignCString would leak it.
 			Marshal.FreeHGlobal(ptr4);
 		}
 

@@ -58,7 +58,7 @@ namespace MetroMapVisualization
 		private unsafe void button2_Click(object sender, EventArgs e)
 		{
 			if (gc == null || openFileDialog1.ShowDialog(this) != DialogResult.OK) return;
-			std.bq path;
+			std.NativeString path;
 			Module1.InitString(&path);
 			MarshalString(openFileDialog1.FileName, &path);
 			Module1.LoadMap(gc, &path);
