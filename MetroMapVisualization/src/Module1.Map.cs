@@ -288,7 +288,7 @@ internal unsafe partial class Module1
 	/// Draws each link as a line in its colour between its stations, then each station as a
 	/// white circle with a black outline, at their shown positions.
 	/// </summary>
-	internal static void abv(SysManager* manager, std.StationVector* stations, std.LinkVector* links)
+	internal static void DrawLinksAndStations(SysManager* manager, std.StationVector* stations, std.LinkVector* links)
 	{
 		glLineWidth(4f);
 		glBegin(1);

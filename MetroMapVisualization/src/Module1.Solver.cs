@@ -12,15 +12,15 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// The loop bodies the parallel helpers fork.
 	/// </summary>
-	internal static readonly delegate*<float*, int*, int*, cs_sparse*, float*, float*, void> qd = &MultiplyColumns;
-	internal static readonly delegate*<float*, float, float*, float, int, void> qc = &ScaleAddVectors;
-	internal static readonly delegate*<float*, float*, float*, int, void> qb = &SubtractVectors;
+	internal static readonly delegate*<float*, int*, int*, cs_sparse*, float*, float*, void> MultiplyColumnsBody = &MultiplyColumns;
+	internal static readonly delegate*<float*, float, float*, float, int, void> ScaleAddVectorsBody = &ScaleAddVectors;
+	internal static readonly delegate*<float*, float*, float*, int, void> SubtractVectorsBody = &SubtractVectors;
 
 	/// <summary>
 	/// Allocates the empty triplet matrix (rows × columns) at +20 that the caller fills with
 	/// AddSolverEntry before the first solve.
 	/// </summary>
-	internal static void aak(LeastSquaresSparseSolver* solver)
+	internal static void AllocateTriplets(LeastSquaresSparseSolver* solver)
 	{
 		byte* fields = (byte*)solver;
 		int rows = *(int*)(fields + SolverRows);
@@ -37,7 +37,7 @@ internal unsafe partial class Module1
 	/// factorizes it into +12, and forms Aᵀb in the buffer at +32 from the right-hand side at +36.
 	/// An earlier matrix and factor are released first.
 	/// </summary>
-	internal static void aan(LeastSquaresSparseSolver* solver)
+	internal static void FactorizeNormalMatrix(LeastSquaresSparseSolver* solver)
 	{
 		byte* fields = (byte*)solver;
 		taucs_ccs_free((uint)*(int*)(fields + SolverTaucsMatrix));
@@ -103,7 +103,7 @@ internal unsafe partial class Module1
 	/// maxIter steps are done. Without a factor (the matrix was not positive definite) the
 	/// solution is left as it is.
 	/// </summary>
-	internal static void aao(LeastSquaresSparseSolver* solver, float epsilon, int maxIter)
+	internal static void SolveWithRefinement(LeastSquaresSparseSolver* solver, float epsilon, int maxIter)
 	{
 		byte* fields = (byte*)solver;
 		if (*(int*)(fields + SolverFactor) == 0) return;

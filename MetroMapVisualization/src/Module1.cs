@@ -461,7 +461,7 @@ internal partial class Module1 {
 		*(int*)solver = colNum;
 		*((byte*)solver + 9) = 0;
 		*((byte*)solver + 8) = 0;
-		aak(solver);
+		AllocateTriplets(solver);
 		uint columns = (uint)*(int*)solver;
 		// Capping the column count at 1073741823 keeps the shift by 2 from overflowing. Larger
 		// counts ask for uint.MaxValue bytes instead, so the request fails rather than wrapping to
@@ -480,7 +480,7 @@ internal partial class Module1 {
 		*(int*)solver = colNum;
 		*((byte*)solver + 9) = 0;
 		*((byte*)solver + 8) = 0;
-		aak(solver);
+		AllocateTriplets(solver);
 		uint columns = (uint)*(int*)solver;
 		uint bytes = columns <= 1073741823u ? columns << 2 : uint.MaxValue;
 		*(int*)((byte*)solver + 40) = (int)malloc(bytes);
@@ -505,7 +505,7 @@ internal partial class Module1 {
 		}
 
 		if(*((byte*)solver + 9) == 0) {
-			aan(solver);
+			FactorizeNormalMatrix(solver);
 		}
 	}
 
@@ -519,10 +519,10 @@ internal partial class Module1 {
 		}
 
 		if(*((byte*)solver + 9) == 0) {
-			aan(solver);
+			FactorizeNormalMatrix(solver);
 		}
 
-		aao(solver, epsilon, max_iter);
+		SolveWithRefinement(solver, epsilon, max_iter);
 	}
 
 	/// <summary>
@@ -597,15 +597,15 @@ internal partial class Module1 {
 		int* columnStarts = (int*)*(int*)((byte*)A + 12);
 		int* rowIndices = (int*)*(int*)((byte*)A + 16);
 		float* values = (float*)*(int*)((byte*)A + 20);
-		__vcomp_fork(1, 6, (void*)qd, values, rowIndices, columnStarts, A, x, b);
+		__vcomp_fork(1, 6, (void*)MultiplyColumnsBody, values, rowIndices, columnStarts, A, x, b);
 	}
 
 	internal unsafe static void ScaleAddParallel(LeastSquaresSparseSolver* solver, float* vec1, float alpha, float* vec2, float beta, int size) {
-		__vcomp_fork(1, 5, (void*)qc, vec1, alpha, vec2, beta, size);
+		__vcomp_fork(1, 5, (void*)ScaleAddVectorsBody, vec1, alpha, vec2, beta, size);
 	}
 
 	internal unsafe static void SubtractParallel(LeastSquaresSparseSolver* solver, float* vector1, float* vector2, float* vector3, int size) {
-		__vcomp_fork(1, 4, (void*)qb, vector1, vector2, vector3, size);
+		__vcomp_fork(1, 4, (void*)SubtractVectorsBody, vector1, vector2, vector3, size);
 	}
 
 	/// <summary>
@@ -898,7 +898,7 @@ internal partial class Module1 {
 		// translation comes first, panning is in screen units and does not scale.
 		glTranslatef(*(float*)(fields + 24), *(float*)(fields + 28), 0);
 		glScaled(*(float*)(fields + 12), *(float*)(fields + 12), *(float*)(fields + 12));
-		Module1.abv(manager, (std.StationVector*)(fields + 40), (std.LinkVector*)(fields + 72));
+		Module1.DrawLinksAndStations(manager, (std.StationVector*)(fields + 40), (std.LinkVector*)(fields + 72));
 		glLineWidth(1f);
 		glColor3f(0.3f, 0.3f, 0.3f);
 
