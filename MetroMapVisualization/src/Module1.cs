@@ -445,7 +445,7 @@ internal partial class Module1 {
 	internal unsafe static bool HasSize(LeastSquaresSparseSolver* solver, int rowNum, int colNum) {
 		// The row count is held at offset 4 and the column count at offset 0. The solver counts as
 		// already sized only when both match.
-		if(*(int*)((byte*)solver + 4) == rowNum && *(int*)solver == colNum) {
+		if(*(int*)((byte*)solver + SolverRows) == rowNum && *(int*)solver == colNum) {
 			return true;
 		}
 
@@ -457,17 +457,17 @@ internal partial class Module1 {
 	/// and allocates one float per column for the solution at +40.
 	/// </summary>
 	internal unsafe static void InitializeSolver(LeastSquaresSparseSolver* solver, int rowNum, int colNum) {
-		*(int*)((byte*)solver + 4) = rowNum;
+		*(int*)((byte*)solver + SolverRows) = rowNum;
 		*(int*)solver = colNum;
-		*((byte*)solver + 9) = 0;
-		*((byte*)solver + 8) = 0;
+		*((byte*)solver + SolverFactorReady) = 0;
+		*((byte*)solver + SolverNormalReady) = 0;
 		AllocateTriplets(solver);
 		uint columns = (uint)*(int*)solver;
 		// Capping the column count at 1073741823 keeps the shift by 2 from overflowing. Larger
 		// counts ask for uint.MaxValue bytes instead, so the request fails rather than wrapping to
 		// a small size. For example, 1000 columns gives 4000 bytes, one 4-byte float per column.
 		uint bytes = columns <= 1073741823u ? columns << 2 : uint.MaxValue;
-		*(int*)((byte*)solver + 40) = (int)malloc(bytes);
+		*(int*)((byte*)solver + SolverSolution) = (int)malloc(bytes);
 	}
 
 	/// <summary>
@@ -476,14 +476,14 @@ internal partial class Module1 {
 	/// </summary>
 	internal unsafe static void ReinitializeSolver(LeastSquaresSparseSolver* solver, int rowNum, int colNum) {
 		Module1.ReleaseSolver(solver);
-		*(int*)((byte*)solver + 4) = rowNum;
+		*(int*)((byte*)solver + SolverRows) = rowNum;
 		*(int*)solver = colNum;
-		*((byte*)solver + 9) = 0;
-		*((byte*)solver + 8) = 0;
+		*((byte*)solver + SolverFactorReady) = 0;
+		*((byte*)solver + SolverNormalReady) = 0;
 		AllocateTriplets(solver);
 		uint columns = (uint)*(int*)solver;
 		uint bytes = columns <= 1073741823u ? columns << 2 : uint.MaxValue;
-		*(int*)((byte*)solver + 40) = (int)malloc(bytes);
+		*(int*)((byte*)solver + SolverSolution) = (int)malloc(bytes);
 	}
 
 	/// <summary>
@@ -491,8 +491,8 @@ internal partial class Module1 {
 	/// left as it is, so the next solve refactorizes without rebuilding it.
 	/// </summary>
 	internal unsafe static void SetCoefficients(LeastSquaresSparseSolver* solver, float* m) {
-		*(int*)((byte*)solver + 36) = (int)m;
-		*((byte*)solver + 9) = 0;
+		*(int*)((byte*)solver + SolverRightHandSide) = (int)m;
+		*((byte*)solver + SolverFactorReady) = 0;
 	}
 
 	/// <summary>
@@ -500,11 +500,11 @@ internal partial class Module1 {
 	/// runs only when its flag is clear.
 	/// </summary>
 	internal unsafe static void Factorize(LeastSquaresSparseSolver* solver) {
-		if(*((byte*)solver + 8) == 0) {
+		if(*((byte*)solver + SolverNormalReady) == 0) {
 			Module1.BuildNormalMatrix(solver);
 		}
 
-		if(*((byte*)solver + 9) == 0) {
+		if(*((byte*)solver + SolverFactorReady) == 0) {
 			FactorizeNormalMatrix(solver);
 		}
 	}
@@ -514,11 +514,11 @@ internal partial class Module1 {
 	/// with the given tolerance and iteration limit.
 	/// </summary>
 	internal unsafe static void SolveIterative(LeastSquaresSparseSolver* solver, float epsilon, int max_iter) {
-		if(*((byte*)solver + 8) == 0) {
+		if(*((byte*)solver + SolverNormalReady) == 0) {
 			Module1.BuildNormalMatrix(solver);
 		}
 
-		if(*((byte*)solver + 9) == 0) {
+		if(*((byte*)solver + SolverFactorReady) == 0) {
 			FactorizeNormalMatrix(solver);
 		}
 
@@ -532,37 +532,37 @@ internal partial class Module1 {
 	internal unsafe static void ReleaseSolver(LeastSquaresSparseSolver* solver) {
 		byte* fields = (byte*)solver;
 
-		uint buffer = (uint)*(int*)(fields + 32);
+		uint buffer = (uint)*(int*)(fields + SolverAtb);
 		if(buffer != 0u) {
 			free(buffer);
-			*(int*)(fields + 32) = 0;
+			*(int*)(fields + SolverAtb) = 0;
 		}
 
-		uint solution = (uint)*(int*)(fields + 40);
+		uint solution = (uint)*(int*)(fields + SolverSolution);
 		if(solution != 0u) {
 			free(solution);
-			*(int*)(fields + 40) = 0;
+			*(int*)(fields + SolverSolution) = 0;
 		}
 
-		uint compressed = (uint)*(int*)(fields + 24);
+		uint compressed = (uint)*(int*)(fields + SolverMatrix);
 		if(compressed != 0u) {
 			cs_spfree(compressed);
-			*(int*)(fields + 24) = 0;
+			*(int*)(fields + SolverMatrix) = 0;
 		}
 
-		uint triplets = (uint)*(int*)(fields + 20);
+		uint triplets = (uint)*(int*)(fields + SolverTriplets);
 		if(triplets != 0u) {
 			cs_spfree(triplets);
-			*(int*)(fields + 20) = 0;
+			*(int*)(fields + SolverTriplets) = 0;
 		}
 
-		uint matrix = (uint)*(int*)(fields + 16);
+		uint matrix = (uint)*(int*)(fields + SolverTaucsMatrix);
 		if(matrix != 0u) {
 			taucs_ccs_free(matrix);
-			*(int*)(fields + 16) = 0;
+			*(int*)(fields + SolverTaucsMatrix) = 0;
 		}
 
-		LeastSquaresSparseSolver* factorization = (LeastSquaresSparseSolver*)(fields + 12);
+		LeastSquaresSparseSolver* factorization = (LeastSquaresSparseSolver*)(fields + SolverFactor);
 		if(*(int*)factorization != 0) {
 			// Passing the factorization slot with all other arguments zero asks the linear solver
 			// to free the stored factor.
@@ -574,7 +574,7 @@ internal partial class Module1 {
 	internal unsafe static void AllocateSolution(LeastSquaresSparseSolver* solver) {
 		uint columns = (uint)*(int*)solver;
 		uint bytes = columns <= 1073741823u ? columns << 2 : uint.MaxValue;
-		*(int*)((byte*)solver + 40) = (int)malloc(bytes);
+		*(int*)((byte*)solver + SolverSolution) = (int)malloc(bytes);
 	}
 
 	/// <summary>
@@ -584,19 +584,19 @@ internal partial class Module1 {
 	/// </summary>
 	internal unsafe static void BuildNormalMatrix(LeastSquaresSparseSolver* solver) {
 		byte* fields = (byte*)solver;
-		*(int*)(fields + 24) = (int)cs_compress(*(int*)(fields + 20));
-		cs_spfree(*(int*)(fields + 20));
-		*(int*)(fields + 20) = 0;
-		cs_sparse* transposed = (cs_sparse*)cs_transpose(*(int*)(fields + 24), 1);
-		*(int*)(fields + 28) = (int)cs_multiply(transposed, *(int*)(fields + 24));
+		*(int*)(fields + SolverMatrix) = (int)cs_compress(*(int*)(fields + SolverTriplets));
+		cs_spfree(*(int*)(fields + SolverTriplets));
+		*(int*)(fields + SolverTriplets) = 0;
+		cs_sparse* transposed = (cs_sparse*)cs_transpose(*(int*)(fields + SolverMatrix), 1);
+		*(int*)(fields + SolverNormalMatrix) = (int)cs_multiply(transposed, *(int*)(fields + SolverMatrix));
 		cs_spfree(transposed);
-		*(fields + 8) = 1;
+		*(fields + SolverNormalReady) = 1;
 	}
 
 	internal unsafe static void MultiplyParallel(LeastSquaresSparseSolver* solver, cs_sparse* A, float* x, float* b) {
-		int* columnStarts = (int*)*(int*)((byte*)A + 12);
-		int* rowIndices = (int*)*(int*)((byte*)A + 16);
-		float* values = (float*)*(int*)((byte*)A + 20);
+		int* columnStarts = (int*)*(int*)((byte*)A + CsP);
+		int* rowIndices = (int*)*(int*)((byte*)A + CsI);
+		float* values = (float*)*(int*)((byte*)A + CsX);
 		__vcomp_fork(1, 6, (void*)MultiplyColumnsBody, values, rowIndices, columnStarts, A, x, b);
 	}
 
@@ -727,8 +727,8 @@ internal partial class Module1 {
 		gluOrtho2D(0, (double)width, (double)height, 0);
 		glMatrixMode(5888);
 		glLoadIdentity();
-		*(float*)((byte*)manager + 16) = width;
-		*(float*)((byte*)manager + 16 + 4) = height;
+		*(float*)((byte*)manager + ManagerViewWidth) = width;
+		*(float*)((byte*)manager + ManagerViewHeight) = height;
 	}
 
 	/// <summary>
@@ -797,18 +797,18 @@ internal partial class Module1 {
 		target[259] = origin[259];
 		*(float*)(target + 260) = *(float*)(origin + 260);
 		*(int*)(target + 264) = *(int*)(origin + 264);
-		*(float*)(target + 268) = *(float*)(origin + 268);
-		*(float*)(target + 268 + 4) = *(float*)(origin + 268 + 4);
-		*(float*)(target + 276) = *(float*)(origin + 276);
-		*(float*)(target + 276 + 4) = *(float*)(origin + 276 + 4);
-		*(float*)(target + 284) = *(float*)(origin + 284);
-		*(float*)(target + 284 + 4) = *(float*)(origin + 284 + 4);
-		*(float*)(target + 292) = *(float*)(origin + 292);
-		*(float*)(target + 292 + 4) = *(float*)(origin + 292 + 4);
-		Module1.AssignIntVector((std.IntVector*)(target + 300), (std.IntVector*)(origin + 300));
-		Module1.AssignIntVector((std.IntVector*)(target + 316), (std.IntVector*)(origin + 316));
-		Module1.AssignVector((std.NodeVectorA*)(target + 332), (std.NodeVectorA*)(origin + 332));
-		Module1.AssignVector((std.NodeVectorB*)(target + 348), (std.NodeVectorB*)(origin + 348));
+		*(float*)(target + NodeOriginal) = *(float*)(origin + NodeOriginal);
+		*(float*)(target + NodeOriginal + 4) = *(float*)(origin + NodeOriginal + 4);
+		*(float*)(target + NodeShown) = *(float*)(origin + NodeShown);
+		*(float*)(target + NodeShown + 4) = *(float*)(origin + NodeShown + 4);
+		*(float*)(target + NodeTarget) = *(float*)(origin + NodeTarget);
+		*(float*)(target + NodeTarget + 4) = *(float*)(origin + NodeTarget + 4);
+		*(float*)(target + NodeLabel) = *(float*)(origin + NodeLabel);
+		*(float*)(target + NodeLabel + 4) = *(float*)(origin + NodeLabel + 4);
+		Module1.AssignIntVector((std.IntVector*)(target + NodeLinks), (std.IntVector*)(origin + NodeLinks));
+		Module1.AssignIntVector((std.IntVector*)(target + NodeNeighbours), (std.IntVector*)(origin + NodeNeighbours));
+		Module1.AssignVector((std.NodeVectorA*)(target + NodeVectorA), (std.NodeVectorA*)(origin + NodeVectorA));
+		Module1.AssignVector((std.NodeVectorB*)(target + NodeVectorB), (std.NodeVectorB*)(origin + NodeVectorB));
 		return destination;
 	}
 
@@ -871,19 +871,19 @@ internal partial class Module1 {
 		*(float*)(target + 4) = *(float*)(origin + 4);
 		*(float*)(target + 8) = *(float*)(origin + 8);
 
-		for(int index = 12; index < 267; index++) {
+		for(int index = EdgeFromName; index < EdgeToName; index++) {
 			target[index] = origin[index];
 		}
 
-		for(int index = 267; index < 522; index++) {
+		for(int index = EdgeToName; index < 522; index++) {
 			target[index] = origin[index];
 		}
 
-		*(int*)(target + 524) = *(int*)(origin + 524);
-		*(int*)(target + 528) = *(int*)(origin + 528);
-		*(int*)(target + 532) = *(int*)(origin + 532);
-		Module1.AssignIntVector((std.IntVector*)(target + 536), (std.IntVector*)(origin + 536));
-		Module1.AssignVector((std.EdgeVectorB*)(target + 552), (std.EdgeVectorB*)(origin + 552));
+		*(int*)(target + EdgeFrom) = *(int*)(origin + EdgeFrom);
+		*(int*)(target + EdgeTo) = *(int*)(origin + EdgeTo);
+		*(int*)(target + EdgeIndex) = *(int*)(origin + EdgeIndex);
+		Module1.AssignIntVector((std.IntVector*)(target + EdgeVectorA), (std.IntVector*)(origin + EdgeVectorA));
+		Module1.AssignVector((std.EdgeVectorB*)(target + EdgeVectorB), (std.EdgeVectorB*)(origin + EdgeVectorB));
 		*(int*)(target + 572) = *(int*)(origin + 572);
 		return destination;
 	}
@@ -896,20 +896,20 @@ internal partial class Module1 {
 		glPushMatrix();
 		// The map is drawn with a pan offset (+24, +28) followed by a uniform zoom (+12). Since
 		// translation comes first, panning is in screen units and does not scale.
-		glTranslatef(*(float*)(fields + 24), *(float*)(fields + 28), 0);
-		glScaled(*(float*)(fields + 12), *(float*)(fields + 12), *(float*)(fields + 12));
-		Module1.DrawLinksAndStations(manager, (std.StationVector*)(fields + 40), (std.LinkVector*)(fields + 72));
+		glTranslatef(*(float*)(fields + ManagerPanX), *(float*)(fields + ManagerPanY), 0);
+		glScaled(*(float*)(fields + ManagerZoom), *(float*)(fields + ManagerZoom), *(float*)(fields + ManagerZoom));
+		Module1.DrawLinksAndStations(manager, (std.StationVector*)(fields + ManagerStations), (std.LinkVector*)(fields + ManagerLinks));
 		glLineWidth(1f);
 		glColor3f(0.3f, 0.3f, 0.3f);
 
 		// The frame rectangle is drawn only when the flag at +150 is set. The line strip repeats
 		// (0,0) at the end to close it.
-		if(*(fields + 150) != 0) {
+		if(*(fields + ManagerDrawBoundary) != 0) {
 			glBegin(3);
 			glVertex2f(0f, 0f);
-			glVertex2f(*(float*)(fields + 32), 0f);
-			glVertex2f(*(float*)(fields + 32), *(float*)(fields + 36));
-			glVertex2f(0f, *(float*)(fields + 36));
+			glVertex2f(*(float*)(fields + ManagerBoundaryWidth), 0f);
+			glVertex2f(*(float*)(fields + ManagerBoundaryWidth), *(float*)(fields + ManagerBoundaryHeight));
+			glVertex2f(0f, *(float*)(fields + ManagerBoundaryHeight));
 			glVertex2f(0f, 0f);
 			glEnd();
 		}
@@ -918,9 +918,9 @@ internal partial class Module1 {
 	}
 
 	internal unsafe static std.IntVector* InitIntVector(std.IntVector* vector) {
-		*(int*)((byte*)vector + 4) = 0;
-		*(int*)((byte*)vector + 8) = 0;
-		*(int*)((byte*)vector + 12) = 0;
+		*(int*)((byte*)vector + VectorFirst) = 0;
+		*(int*)((byte*)vector + VectorLast) = 0;
+		*(int*)((byte*)vector + VectorEnd) = 0;
 		return vector;
 	}
 
@@ -929,15 +929,15 @@ internal partial class Module1 {
 	/// vector.
 	/// </summary>
 	internal unsafe static void TidyIntVector(std.IntVector* vector) {
-		uint first = (uint)*(int*)((byte*)vector + 4);
+		uint first = (uint)*(int*)((byte*)vector + VectorFirst);
 
 		if(first != 0u) {
 			Module1.delete(first);
 		}
 
-		*(int*)((byte*)vector + 4) = 0;
-		*(int*)((byte*)vector + 8) = 0;
-		*(int*)((byte*)vector + 12) = 0;
+		*(int*)((byte*)vector + VectorFirst) = 0;
+		*(int*)((byte*)vector + VectorLast) = 0;
+		*(int*)((byte*)vector + VectorEnd) = 0;
 	}
 
 	/// <summary>
@@ -947,12 +947,12 @@ internal partial class Module1 {
 	/// </summary>
 	internal unsafe static std.IntVector* AssignIntVector(std.IntVector* vector, std.IntVector* _Right) {
 		if(vector != _Right) {
-			uint sourceFirst = (uint)*(int*)((byte*)_Right + 4);
+			uint sourceFirst = (uint)*(int*)((byte*)_Right + VectorFirst);
 			int sourceLast = 0;
 			int count = 0;
 
 			if(sourceFirst != 0u) {
-				sourceLast = *(int*)((byte*)_Right + 8);
+				sourceLast = *(int*)((byte*)_Right + VectorLast);
 				count = sourceLast - (int)sourceFirst >> 2;
 			}
 
@@ -960,22 +960,22 @@ internal partial class Module1 {
 				ClearIntVector(vector);
 			}
 			else {
-				uint targetFirst = (uint)*(int*)((byte*)vector + 4);
-				int targetSize = targetFirst == 0u ? 0 : *(int*)((byte*)vector + 8) - (int)targetFirst >> 2;
+				uint targetFirst = (uint)*(int*)((byte*)vector + VectorFirst);
+				int targetSize = targetFirst == 0u ? 0 : *(int*)((byte*)vector + VectorLast) - (int)targetFirst >> 2;
 
 				if((uint)count <= (uint)targetSize) {
 					CopyInts(sourceFirst, sourceLast, targetFirst);
-					uint first = (uint)*(int*)((byte*)_Right + 4);
-					int newSize = first == 0u ? 0 : *(int*)((byte*)_Right + 8) - (int)first >> 2;
-					*(int*)((byte*)vector + 8) = newSize * 4 + *(int*)((byte*)vector + 4);
+					uint first = (uint)*(int*)((byte*)_Right + VectorFirst);
+					int newSize = first == 0u ? 0 : *(int*)((byte*)_Right + VectorLast) - (int)first >> 2;
+					*(int*)((byte*)vector + VectorLast) = newSize * 4 + *(int*)((byte*)vector + VectorFirst);
 				}
 				else {
-					int capacity = targetFirst == 0u ? 0 : *(int*)((byte*)vector + 12) - (int)targetFirst >> 2;
+					int capacity = targetFirst == 0u ? 0 : *(int*)((byte*)vector + VectorEnd) - (int)targetFirst >> 2;
 
 					if((uint)count <= (uint)capacity) {
 						int* middle = (int*)(IntVectorSize(vector) * 4u + sourceFirst);
 						CopyInts(sourceFirst, middle, targetFirst);
-						*(int*)((byte*)vector + 8) = (int)CopyIntsToUnused(vector, middle, *(int*)((byte*)_Right + 8), *(int*)((byte*)vector + 8));
+						*(int*)((byte*)vector + VectorLast) = (int)CopyIntsToUnused(vector, middle, *(int*)((byte*)_Right + VectorLast), *(int*)((byte*)vector + VectorLast));
 					}
 					else {
 						if(targetFirst != 0u) {
@@ -983,7 +983,7 @@ internal partial class Module1 {
 						}
 
 						if(AllocateIntVector(vector, IntVectorSize(_Right))) {
-							*(int*)((byte*)vector + 8) = (int)CopyIntsToUnused(vector, *(int*)((byte*)_Right + 4), *(int*)((byte*)_Right + 8), *(int*)((byte*)vector + 4));
+							*(int*)((byte*)vector + VectorLast) = (int)CopyIntsToUnused(vector, *(int*)((byte*)_Right + VectorFirst), *(int*)((byte*)_Right + VectorLast), *(int*)((byte*)vector + VectorFirst));
 						}
 					}
 				}
