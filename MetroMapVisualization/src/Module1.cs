@@ -177,7 +177,7 @@ internal partial class Module1 {
 				Module1.CleanupAfterFailure(support, null);
 			}
 
-			Module1.ThrowModuleLoadException(Module1.GetHandleTarget((gcroot*)support), (System.Exception)null);
+			Module1.ThrowModuleLoadException(Module1.GetHandleTarget((gcroot*)support), null);
 		}
 	}
 

@@ -24,10 +24,9 @@ namespace MetroMapVisualization
 		/// </summary>
 		private void DisposeComponents()
 		{
-			IContainer container = this.components;
-			if (container != null)
+			if (this.components != null)
 			{
-				container.Dispose();
+				this.components.Dispose();
 			}
 		}
 
@@ -37,10 +36,9 @@ namespace MetroMapVisualization
 			// code page are lost before Module1.AssignCString sees them.
 			sbyte* ptr = (sbyte*)((void*)Marshal.StringToHGlobalAnsi(s));
 			Module1.AssignCString(os, ptr);
-			IntPtr ptr4 = new IntPtr((void*) ptr);
 			// The buffer is freed only after AssignCString returns, so AssignCString must not keep the
 			// pointer; an exception from AssignCString would leak it.
-			Marshal.FreeHGlobal(ptr4);
+			Marshal.FreeHGlobal((IntPtr)ptr);
 		}
 
 		private unsafe void Form1_Load(object sender, EventArgs e)
@@ -56,8 +54,7 @@ namespace MetroMapVisualization
 
 		private unsafe void hkglapPanelControl1_KeyDown(object sender, KeyEventArgs e)
 		{
-			Keys keyCode = e.KeyCode;
-			if (keyCode == Keys.Escape)
+			if (e.KeyCode == Keys.Escape)
 			{
 				base.Close();
 			}
@@ -65,28 +62,17 @@ namespace MetroMapVisualization
 
 		private unsafe void Form1_Resize(object sender, EventArgs e)
 		{
-			Point location = new Point(8, 8);
-			this.panel1.Location = location;
-			Size v = base.Size;
-			Size v2 = base.Size;
+			this.panel1.Location = new Point(8, 8);
 			Size size = this.panel2.Size;
 			// The 32 and 56 margins come from the outer window size, so they absorb the borders
 			// and title bar. At 1024x600 with panel2 at 225 wide, panel1 is 767x544.
-			Size size2 = new Size(v2.Width - size.Width - 32, v.Height - 56);
-			this.panel1.Size = size2;
-			Point point = new Point(this.panel1.Size.Width + 16, 8);
-			this.panel2.Location = point;
-			Size v3 = base.Size;
+			this.panel1.Size = new Size(base.Size.Width - size.Width - 32, base.Size.Height - 56);
+			this.panel2.Location = new Point(this.panel1.Size.Width + 16, 8);
 			// Keeps the side panel at its own width, the one panel1 was sized for.
-			Size size3 = new Size(size.Width, v3.Height - 56);
-			this.panel2.Size = size3;
-			Point location2 = new Point(8, 8);
-			hkglapPanelControl1.Location = location2;
-			Size v4 = this.panel1.Size;
-			Size v5 = this.panel1.Size;
+			this.panel2.Size = new Size(size.Width, base.Size.Height - 56);
+			hkglapPanelControl1.Location = new Point(8, 8);
 			// Leaves an 8-pixel margin on each side of the drawing panel inside panel1.
-			Size size4 = new Size(v5.Width - 16, v4.Height - 16);
-			hkglapPanelControl1.Size = size4;
+			hkglapPanelControl1.Size = new Size(this.panel1.Size.Width - 16, this.panel1.Size.Height - 16);
 		}
 
         [System.Diagnostics.DebuggerStepThrough]
