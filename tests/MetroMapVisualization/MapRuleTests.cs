@@ -4,7 +4,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// The rules the map program's jobs rest on: reading a map, splitting names, fitting, zooming
+/// The rules the map program rests on: reading a map, splitting names, fitting, zooming
 /// and copying the native data.
 /// </summary>
 public unsafe class MapRuleTests
@@ -14,7 +14,7 @@ public unsafe class MapRuleTests
 		SysManager* gc = Module1.CreateManager(400, 300);
 		string file = Path.GetTempFileName();
 		File.WriteAllText(file, text);
-		MapJobTests.Load(gc, file);
+		MapTests.Load(gc, file);
 		File.Delete(file);
 		return gc;
 	}

@@ -11,9 +11,9 @@ using MetroMapVisualization;
 using Xunit;
 
 /// <summary>
-/// The map program's visible jobs, each through Form1 as the program joins it.
+/// What the map program's user does, each through Form1 and its handlers.
 /// </summary>
-public unsafe class MapJobTests
+public unsafe class MapTests
 {
 	private unsafe delegate void Body(Form1 form, HKGLAPPanelControl panel, SysManager* gc);
 

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using MetroMapVisualization;
 using Xunit;
 
-public unsafe class LayoutJobTests
+public unsafe class LayoutTests
 {
 	private const string Bent = "S,Aa,0,0;S,Bb,10,2;S,Cc,15,6;L,Aa,Bb,1,0,0;L,Bb,Cc,0,0,1";
 
