@@ -1,6 +1,5 @@
 using System;
 
-// CLASS: Module1
 internal partial class Module1
 {
     // ===============================
