@@ -7,7 +7,7 @@ internal partial class Module1
     // ===============================
 
     // Assign inX, inY, inZ, inW to a
-    internal static unsafe vector4* axx(vector4* a, float inX, float inY, float inZ, float inW)
+    internal static unsafe vector4* SetVector4(vector4* a, float inX, float inY, float inZ, float inW)
     {
         a->x = inX;
         a->y = inY;
@@ -17,7 +17,7 @@ internal partial class Module1
     }
 
     // Set vector to what v is
-    internal static unsafe vector4* axx(vector4* a, vector4* v)
+    internal static unsafe vector4* SetVector4(vector4* a, vector4* v)
     {
         a->x = v->x;
         a->y = v->y;
@@ -26,7 +26,7 @@ internal partial class Module1
         return a;
     }
 
-    internal static unsafe vector4* axx(vector4* a, vector3* v)
+    internal static unsafe vector4* SetVector4(vector4* a, vector3* v)
     {
         a->x = v->x;
         a->y = v->y;
@@ -36,7 +36,7 @@ internal partial class Module1
         return a;
     }
 
-    internal static unsafe vector4* axx(vector4* a, vector2* v)
+    internal static unsafe vector4* SetVector4(vector4* a, vector2* v)
     {
         a->x = v->x;
         a->y = v->y;
@@ -46,20 +46,21 @@ internal partial class Module1
         return a;
     }
 
-    internal static unsafe float* azc(vector4* a, uint index)
+    internal static unsafe float* GetComponent(vector4* a, uint index)
     {
         // Float index is turned into a byte offset with index * 4, so index 2 lands 8 bytes in.
         // Nothing checks index, and values above 3 point past the vector.
         return (float*)((byte*)a + (index << 2));
     }
 
-    internal static unsafe float* bnd(vector4* a, uint index)
+    // It functions the same as GetComponent()
+    internal static unsafe float* ComponentAt(vector4* a, uint index)
     {
         return (float*)((byte*)a + (index << 2));
     }
 
-    // It functions the same as axx()
-    internal static unsafe vector4* azd(vector4* a, vector4* v)
+    // It functions the same as SetVector4()
+    internal static unsafe vector4* AssignVector4(vector4* a, vector4* v)
     {
         a->x = v->x;
         a->y = v->y;
@@ -68,7 +69,7 @@ internal partial class Module1
         return a;
     }
 
-    internal static unsafe vector4* azd(vector4* a, vector3* v)
+    internal static unsafe vector4* AssignVector4(vector4* a, vector3* v)
     {
         a->x = v->x;
         a->y = v->y;
@@ -77,7 +78,7 @@ internal partial class Module1
         return a;
     }
 
-    internal static unsafe vector4* azd(vector4* a, vector2* v)
+    internal static unsafe vector4* AssignVector4(vector4* a, vector2* v)
     {
         a->x = v->x;
         a->y = v->y;
@@ -91,7 +92,7 @@ internal partial class Module1
     // ======================================================================
 
     // Add v to a, and store back in a
-    internal static unsafe vector4* aze(vector4* a, vector4* v)
+    internal static unsafe vector4* AddVector4(vector4* a, vector4* v)
     {
         a->x += v->x;
         a->y += v->y;
@@ -101,7 +102,7 @@ internal partial class Module1
     }
 
     // Subtract v from a, and store back in a
-    internal static unsafe vector4* azf(vector4* a, vector4* v)
+    internal static unsafe vector4* SubtractVector4(vector4* a, vector4* v)
     {
         a->x -= v->x;
         a->y -= v->y;
@@ -111,7 +112,7 @@ internal partial class Module1
     }
 
     // Multiply a by scalar f, and store back in a
-    internal static unsafe vector4* azg(vector4* a, float f)
+    internal static unsafe vector4* ScaleVector4(vector4* a, float f)
     {
         a->x *= f;
         a->y *= f;
@@ -121,7 +122,7 @@ internal partial class Module1
     }
 
     // Divide a by scalar f, and store back in a
-    internal static unsafe vector4* azh(vector4* a, float f)
+    internal static unsafe vector4* DivideVector4(vector4* a, float f)
     {
         // Float division by zero gives infinity or NaN rather than throwing.
         a->x /= f;
@@ -172,7 +173,7 @@ internal partial class Module1
         c->y = a->y;
         c->z = a->z;
         c->w = a->w;
-        aze(c, b);
+        AddVector4(c, b);
         return c;
     }
 
@@ -185,7 +186,7 @@ internal partial class Module1
         c->y = a->y;
         c->z = a->z;
         c->w = a->w;
-        azf(c, b);
+        SubtractVector4(c, b);
         return c;
     }
 
@@ -220,7 +221,7 @@ internal partial class Module1
     }
 
     // Negate a, and store in b
-    internal static unsafe vector4* ayj(vector4* b, vector4* a)
+    internal static unsafe vector4* NegateVector4(vector4* b, vector4* a)
     {
         // Negated values are held in temporaries first, so b may be the same vector as a.
         float _x, _y, _z, _w;
@@ -241,7 +242,7 @@ internal partial class Module1
     // ======================================================================
 
     // Set Vector Values To a
-    internal static unsafe void azi(vector4* a, float xIn, float yIn, float zIn, float wIn)
+    internal static unsafe void SetVector4Values(vector4* a, float xIn, float yIn, float zIn, float wIn)
     {
         a->x = xIn;
         a->y = yIn;
@@ -250,13 +251,13 @@ internal partial class Module1
     }
 
     // d = sqrt(x * x + y * y + z * z + w * w)
-    internal static unsafe float azj(vector4* a)
+    internal static unsafe float GetVector4Length(vector4* a)
     {
         return (float)Math.Sqrt(a->x * a->x + a->y * a->y + a->z * a->z + a->w * a->w);
     }
 
     // d = (x * x + y * y + z * z + w * w)
-    internal static unsafe float azk(vector4* a)
+    internal static unsafe float GetVector4LengthSquared(vector4* a)
     {
         // Squared length avoids the square root. It can be compared against a squared threshold,
         // for example 4 for a length of 2.
@@ -264,14 +265,14 @@ internal partial class Module1
     }
 
     // Check If a Is a Zero Vector
-    internal static unsafe bool azl(vector4* a)
+    internal static unsafe bool IsZeroVector4(vector4* a)
     {
         // Exact test, so -0.0 counts as zero but tiny leftover values do not.
         return (a->x == 0.0f && a->y == 0.0f && a->z == 0.0f && a->w == 0.0f) ? true : false;
     }
 
     // Normalize The Vector
-    internal static unsafe vector4* azm(vector4* a)
+    internal static unsafe vector4* NormalizeVector4(vector4* a)
     {
         // Length uses all four components, including w.
         float d = (float)Math.Sqrt(a->x * a->x + a->y * a->y + a->z * a->z + a->w * a->w);
