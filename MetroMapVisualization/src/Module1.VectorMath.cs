@@ -327,7 +327,7 @@ internal partial class Module1
     // ============ matrix33 ============
 
     // Assign v to all values in this Matrix33
-    internal static unsafe matrix33* axy(matrix33* a, float v)
+    internal static unsafe matrix33* SetMatrix33(matrix33* a, float v)
     {
         // This fills every entry, including the diagonal. A value of 0 gives the zero matrix, not
         // the identity.
@@ -344,7 +344,7 @@ internal partial class Module1
     }
 
     // Set this Matrix33 to what m is
-    internal static unsafe matrix33* axy(matrix33* a, matrix33* m)
+    internal static unsafe matrix33* SetMatrix33(matrix33* a, matrix33* m)
     {
         a->_00 = m->_00;
         a->_01 = m->_01;
@@ -359,7 +359,7 @@ internal partial class Module1
     }
 
     // Load matrix according to v0, v1, v2
-    internal static unsafe matrix33* axy(matrix33* a, vector3* v0, vector3* v1, vector3* v2)
+    internal static unsafe matrix33* SetMatrix33(matrix33* a, vector3* v0, vector3* v1, vector3* v2)
     {
         // Each vector becomes one row: v0 fills row 0, v1 row 1, v2 row 2.
         a->_00 = v0->x;
@@ -374,14 +374,15 @@ internal partial class Module1
         return a;
     }
 
-    internal static unsafe vector3* azn(matrix33* a, uint i)
+    internal static unsafe vector3* GetRow(matrix33* a, uint i)
     {
         // Row i starts i * 12 bytes in (three 4-byte floats per row), so i = 2 points at _20.
         // Nothing checks i, and i > 2 points past the matrix.
         return (vector3*)((byte*)a + i * 12);
     }
 
-    internal static unsafe vector3* bne(matrix33* a, uint i)
+    // It functions the same as GetRow()
+    internal static unsafe vector3* RowAt(matrix33* a, uint i)
     {
         return (vector3*)((byte*)a + i * 12);
     }
@@ -391,7 +392,8 @@ internal partial class Module1
     // ======================================================================
 
     // Set a to what m is
-    internal static unsafe matrix33* azo(matrix33* a, matrix33* m)
+    // It functions the same as SetMatrix33(a, m)
+    internal static unsafe matrix33* AssignMatrix33(matrix33* a, matrix33* m)
     {
         a->_00 = m->_00;
         a->_01 = m->_01;
@@ -406,7 +408,7 @@ internal partial class Module1
     }
 
     // Add m to a, and store back in a
-    internal static unsafe matrix33* azp(matrix33* a, matrix33* m)
+    internal static unsafe matrix33* AddMatrix33(matrix33* a, matrix33* m)
     {
         a->_00 += m->_00;
         a->_01 += m->_01;
@@ -421,7 +423,7 @@ internal partial class Module1
     }
 
     // Subtract m from a, and store back in a
-    internal static unsafe matrix33* azq(matrix33* a, matrix33* m)
+    internal static unsafe matrix33* SubtractMatrix33(matrix33* a, matrix33* m)
     {
         a->_00 -= m->_00;
         a->_01 -= m->_01;
@@ -436,7 +438,7 @@ internal partial class Module1
     }
 
     // Multiply a by scalar f, and store back in a
-    internal static unsafe matrix33* azr(matrix33* a, float f)
+    internal static unsafe matrix33* MultiplyMatrix33(matrix33* a, float f)
     {
         a->_00 *= f;
         a->_01 *= f;
@@ -451,7 +453,7 @@ internal partial class Module1
     }
 
     // Multiply a by m (a = a * m, row-major), and store back in a
-    internal static unsafe matrix33* azr(matrix33* a, matrix33* m)
+    internal static unsafe matrix33* MultiplyMatrix33(matrix33* a, matrix33* m)
     {
         matrix33 t = *a;
         a->_00 = t._00 * m->_00 + t._01 * m->_10 + t._02 * m->_20;
@@ -467,7 +469,7 @@ internal partial class Module1
     }
 
     // Divide a by scalar f, and store back in a
-    internal static unsafe matrix33* azs(matrix33* a, float f)
+    internal static unsafe matrix33* DivideMatrix33(matrix33* a, float f)
     {
         // f = 0 turns every entry into infinity or NaN; no exception is raised.
         a->_00 /= f;
@@ -487,7 +489,7 @@ internal partial class Module1
     {
         if (a->_00 == b->_00 && a->_01 == b->_01 && a->_02 == b->_02
             && a->_10 == b->_10 && a->_11 == b->_11 && a->_12 == b->_12
-            && ayg(azn(a, 2), azn(b, 2)))
+            && ayg(GetRow(a, 2), GetRow(b, 2)))
             return true;
         else
             return false;
@@ -498,7 +500,7 @@ internal partial class Module1
     {
         if (a->_00 == b->_00 && a->_01 == b->_01 && a->_02 == b->_02
             && a->_10 == b->_10 && a->_11 == b->_11 && a->_12 == b->_12
-            && !ayh(azn(a, 2), azn(b, 2)))
+            && !ayh(GetRow(a, 2), GetRow(b, 2)))
             return false;
         else
             return true;
@@ -512,8 +514,8 @@ internal partial class Module1
     internal static unsafe matrix33* ayi(matrix33* c, matrix33* a, matrix33* b)
     {
         // c takes a's values before b is added, so c must not be the same matrix as b.
-        axy(c, a);
-        azp(c, b);
+        SetMatrix33(c, a);
+        AddMatrix33(c, b);
         return c;
     }
 
@@ -521,16 +523,16 @@ internal partial class Module1
     internal static unsafe matrix33* ayj(matrix33* c, matrix33* a, matrix33* b)
     {
         // c takes a's values before b is subtracted, so c must not be the same matrix as b.
-        axy(c, a);
-        azq(c, b);
+        SetMatrix33(c, a);
+        SubtractMatrix33(c, b);
         return c;
     }
 
     // Multiply a by b, and store in c
     internal static unsafe matrix33* ayk(matrix33* c, matrix33* a, matrix33* b)
     {
-        axy(c, a);
-        azr(c, b);
+        SetMatrix33(c, a);
+        MultiplyMatrix33(c, b);
         return c;
     }
 
@@ -561,30 +563,30 @@ internal partial class Module1
     // Multiply the Matrix m by scalar f, and store in a
     internal static unsafe matrix33* ayk(matrix33* a, float f, matrix33* m)
     {
-        axy(a, m);
-        azr(a, f);
+        SetMatrix33(a, m);
+        MultiplyMatrix33(a, f);
         return a;
     }
 
     internal static unsafe matrix33* ayk(matrix33* a, matrix33* m, float f)
     {
-        axy(a, m);
-        azr(a, f);
+        SetMatrix33(a, m);
+        MultiplyMatrix33(a, f);
         return a;
     }
 
     // Divide the Matrix m by scalar f, and store in a
     internal static unsafe matrix33* ayl(matrix33* a, float f, matrix33* m)
     {
-        axy(a, m);
-        azs(a, f);
+        SetMatrix33(a, m);
+        DivideMatrix33(a, f);
         return a;
     }
 
     internal static unsafe matrix33* ayl(matrix33* a, matrix33* m, float f)
     {
-        axy(a, m);
-        azs(a, f);
+        SetMatrix33(a, m);
+        DivideMatrix33(a, f);
         return a;
     }
 
@@ -593,7 +595,7 @@ internal partial class Module1
     // ===========================================
 
     // 将当前矩阵设置为单位矩阵
-    internal static unsafe matrix33* azt(matrix33* a)
+    internal static unsafe matrix33* SetIdentityMatrix33(matrix33* a)
     {
         float* m;
         uint i = 0, j;
@@ -612,7 +614,7 @@ internal partial class Module1
     }
 
     // Transpose
-    internal static unsafe matrix33* azu(matrix33* a)
+    internal static unsafe matrix33* TransposeMatrix33(matrix33* a)
     {
         // Transposes in place by swapping each element above the diagonal with its mirror in the
         // row-major block of nine floats. For j = 1 it swaps floats 1↔3 and then 2↔6; for j = 2 it
@@ -675,7 +677,7 @@ internal partial class Module1
     {
         // Starting from identity makes sure the off-diagonal entries are 0 before the translation
         // is written.
-        azt(a);
+        SetIdentityMatrix33(a);
         // Translation goes in row 2, which matches the row-vector convention: (x, y, 1) times this
         // matrix adds x and y to the point.
         a->_20 = x; a->_21 = y;
@@ -687,7 +689,7 @@ internal partial class Module1
     {
         // Starting from identity leaves the off-diagonal entries at 0, so only the diagonal
         // scales.
-        azt(a);
+        SetIdentityMatrix33(a);
         a->_00 = x;
         a->_11 = y;
         a->_22 = z;
@@ -697,7 +699,7 @@ internal partial class Module1
     // ============ matrix44 ============
 
     // Assign v to all values in this Matrix44
-    internal static unsafe matrix44* axz(matrix44* a, float v)
+    internal static unsafe matrix44* SetMatrix44(matrix44* a, float v)
     {
         // This fills all sixteen entries with v, so it does not give an identity.
         a->_00 = v;
@@ -720,7 +722,7 @@ internal partial class Module1
     }
 
     // Set this Matrix44 to what m is
-    internal static unsafe matrix44* axz(matrix44* a, matrix44* m)
+    internal static unsafe matrix44* SetMatrix44(matrix44* a, matrix44* m)
     {
         a->_00 = m->_00;
         a->_01 = m->_01;
