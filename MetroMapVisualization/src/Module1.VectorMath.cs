@@ -133,7 +133,7 @@ internal partial class Module1
     }
 
     // Compare if a and b are equal
-    internal static unsafe bool ayg(vector4* a, vector4* b)
+    internal static unsafe bool AreEqual(vector4* a, vector4* b)
     {
         // Exact float comparison with no tolerance. Any NaN component makes the result false, and
         // -0 equals 0.
@@ -141,7 +141,7 @@ internal partial class Module1
     }
 
     // Compare if a and b are not equal
-    internal static unsafe bool ayh(vector4* a, vector4* b)
+    internal static unsafe bool AreNotEqual(vector4* a, vector4* b)
     {
         // This is the exact negation of the equality test, so a NaN component makes the result
         // true.
@@ -149,15 +149,15 @@ internal partial class Module1
     }
 
     // Compare if a and b are equal
-    internal static unsafe bool ayg(vector3* a, vector3* b)
+    internal static unsafe bool AreEqual(vector3* a, vector3* b)
     {
         return a->x == b->x && a->y == b->y && a->z == b->z;
     }
 
     // Compare if a and b are not equal
-    internal static unsafe bool ayh(vector3* a, vector3* b)
+    internal static unsafe bool AreNotEqual(vector3* a, vector3* b)
     {
-        return !ayg(a, b);
+        return !AreEqual(a, b);
     }
 
     // ======================================================================
@@ -165,7 +165,7 @@ internal partial class Module1
     // ======================================================================
 
     // Add a and b, and store in c
-    internal static unsafe vector4* ayi(vector4* c, vector4* a, vector4* b)
+    internal static unsafe vector4* Add(vector4* c, vector4* a, vector4* b)
     {
         // c receives a before b is added. If c is the same vector as b, b is overwritten first and
         // the result is a + a.
@@ -178,7 +178,7 @@ internal partial class Module1
     }
 
     // Subtract b from a, and store in c
-    internal static unsafe vector4* ayj(vector4* c, vector4* a, vector4* b)
+    internal static unsafe vector4* Subtract(vector4* c, vector4* a, vector4* b)
     {
         // c receives a before b is subtracted. If c is the same vector as b, the result is always
         // zero.
@@ -191,7 +191,7 @@ internal partial class Module1
     }
 
     // Multiply v by scalar f, and store in a
-    internal static unsafe vector4* ayk(vector4* a, vector4* v, float f)
+    internal static unsafe vector4* Multiply(vector4* a, vector4* v, float f)
     {
         a->x = v->x * f;
         a->y = v->y * f;
@@ -201,7 +201,7 @@ internal partial class Module1
     }
 
     // Multiply v by scalar f, and store in a
-    internal static unsafe vector4* ayk(vector4* a, float f, vector4* v)
+    internal static unsafe vector4* Multiply(vector4* a, float f, vector4* v)
     {
         a->x = v->x * f;
         a->y = v->y * f;
@@ -211,7 +211,7 @@ internal partial class Module1
     }
 
     // Divide v by scalar f, and store in a
-    internal static unsafe vector4* ayl(vector4* a, vector4* v, float f)
+    internal static unsafe vector4* Divide(vector4* a, vector4* v, float f)
     {
         a->x = v->x / f;
         a->y = v->y / f;
@@ -485,22 +485,22 @@ internal partial class Module1
     }
 
     // Compare if a and b are equal
-    internal static unsafe bool ayg(matrix33* a, matrix33* b)
+    internal static unsafe bool AreEqual(matrix33* a, matrix33* b)
     {
         if (a->_00 == b->_00 && a->_01 == b->_01 && a->_02 == b->_02
             && a->_10 == b->_10 && a->_11 == b->_11 && a->_12 == b->_12
-            && ayg(GetRow(a, 2), GetRow(b, 2)))
+            && AreEqual(GetRow(a, 2), GetRow(b, 2)))
             return true;
         else
             return false;
     }
 
     // Compare if a and b are not equal
-    internal static unsafe bool ayh(matrix33* a, matrix33* b)
+    internal static unsafe bool AreNotEqual(matrix33* a, matrix33* b)
     {
         if (a->_00 == b->_00 && a->_01 == b->_01 && a->_02 == b->_02
             && a->_10 == b->_10 && a->_11 == b->_11 && a->_12 == b->_12
-            && !ayh(GetRow(a, 2), GetRow(b, 2)))
+            && !AreNotEqual(GetRow(a, 2), GetRow(b, 2)))
             return false;
         else
             return true;
@@ -511,7 +511,7 @@ internal partial class Module1
     // ======================================================================
 
     // Add a and b, and store in c
-    internal static unsafe matrix33* ayi(matrix33* c, matrix33* a, matrix33* b)
+    internal static unsafe matrix33* Add(matrix33* c, matrix33* a, matrix33* b)
     {
         // c takes a's values before b is added, so c must not be the same matrix as b.
         SetMatrix33(c, a);
@@ -520,7 +520,7 @@ internal partial class Module1
     }
 
     // Subtract b from a, and store in c
-    internal static unsafe matrix33* ayj(matrix33* c, matrix33* a, matrix33* b)
+    internal static unsafe matrix33* Subtract(matrix33* c, matrix33* a, matrix33* b)
     {
         // c takes a's values before b is subtracted, so c must not be the same matrix as b.
         SetMatrix33(c, a);
@@ -529,7 +529,7 @@ internal partial class Module1
     }
 
     // Multiply a by b, and store in c
-    internal static unsafe matrix33* ayk(matrix33* c, matrix33* a, matrix33* b)
+    internal static unsafe matrix33* Multiply(matrix33* c, matrix33* a, matrix33* b)
     {
         SetMatrix33(c, a);
         MultiplyMatrix33(c, b);
@@ -538,7 +538,7 @@ internal partial class Module1
 
 
     // Multiply vector 'v' by the matrix 'm', placing the result in 'a'.
-    internal static unsafe vector3* ayk(vector3* a, matrix33* m, vector3* v)
+    internal static unsafe vector3* Multiply(vector3* a, matrix33* m, vector3* v)
     {
         // Treats v as a row vector times m: each result component is v dotted with one column of
         // m. a must not be the same vector as v, because a->x is written before v->x is read again
@@ -550,7 +550,7 @@ internal partial class Module1
     }
 
     // Multiply the matrix 'm' by vector 'v', placing the result in 'a'.
-    internal static unsafe vector3* ayk(vector3* a, vector3* v, matrix33* m)
+    internal static unsafe vector3* Multiply(vector3* a, vector3* v, matrix33* m)
     {
         // Each result component is one row of m dotted with v, so this equals multiplying by the
         // transpose of the other overload's matrix. a must not be the same vector as v.
@@ -561,14 +561,14 @@ internal partial class Module1
     }
 
     // Multiply the Matrix m by scalar f, and store in a
-    internal static unsafe matrix33* ayk(matrix33* a, float f, matrix33* m)
+    internal static unsafe matrix33* Multiply(matrix33* a, float f, matrix33* m)
     {
         SetMatrix33(a, m);
         MultiplyMatrix33(a, f);
         return a;
     }
 
-    internal static unsafe matrix33* ayk(matrix33* a, matrix33* m, float f)
+    internal static unsafe matrix33* Multiply(matrix33* a, matrix33* m, float f)
     {
         SetMatrix33(a, m);
         MultiplyMatrix33(a, f);
@@ -576,14 +576,14 @@ internal partial class Module1
     }
 
     // Divide the Matrix m by scalar f, and store in a
-    internal static unsafe matrix33* ayl(matrix33* a, float f, matrix33* m)
+    internal static unsafe matrix33* Divide(matrix33* a, float f, matrix33* m)
     {
         SetMatrix33(a, m);
         DivideMatrix33(a, f);
         return a;
     }
 
-    internal static unsafe matrix33* ayl(matrix33* a, matrix33* m, float f)
+    internal static unsafe matrix33* Divide(matrix33* a, matrix33* m, float f)
     {
         SetMatrix33(a, m);
         DivideMatrix33(a, f);
