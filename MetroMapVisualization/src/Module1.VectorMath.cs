@@ -1,6 +1,5 @@
 using System;
 
-// CLASS: Module1
 internal partial class Module1
 {
     // ===============================
@@ -8,7 +7,7 @@ internal partial class Module1
     // ===============================
 
     // Assign inX, inY, inZ, inW to a
-    internal static unsafe vector4* axx(vector4* a, float inX, float inY, float inZ, float inW)
+    internal static unsafe vector4* SetVector4(vector4* a, float inX, float inY, float inZ, float inW)
     {
         a->x = inX;
         a->y = inY;
@@ -18,7 +17,7 @@ internal partial class Module1
     }
 
     // Set vector to what v is
-    internal static unsafe vector4* axx(vector4* a, vector4* v)
+    internal static unsafe vector4* SetVector4(vector4* a, vector4* v)
     {
         a->x = v->x;
         a->y = v->y;
@@ -27,7 +26,7 @@ internal partial class Module1
         return a;
     }
 
-    internal static unsafe vector4* axx(vector4* a, vector3* v)
+    internal static unsafe vector4* SetVector4(vector4* a, vector3* v)
     {
         a->x = v->x;
         a->y = v->y;
@@ -37,7 +36,7 @@ internal partial class Module1
         return a;
     }
 
-    internal static unsafe vector4* axx(vector4* a, vector2* v)
+    internal static unsafe vector4* SetVector4(vector4* a, vector2* v)
     {
         a->x = v->x;
         a->y = v->y;
@@ -47,20 +46,21 @@ internal partial class Module1
         return a;
     }
 
-    internal static unsafe float* azc(vector4* a, uint index)
+    internal static unsafe float* GetComponent(vector4* a, uint index)
     {
         // Float index is turned into a byte offset with index * 4, so index 2 lands 8 bytes in.
         // Nothing checks index, and values above 3 point past the vector.
         return (float*)((byte*)a + (index << 2));
     }
 
-    internal static unsafe float* bnd(vector4* a, uint index)
+    // It functions the same as GetComponent()
+    internal static unsafe float* ComponentAt(vector4* a, uint index)
     {
         return (float*)((byte*)a + (index << 2));
     }
 
-    // It functions the same as axx()
-    internal static unsafe vector4* azd(vector4* a, vector4* v)
+    // It functions the same as SetVector4()
+    internal static unsafe vector4* AssignVector4(vector4* a, vector4* v)
     {
         a->x = v->x;
         a->y = v->y;
@@ -69,7 +69,7 @@ internal partial class Module1
         return a;
     }
 
-    internal static unsafe vector4* azd(vector4* a, vector3* v)
+    internal static unsafe vector4* AssignVector4(vector4* a, vector3* v)
     {
         a->x = v->x;
         a->y = v->y;
@@ -78,7 +78,7 @@ internal partial class Module1
         return a;
     }
 
-    internal static unsafe vector4* azd(vector4* a, vector2* v)
+    internal static unsafe vector4* AssignVector4(vector4* a, vector2* v)
     {
         a->x = v->x;
         a->y = v->y;
@@ -92,7 +92,7 @@ internal partial class Module1
     // ======================================================================
 
     // Add v to a, and store back in a
-    internal static unsafe vector4* aze(vector4* a, vector4* v)
+    internal static unsafe vector4* AddVector4(vector4* a, vector4* v)
     {
         a->x += v->x;
         a->y += v->y;
@@ -102,7 +102,7 @@ internal partial class Module1
     }
 
     // Subtract v from a, and store back in a
-    internal static unsafe vector4* azf(vector4* a, vector4* v)
+    internal static unsafe vector4* SubtractVector4(vector4* a, vector4* v)
     {
         a->x -= v->x;
         a->y -= v->y;
@@ -112,7 +112,7 @@ internal partial class Module1
     }
 
     // Multiply a by scalar f, and store back in a
-    internal static unsafe vector4* azg(vector4* a, float f)
+    internal static unsafe vector4* ScaleVector4(vector4* a, float f)
     {
         a->x *= f;
         a->y *= f;
@@ -122,7 +122,7 @@ internal partial class Module1
     }
 
     // Divide a by scalar f, and store back in a
-    internal static unsafe vector4* azh(vector4* a, float f)
+    internal static unsafe vector4* DivideVector4(vector4* a, float f)
     {
         // Float division by zero gives infinity or NaN rather than throwing.
         a->x /= f;
@@ -133,7 +133,7 @@ internal partial class Module1
     }
 
     // Compare if a and b are equal
-    internal static unsafe bool ayg(vector4* a, vector4* b)
+    internal static unsafe bool AreEqual(vector4* a, vector4* b)
     {
         // Exact float comparison with no tolerance. Any NaN component makes the result false, and
         // -0 equals 0.
@@ -141,7 +141,7 @@ internal partial class Module1
     }
 
     // Compare if a and b are not equal
-    internal static unsafe bool ayh(vector4* a, vector4* b)
+    internal static unsafe bool AreNotEqual(vector4* a, vector4* b)
     {
         // This is the exact negation of the equality test, so a NaN component makes the result
         // true.
@@ -149,15 +149,15 @@ internal partial class Module1
     }
 
     // Compare if a and b are equal
-    internal static unsafe bool ayg(vector3* a, vector3* b)
+    internal static unsafe bool AreEqual(vector3* a, vector3* b)
     {
         return a->x == b->x && a->y == b->y && a->z == b->z;
     }
 
     // Compare if a and b are not equal
-    internal static unsafe bool ayh(vector3* a, vector3* b)
+    internal static unsafe bool AreNotEqual(vector3* a, vector3* b)
     {
-        return !ayg(a, b);
+        return !AreEqual(a, b);
     }
 
     // ======================================================================
@@ -165,7 +165,7 @@ internal partial class Module1
     // ======================================================================
 
     // Add a and b, and store in c
-    internal static unsafe vector4* ayi(vector4* c, vector4* a, vector4* b)
+    internal static unsafe vector4* Add(vector4* c, vector4* a, vector4* b)
     {
         // c receives a before b is added. If c is the same vector as b, b is overwritten first and
         // the result is a + a.
@@ -173,12 +173,12 @@ internal partial class Module1
         c->y = a->y;
         c->z = a->z;
         c->w = a->w;
-        aze(c, b);
+        AddVector4(c, b);
         return c;
     }
 
     // Subtract b from a, and store in c
-    internal static unsafe vector4* ayj(vector4* c, vector4* a, vector4* b)
+    internal static unsafe vector4* Subtract(vector4* c, vector4* a, vector4* b)
     {
         // c receives a before b is subtracted. If c is the same vector as b, the result is always
         // zero.
@@ -186,12 +186,12 @@ internal partial class Module1
         c->y = a->y;
         c->z = a->z;
         c->w = a->w;
-        azf(c, b);
+        SubtractVector4(c, b);
         return c;
     }
 
     // Multiply v by scalar f, and store in a
-    internal static unsafe vector4* ayk(vector4* a, vector4* v, float f)
+    internal static unsafe vector4* Multiply(vector4* a, vector4* v, float f)
     {
         a->x = v->x * f;
         a->y = v->y * f;
@@ -201,7 +201,7 @@ internal partial class Module1
     }
 
     // Multiply v by scalar f, and store in a
-    internal static unsafe vector4* ayk(vector4* a, float f, vector4* v)
+    internal static unsafe vector4* Multiply(vector4* a, float f, vector4* v)
     {
         a->x = v->x * f;
         a->y = v->y * f;
@@ -211,7 +211,7 @@ internal partial class Module1
     }
 
     // Divide v by scalar f, and store in a
-    internal static unsafe vector4* ayl(vector4* a, vector4* v, float f)
+    internal static unsafe vector4* Divide(vector4* a, vector4* v, float f)
     {
         a->x = v->x / f;
         a->y = v->y / f;
@@ -221,7 +221,7 @@ internal partial class Module1
     }
 
     // Negate a, and store in b
-    internal static unsafe vector4* ayj(vector4* b, vector4* a)
+    internal static unsafe vector4* NegateVector4(vector4* b, vector4* a)
     {
         // Negated values are held in temporaries first, so b may be the same vector as a.
         float _x, _y, _z, _w;
@@ -242,7 +242,7 @@ internal partial class Module1
     // ======================================================================
 
     // Set Vector Values To a
-    internal static unsafe void azi(vector4* a, float xIn, float yIn, float zIn, float wIn)
+    internal static unsafe void SetVector4Values(vector4* a, float xIn, float yIn, float zIn, float wIn)
     {
         a->x = xIn;
         a->y = yIn;
@@ -251,13 +251,13 @@ internal partial class Module1
     }
 
     // d = sqrt(x * x + y * y + z * z + w * w)
-    internal static unsafe float azj(vector4* a)
+    internal static unsafe float GetVector4Length(vector4* a)
     {
         return (float)Math.Sqrt(a->x * a->x + a->y * a->y + a->z * a->z + a->w * a->w);
     }
 
     // d = (x * x + y * y + z * z + w * w)
-    internal static unsafe float azk(vector4* a)
+    internal static unsafe float GetVector4LengthSquared(vector4* a)
     {
         // Squared length avoids the square root. It can be compared against a squared threshold,
         // for example 4 for a length of 2.
@@ -265,14 +265,14 @@ internal partial class Module1
     }
 
     // Check If a Is a Zero Vector
-    internal static unsafe bool azl(vector4* a)
+    internal static unsafe bool IsZeroVector4(vector4* a)
     {
         // Exact test, so -0.0 counts as zero but tiny leftover values do not.
         return (a->x == 0.0f && a->y == 0.0f && a->z == 0.0f && a->w == 0.0f) ? true : false;
     }
 
     // Normalize The Vector
-    internal static unsafe vector4* azm(vector4* a)
+    internal static unsafe vector4* NormalizeVector4(vector4* a)
     {
         // Length uses all four components, including w.
         float d = (float)Math.Sqrt(a->x * a->x + a->y * a->y + a->z * a->z + a->w * a->w);
@@ -327,7 +327,7 @@ internal partial class Module1
     // ============ matrix33 ============
 
     // Assign v to all values in this Matrix33
-    internal static unsafe matrix33* axy(matrix33* a, float v)
+    internal static unsafe matrix33* SetMatrix33(matrix33* a, float v)
     {
         // This fills every entry, including the diagonal. A value of 0 gives the zero matrix, not
         // the identity.
@@ -344,7 +344,7 @@ internal partial class Module1
     }
 
     // Set this Matrix33 to what m is
-    internal static unsafe matrix33* axy(matrix33* a, matrix33* m)
+    internal static unsafe matrix33* SetMatrix33(matrix33* a, matrix33* m)
     {
         a->_00 = m->_00;
         a->_01 = m->_01;
@@ -359,7 +359,7 @@ internal partial class Module1
     }
 
     // Load matrix according to v0, v1, v2
-    internal static unsafe matrix33* axy(matrix33* a, vector3* v0, vector3* v1, vector3* v2)
+    internal static unsafe matrix33* SetMatrix33(matrix33* a, vector3* v0, vector3* v1, vector3* v2)
     {
         // Each vector becomes one row: v0 fills row 0, v1 row 1, v2 row 2.
         a->_00 = v0->x;
@@ -374,14 +374,15 @@ internal partial class Module1
         return a;
     }
 
-    internal static unsafe vector3* azn(matrix33* a, uint i)
+    internal static unsafe vector3* GetRow(matrix33* a, uint i)
     {
         // Row i starts i * 12 bytes in (three 4-byte floats per row), so i = 2 points at _20.
         // Nothing checks i, and i > 2 points past the matrix.
         return (vector3*)((byte*)a + i * 12);
     }
 
-    internal static unsafe vector3* bne(matrix33* a, uint i)
+    // It functions the same as GetRow()
+    internal static unsafe vector3* RowAt(matrix33* a, uint i)
     {
         return (vector3*)((byte*)a + i * 12);
     }
@@ -391,7 +392,8 @@ internal partial class Module1
     // ======================================================================
 
     // Set a to what m is
-    internal static unsafe matrix33* azo(matrix33* a, matrix33* m)
+    // It functions the same as SetMatrix33(a, m)
+    internal static unsafe matrix33* AssignMatrix33(matrix33* a, matrix33* m)
     {
         a->_00 = m->_00;
         a->_01 = m->_01;
@@ -406,7 +408,7 @@ internal partial class Module1
     }
 
     // Add m to a, and store back in a
-    internal static unsafe matrix33* azp(matrix33* a, matrix33* m)
+    internal static unsafe matrix33* AddMatrix33(matrix33* a, matrix33* m)
     {
         a->_00 += m->_00;
         a->_01 += m->_01;
@@ -421,7 +423,7 @@ internal partial class Module1
     }
 
     // Subtract m from a, and store back in a
-    internal static unsafe matrix33* azq(matrix33* a, matrix33* m)
+    internal static unsafe matrix33* SubtractMatrix33(matrix33* a, matrix33* m)
     {
         a->_00 -= m->_00;
         a->_01 -= m->_01;
@@ -436,7 +438,7 @@ internal partial class Module1
     }
 
     // Multiply a by scalar f, and store back in a
-    internal static unsafe matrix33* azr(matrix33* a, float f)
+    internal static unsafe matrix33* MultiplyMatrix33(matrix33* a, float f)
     {
         a->_00 *= f;
         a->_01 *= f;
@@ -451,7 +453,7 @@ internal partial class Module1
     }
 
     // Multiply a by m (a = a * m, row-major), and store back in a
-    internal static unsafe matrix33* azr(matrix33* a, matrix33* m)
+    internal static unsafe matrix33* MultiplyMatrix33(matrix33* a, matrix33* m)
     {
         matrix33 t = *a;
         a->_00 = t._00 * m->_00 + t._01 * m->_10 + t._02 * m->_20;
@@ -467,7 +469,7 @@ internal partial class Module1
     }
 
     // Divide a by scalar f, and store back in a
-    internal static unsafe matrix33* azs(matrix33* a, float f)
+    internal static unsafe matrix33* DivideMatrix33(matrix33* a, float f)
     {
         // f = 0 turns every entry into infinity or NaN; no exception is raised.
         a->_00 /= f;
@@ -483,22 +485,22 @@ internal partial class Module1
     }
 
     // Compare if a and b are equal
-    internal static unsafe bool ayg(matrix33* a, matrix33* b)
+    internal static unsafe bool AreEqual(matrix33* a, matrix33* b)
     {
         if (a->_00 == b->_00 && a->_01 == b->_01 && a->_02 == b->_02
             && a->_10 == b->_10 && a->_11 == b->_11 && a->_12 == b->_12
-            && ayg(azn(a, 2), azn(b, 2)))
+            && AreEqual(GetRow(a, 2), GetRow(b, 2)))
             return true;
         else
             return false;
     }
 
     // Compare if a and b are not equal
-    internal static unsafe bool ayh(matrix33* a, matrix33* b)
+    internal static unsafe bool AreNotEqual(matrix33* a, matrix33* b)
     {
         if (a->_00 == b->_00 && a->_01 == b->_01 && a->_02 == b->_02
             && a->_10 == b->_10 && a->_11 == b->_11 && a->_12 == b->_12
-            && !ayh(azn(a, 2), azn(b, 2)))
+            && !AreNotEqual(GetRow(a, 2), GetRow(b, 2)))
             return false;
         else
             return true;
@@ -509,34 +511,34 @@ internal partial class Module1
     // ======================================================================
 
     // Add a and b, and store in c
-    internal static unsafe matrix33* ayi(matrix33* c, matrix33* a, matrix33* b)
+    internal static unsafe matrix33* Add(matrix33* c, matrix33* a, matrix33* b)
     {
         // c takes a's values before b is added, so c must not be the same matrix as b.
-        axy(c, a);
-        azp(c, b);
+        SetMatrix33(c, a);
+        AddMatrix33(c, b);
         return c;
     }
 
     // Subtract b from a, and store in c
-    internal static unsafe matrix33* ayj(matrix33* c, matrix33* a, matrix33* b)
+    internal static unsafe matrix33* Subtract(matrix33* c, matrix33* a, matrix33* b)
     {
         // c takes a's values before b is subtracted, so c must not be the same matrix as b.
-        axy(c, a);
-        azq(c, b);
+        SetMatrix33(c, a);
+        SubtractMatrix33(c, b);
         return c;
     }
 
     // Multiply a by b, and store in c
-    internal static unsafe matrix33* ayk(matrix33* c, matrix33* a, matrix33* b)
+    internal static unsafe matrix33* Multiply(matrix33* c, matrix33* a, matrix33* b)
     {
-        axy(c, a);
-        azr(c, b);
+        SetMatrix33(c, a);
+        MultiplyMatrix33(c, b);
         return c;
     }
 
 
     // Multiply vector 'v' by the matrix 'm', placing the result in 'a'.
-    internal static unsafe vector3* ayk(vector3* a, matrix33* m, vector3* v)
+    internal static unsafe vector3* Multiply(vector3* a, matrix33* m, vector3* v)
     {
         // Treats v as a row vector times m: each result component is v dotted with one column of
         // m. a must not be the same vector as v, because a->x is written before v->x is read again
@@ -548,7 +550,7 @@ internal partial class Module1
     }
 
     // Multiply the matrix 'm' by vector 'v', placing the result in 'a'.
-    internal static unsafe vector3* ayk(vector3* a, vector3* v, matrix33* m)
+    internal static unsafe vector3* Multiply(vector3* a, vector3* v, matrix33* m)
     {
         // Each result component is one row of m dotted with v, so this equals multiplying by the
         // transpose of the other overload's matrix. a must not be the same vector as v.
@@ -559,32 +561,32 @@ internal partial class Module1
     }
 
     // Multiply the Matrix m by scalar f, and store in a
-    internal static unsafe matrix33* ayk(matrix33* a, float f, matrix33* m)
+    internal static unsafe matrix33* Multiply(matrix33* a, float f, matrix33* m)
     {
-        axy(a, m);
-        azr(a, f);
+        SetMatrix33(a, m);
+        MultiplyMatrix33(a, f);
         return a;
     }
 
-    internal static unsafe matrix33* ayk(matrix33* a, matrix33* m, float f)
+    internal static unsafe matrix33* Multiply(matrix33* a, matrix33* m, float f)
     {
-        axy(a, m);
-        azr(a, f);
+        SetMatrix33(a, m);
+        MultiplyMatrix33(a, f);
         return a;
     }
 
     // Divide the Matrix m by scalar f, and store in a
-    internal static unsafe matrix33* ayl(matrix33* a, float f, matrix33* m)
+    internal static unsafe matrix33* Divide(matrix33* a, float f, matrix33* m)
     {
-        axy(a, m);
-        azs(a, f);
+        SetMatrix33(a, m);
+        DivideMatrix33(a, f);
         return a;
     }
 
-    internal static unsafe matrix33* ayl(matrix33* a, matrix33* m, float f)
+    internal static unsafe matrix33* Divide(matrix33* a, matrix33* m, float f)
     {
-        axy(a, m);
-        azs(a, f);
+        SetMatrix33(a, m);
+        DivideMatrix33(a, f);
         return a;
     }
 
@@ -593,7 +595,7 @@ internal partial class Module1
     // ===========================================
 
     // 将当前矩阵设置为单位矩阵
-    internal static unsafe matrix33* azt(matrix33* a)
+    internal static unsafe matrix33* SetIdentityMatrix33(matrix33* a)
     {
         float* m;
         uint i = 0, j;
@@ -612,7 +614,7 @@ internal partial class Module1
     }
 
     // Transpose
-    internal static unsafe matrix33* azu(matrix33* a)
+    internal static unsafe matrix33* TransposeMatrix33(matrix33* a)
     {
         // Transposes in place by swapping each element above the diagonal with its mirror in the
         // row-major block of nine floats. For j = 1 it swaps floats 1↔3 and then 2↔6; for j = 2 it
@@ -675,7 +677,7 @@ internal partial class Module1
     {
         // Starting from identity makes sure the off-diagonal entries are 0 before the translation
         // is written.
-        azt(a);
+        SetIdentityMatrix33(a);
         // Translation goes in row 2, which matches the row-vector convention: (x, y, 1) times this
         // matrix adds x and y to the point.
         a->_20 = x; a->_21 = y;
@@ -687,7 +689,7 @@ internal partial class Module1
     {
         // Starting from identity leaves the off-diagonal entries at 0, so only the diagonal
         // scales.
-        azt(a);
+        SetIdentityMatrix33(a);
         a->_00 = x;
         a->_11 = y;
         a->_22 = z;
@@ -697,7 +699,7 @@ internal partial class Module1
     // ============ matrix44 ============
 
     // Assign v to all values in this Matrix44
-    internal static unsafe matrix44* axz(matrix44* a, float v)
+    internal static unsafe matrix44* SetMatrix44(matrix44* a, float v)
     {
         // This fills all sixteen entries with v, so it does not give an identity.
         a->_00 = v;
@@ -720,7 +722,7 @@ internal partial class Module1
     }
 
     // Set this Matrix44 to what m is
-    internal static unsafe matrix44* axz(matrix44* a, matrix44* m)
+    internal static unsafe matrix44* SetMatrix44(matrix44* a, matrix44* m)
     {
         a->_00 = m->_00;
         a->_01 = m->_01;
