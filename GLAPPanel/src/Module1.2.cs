@@ -168,7 +168,7 @@ internal partial class Module1
 
 	internal static unsafe void MoveTrackBall(HKViewport* e, int mx, int my)
 	{
-		qf((GARTETROTrackBall*)((byte*)e + ViewportTrackBall), mx, my);
+		DragTrackBall((GARTETROTrackBall*)((byte*)e + ViewportTrackBall), mx, my);
 	}
 
 	internal static unsafe void EndTrackBallDrag(HKViewport* e, int mx, int my)
@@ -333,7 +333,7 @@ internal partial class Module1
 
 	/// <summary>
 	/// The offset is given in camera-local axes and turned into a world move by adding x·X + y·Y +
-	/// z·Z to the position. mw is then called with the updated camera.
+	/// z·Z to the position. UpdateCameraMatrix is then called with the updated camera.
 	/// </summary>
 	internal static unsafe void TranslateCamera(KCCamera* e, float x, float y, float z)
 	{
@@ -345,7 +345,7 @@ internal partial class Module1
 			(float)((double)axisX[0] * x + (double)axisY[0] * y + (double)axisZ[0] * z + position[0]),
 			(float)((double)axisX[1] * x + (double)axisY[1] * y + (double)axisZ[1] * z + position[1]),
 			(float)((double)axisX[2] * x + (double)axisY[2] * y + (double)axisZ[2] * z + position[2]));
-		mw(e);
+		UpdateCameraMatrix(e);
 	}
 
 	internal static unsafe void SetPerspective(KCCamera* e, float angle, float aspect, float znear, float zfar)
@@ -752,7 +752,7 @@ internal partial class Module1
 
 	internal static unsafe float GetVector2DAngle(KC2DVector* e)
 	{
-		float radians = om(e);
+		float radians = GetVector2DRadians(e);
 
 		return (float)(radians * 180d / FloatPi);
 	}
@@ -805,8 +805,8 @@ internal partial class Module1
 
 	internal static unsafe float GetVector2DAngleDifference(KC2DVector* e, KC2DVector* r)
 	{
-		float first = om(e);
-		float second = om(r);
+		float first = GetVector2DRadians(e);
+		float second = GetVector2DRadians(r);
 
 		float firstDegrees = (float)(first * 180d / FloatPi);
 		float secondDegrees = (float)(second * 180d / FloatPi);
@@ -935,7 +935,7 @@ internal partial class Module1
 
 	internal static unsafe float GetVector3DAngle(KC3DVector* e, uint axis)
 	{
-		float radians = pj(e, axis);
+		float radians = GetVector3DRadians(e, axis);
 		return (float)(radians * 180d / FloatPi);
 	}
 

@@ -91,7 +91,7 @@ internal partial class Module1
 		NormalizeVector3D(axisX);
 		CrossVector3D(axisZ, axisY, axisX);
 		SetPoint3D((KC3DPoint*)((byte*)camera + CameraPosition), ex, ey, ez);
-		mw(camera);
+		UpdateCameraMatrix(camera);
 		if (clearTrack)
 		{
 			GARTETROTrackBall* ball = (GARTETROTrackBall*)((byte*)e + ViewportTrackBall);
@@ -103,7 +103,7 @@ internal partial class Module1
 	/// <summary>
 	/// Rebuilds the column-major view matrix from the camera's axes (its rows) and position.
 	/// </summary>
-	internal static unsafe void mw(KCCamera* e)
+	internal static unsafe void UpdateCameraMatrix(KCCamera* e)
 	{
 		float* m = (float*)((byte*)e + CameraMatrix);
 		float* p = (float*)((byte*)e + CameraPosition);
@@ -123,7 +123,7 @@ internal partial class Module1
 	/// One drag step: the new hemisphere vector, the axis start × current and the angle between
 	/// them in degrees, for GetTrackBallMatrix to fold in; the current vector becomes the start.
 	/// </summary>
-	internal static unsafe void qf(GARTETROTrackBall* e, int mx, int my)
+	internal static unsafe void DragTrackBall(GARTETROTrackBall* e, int mx, int my)
 	{
 		if (*((byte*)e + TrackBallDragging) == 0) { return; }
 		KC3DVector current;
@@ -138,7 +138,7 @@ internal partial class Module1
 	/// <summary>
 	/// The vector's direction in radians, from 0 up to 2π counter-clockwise from +X.
 	/// </summary>
-	internal static unsafe float om(KC2DVector* e)
+	internal static unsafe float GetVector2DRadians(KC2DVector* e)
 	{
 		float* v = (float*)e;
 		double angle = Math.Atan2(v[1], v[0]);
@@ -148,12 +148,12 @@ internal partial class Module1
 	/// <summary>
 	/// The direction of the vector projected onto the plane that drops axis (1 X, 2 Y, 3 Z).
 	/// </summary>
-	internal static unsafe float pj(KC3DVector* e, uint axis)
+	internal static unsafe float GetVector3DRadians(KC3DVector* e, uint axis)
 	{
 		KC2DPoint p;
 		ResetPoint2D(&p);
 		ProjectPoint2D(&p, (KC3DPoint*)e, axis);
-		return om((KC2DVector*)&p);
+		return GetVector2DRadians((KC2DVector*)&p);
 	}
 
 	/// <summary>

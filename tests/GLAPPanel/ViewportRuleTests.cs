@@ -35,18 +35,18 @@ public unsafe class ViewportRuleTests
 		{
 			glap::GARTETROTrackBall* ball = (glap::GARTETROTrackBall*)b;
 			glap::Module1.SetTrackBallSize(ball, 200, 100);
-			glap::Module1.qf(ball, mx, my); // no drag started: axis and angle stay 0
+			glap::Module1.DragTrackBall(ball, mx, my); // no drag started: axis and angle stay 0
 			Assert.Equal(new double[4], At(b, TrackAxis, 4));
 
 			glap::Module1.StartTrackBallDrag(ball, 100, 50, 2);
-			glap::Module1.qf(ball, mx, my);
+			glap::Module1.DragTrackBall(ball, mx, my);
 			double[] axis = At(b, TrackAxis, 3);
 			double length = Math.Sqrt(Dot(axis, axis));
 			PanelJobTests.Near(new double[] { ax, ay, az }, axis.Select(c => c / length));
 			// Half way to the edge: (0.5, 0, cos 45°) against (0, 0, 1), 35.26°.
 			Assert.Equal(35.264, At(b, TrackAngle, 1)[0], 0.001);
 
-			glap::Module1.qf(ball, mx, my); // the start moved along: no further turn
+			glap::Module1.DragTrackBall(ball, mx, my); // the start moved along: no further turn
 			Assert.True(At(b, TrackAngle, 1)[0] < 0.1);
 		}
 	}
@@ -124,7 +124,7 @@ public unsafe class ViewportRuleTests
 	public void DirectionRunsCounterClockwiseFromXBetweenZeroAndTwoPi(float x, float y, double radians)
 	{
 		float* v = stackalloc float[2] { x, y };
-		Assert.Equal(radians, glap::Module1.om((glap::KC2DVector*)v), 1e-5);
+		Assert.Equal(radians, glap::Module1.GetVector2DRadians((glap::KC2DVector*)v), 1e-5);
 	}
 
 	[Theory]
@@ -135,7 +135,7 @@ public unsafe class ViewportRuleTests
 	public void ProjectedDirectionDropsTheNumberedAxis(uint axis, float u, float v)
 	{
 		float* p = stackalloc float[5] { 1f, -2f, 3f, u, v };
-		Assert.Equal(glap::Module1.om((glap::KC2DVector*)(p + 3)), glap::Module1.pj((glap::KC3DVector*)p, axis));
+		Assert.Equal(glap::Module1.GetVector2DRadians((glap::KC2DVector*)(p + 3)), glap::Module1.GetVector3DRadians((glap::KC3DVector*)p, axis));
 	}
 
 	[Theory]
