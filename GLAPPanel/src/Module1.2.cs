@@ -308,25 +308,24 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The offsets map to position, X axis, Y axis and Z axis in that order, whatever the getter
-	/// names say.
+	/// These point into the camera itself: at its position and at its X, Y and Z axes.
 	/// </summary>
-	internal static unsafe KC3DVector* GetCameraRight(KCCamera* e)
+	internal static unsafe KC3DVector* GetCameraPositionVector(KCCamera* e)
 	{
 		return (KC3DVector*)((byte*)e + CameraPosition);
 	}
 
-	internal static unsafe KC3DVector* GetCameraUp(KCCamera* e)
+	internal static unsafe KC3DVector* GetCameraAxisX(KCCamera* e)
 	{
 		return (KC3DVector*)((byte*)e + CameraAxisX);
 	}
 
-	internal static unsafe KC3DVector* GetCameraForward(KCCamera* e)
+	internal static unsafe KC3DVector* GetCameraAxisY(KCCamera* e)
 	{
 		return (KC3DVector*)((byte*)e + CameraAxisY);
 	}
 
-	internal static unsafe KC3DVector* GetCameraTarget(KCCamera* e)
+	internal static unsafe KC3DVector* GetCameraAxisZ(KCCamera* e)
 	{
 		return (KC3DVector*)((byte*)e + CameraAxisZ);
 	}

@@ -99,16 +99,16 @@ namespace GLAPPanel
 internal unsafe struct KC3DVector
 {
 	/// <summary>
-	/// Copies source into target through native code; both pointers must point to valid vectors.
+	/// Copies source into target; both pointers must point to valid vectors.
 	/// </summary>
-	public static unsafe void ProcessVectorPair(KC3DVector* target, KC3DVector* source) {
+	public static unsafe void CopyVector(KC3DVector* target, KC3DVector* source) {
 		Module1.CopyVector3D(target, source);
 	}
  
 	/// <summary>
-	/// Releases the native vector; the pointer must not be used after this call.
+	/// Destroys the vector, which holds nothing to release; the pointer must not be used after this call.
 	/// </summary>
-	public static unsafe void ProcessVector(KC3DVector* vector) {
+	public static unsafe void DestroyVector(KC3DVector* vector) {
 		Module1.DestroyVector3D(vector);
 	}
 }
