@@ -225,12 +225,12 @@ internal partial class Module1
 		TranslateCamera((KCCamera*)((byte*)e + ViewportCamera), 0f, 0f, -(float)((double)bx / len));
 	}
 
-	internal static unsafe float* GetModelMatrix(HKViewport* e)
+	internal static unsafe float* GetTrackBallRotation(HKViewport* e)
 	{
 		return (float*)((byte*)e + ViewportTrackBall + TrackBallMatrix);
 	}
 
-	internal static unsafe float* GetAuxMatrix(HKViewport* e)
+	internal static unsafe float* GetCameraMatrix(HKViewport* e)
 	{
 		return (float*)((byte*)e + ViewportCamera + CameraMatrix);
 	}
@@ -267,7 +267,7 @@ internal partial class Module1
 		r[2] = m[9];
 	}
 
-	internal static unsafe void GetForwardAxis(HKViewport* e, double* r)
+	internal static unsafe void GetBackwardAxis(HKViewport* e, double* r)
 	{
 		double* m = (double*)((byte*)e + ViewportViewMatrix);
 		r[0] = m[2];
@@ -1172,7 +1172,7 @@ internal partial class Module1
 	/// the cosine of the clamped radius times pi/2, and the result is normalized. The centre gives
 	/// (0,0,1), and the edge or beyond gives z=0.
 	/// </summary>
-	internal static unsafe void SetVector(int Sx, int Sy, int w, int h, float* v)
+	internal static unsafe void MapToHemisphere(int Sx, int Sy, int w, int h, float* v)
 	{
 		float width = w;
 		// For example, Sx=600 with w=800 gives (1200-800)/800 = 0.5. A width of 0 gives a
@@ -1202,7 +1202,7 @@ internal partial class Module1
 	internal static unsafe void StartTrackBallDrag(GARTETROTrackBall* e, int mx, int my, int button)
 	{
 		// The drag start vector is written at the trackball's base address, offset 0.
-		SetVector(mx, my, *(int*)((byte*)e + TrackBallWidth), *(int*)((byte*)e + TrackBallHeight), (float*)e);
+		MapToHemisphere(mx, my, *(int*)((byte*)e + TrackBallWidth), *(int*)((byte*)e + TrackBallHeight), (float*)e);
 		*((byte*)e + TrackBallDragging) = 1;
 	}
 

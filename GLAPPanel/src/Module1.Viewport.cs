@@ -127,7 +127,7 @@ internal partial class Module1
 	{
 		if (*((byte*)e + TrackBallDragging) == 0) { return; }
 		KC3DVector current;
-		SetVector(mx, my, *(int*)((byte*)e + TrackBallWidth), *(int*)((byte*)e + TrackBallHeight), (float*)&current);
+		MapToHemisphere(mx, my, *(int*)((byte*)e + TrackBallWidth), *(int*)((byte*)e + TrackBallHeight), (float*)&current);
 		KC3DVector* start = (KC3DVector*)e;
 		CrossVector3D(start, (KC3DVector*)((byte*)e + TrackBallAxis), &current);
 		float dot = DotVector3D(start, &current);
@@ -168,15 +168,15 @@ internal partial class Module1
 		*(float*)(d + ViewportTrackBall + TrackBallAngle) = 0f;
 	}
 
-	internal static unsafe void GetModelMatrix(HKViewport* e, float* m)
+	internal static unsafe void GetTrackBallRotation(HKViewport* e, float* m)
 	{
-		float* source = GetModelMatrix(e);
+		float* source = GetTrackBallRotation(e);
 		for (int i = 0; i < 16; i++) m[i] = source[i];
 	}
 
-	internal static unsafe void GetAuxMatrix(HKViewport* e, float* m)
+	internal static unsafe void GetCameraMatrix(HKViewport* e, float* m)
 	{
-		float* source = GetAuxMatrix(e);
+		float* source = GetCameraMatrix(e);
 		for (int i = 0; i < 16; i++) m[i] = source[i];
 	}
 
@@ -189,7 +189,7 @@ internal partial class Module1
 	internal static unsafe void GetCameraPositionF(HKViewport* e, float* r) { double* d = stackalloc double[3]; GetCameraPosition(e, d); ToFloat3(d, r); }
 	internal static unsafe void GetRightAxisF(HKViewport* e, float* r) { double* d = stackalloc double[3]; GetRightAxis(e, d); ToFloat3(d, r); }
 	internal static unsafe void GetUpAxisF(HKViewport* e, float* r) { double* d = stackalloc double[3]; GetUpAxis(e, d); ToFloat3(d, r); }
-	internal static unsafe void GetForwardAxisF(HKViewport* e, float* r) { double* d = stackalloc double[3]; GetForwardAxis(e, d); ToFloat3(d, r); }
+	internal static unsafe void GetBackwardAxisF(HKViewport* e, float* r) { double* d = stackalloc double[3]; GetBackwardAxis(e, d); ToFloat3(d, r); }
 
 	private static unsafe void ToFloat3(double* d, float* r)
 	{

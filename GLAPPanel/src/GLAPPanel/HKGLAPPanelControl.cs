@@ -979,13 +979,13 @@ namespace GLAPPanel {
 		///TrackBall Trackbal Matrix
 		///</summary>
 		unsafe public void TrackBall_Matrix(float *_m) {
-			Module1.GetModelMatrix(ViewPortControl, _m);
+			Module1.GetTrackBallRotation(ViewPortControl, _m);
 		}
 		///<summary>
 		///TrackBall Trackbal Matrix
 		///</summary>
 		unsafe public float *TrackBall_Matrix() {
-			return Module1.GetModelMatrix(ViewPortControl);
+			return Module1.GetTrackBallRotation(ViewPortControl);
 		}//END TRACKBALL_MATRIX
 
 
@@ -1014,20 +1014,20 @@ namespace GLAPPanel {
 		///Viewport Camera ZDir Get
 		///</summary>
 		unsafe public void Camera_ZDir(float* _zdir) {
-			Module1.GetForwardAxisF(ViewPortControl, _zdir);
+			Module1.GetBackwardAxisF(ViewPortControl, _zdir);
 		}//END CAMERA ZDIR
 		
 		///<summary>
 		///Viewport Camera Matrix
 		///</summary>
 		unsafe public void Camera_Matrix(float *_m) {
-			Module1.GetAuxMatrix(ViewPortControl, _m);
+			Module1.GetCameraMatrix(ViewPortControl, _m);
 		}
 		///<summary>
 		///Viewport Camera Matrix Get
 		///</summary>
 		unsafe public float * Camera_Matrix() {
-			return Module1.GetAuxMatrix(ViewPortControl);
+			return Module1.GetCameraMatrix(ViewPortControl);
 		}//END CAMERA MATROX
 		
 		
@@ -1056,7 +1056,7 @@ namespace GLAPPanel {
 		///Viewport ModelView ZDir Get
 		///</summary>
 		unsafe public void ModelView_ZDir(double *_zdir) {
-			Module1.GetForwardAxis(ViewPortControl, _zdir);
+			Module1.GetBackwardAxis(ViewPortControl, _zdir);
 		}//END MODEL ZDIR
 		
 		///<summary>
