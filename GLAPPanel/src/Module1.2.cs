@@ -208,21 +208,21 @@ internal partial class Module1
 	/// The offsets are applied directly, then the anchor is reset to the given pixel so the next
 	/// PanCamera delta starts from there.
 	/// </summary>
-	internal static unsafe void PanCameraTo(HKViewport* e, float x0_, float y0_, int ix, int iy)
+	internal static unsafe void PanCameraTo(HKViewport* e, float dx, float dy, int ix, int iy)
 	{
 		float* start = (float*)((byte*)e + ViewportPanStart);
-		TranslateCamera((KCCamera*)((byte*)e + ViewportCamera), -x0_, y0_, 0f);
+		TranslateCamera((KCCamera*)((byte*)e + ViewportCamera), -dx, dy, 0f);
 		start[0] = ix;
 		start[1] = iy;
 	}
 
 	/// <summary>
-	/// A positive bx moves the camera along its negative Z axis by bx/len. For example, 120 with
-	/// len 60 gives -2.
+	/// A positive delta moves the camera along its negative Z axis by delta/len. For example, 120
+	/// with len 60 gives -2.
 	/// </summary>
-	internal static unsafe void ZoomCamera(HKViewport* e, int bx, float len)
+	internal static unsafe void ZoomCamera(HKViewport* e, int delta, float len)
 	{
-		TranslateCamera((KCCamera*)((byte*)e + ViewportCamera), 0f, 0f, -(float)((double)bx / len));
+		TranslateCamera((KCCamera*)((byte*)e + ViewportCamera), 0f, 0f, -(float)((double)delta / len));
 	}
 
 	internal static unsafe float* GetTrackBallRotation(HKViewport* e)
@@ -495,14 +495,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Model picks the dropped axis: 1 drops X, 2 drops Y and 3 drops Z. Any other value leaves e
+	/// The given axis is dropped: 1 drops X, 2 drops Y and 3 drops Z. Any other value leaves e
 	/// unchanged.
 	/// </summary>
-	internal static unsafe void ProjectPoint2D(KC2DPoint* e, KC3DPoint* r, uint model)
+	internal static unsafe void ProjectPoint2D(KC2DPoint* e, KC3DPoint* r, uint axis)
 	{
 		float* p = (float*)e;
 		float* source = (float*)r;
-		switch (model)
+		switch (axis)
 		{
 			case 1:
 				p[0] = source[1];
@@ -619,14 +619,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Model picks which axis is set to 0: 1 gives (0,x,y), 2 gives (x,0,y) and 3 gives (x,y,0).
+	/// The given axis is set to 0: 1 gives (0,x,y), 2 gives (x,0,y) and 3 gives (x,y,0).
 	/// Any other value leaves e untouched.
 	/// </summary>
-	internal static unsafe void ProjectPoint3D(KC3DPoint* e, KC2DPoint* r, uint model)
+	internal static unsafe void ProjectPoint3D(KC3DPoint* e, KC2DPoint* r, uint axis)
 	{
 		float* p = (float*)e;
 		float* source = (float*)r;
-		switch (model)
+		switch (axis)
 		{
 			case 1:
 				p[0] = 0f;
@@ -674,9 +674,9 @@ internal partial class Module1
 		float dz = (float)((double)p[2] - other[2]);
 		double y = dy;
 		double x = dx;
-		double k = dz;
+		double z = dz;
 		// The tolerance is 0.00001 in distance.
-		if ((float)Math.Sqrt((double)(float)(x * x + y * y + k * k)) < 0.00001) { return true; }
+		if ((float)Math.Sqrt((double)(float)(x * x + y * y + z * z)) < 0.00001) { return true; }
 
 		return false;
 	}
@@ -950,9 +950,9 @@ internal partial class Module1
 	{
 		float* v = (float*)e;
 		double dy = v[1];
-		double x_y = v[0];
+		double dx = v[0];
 		double dz = v[2];
-		float L = (float)(x_y * x_y + dy * dy + dz * dz);
+		float L = (float)(dx * dx + dy * dy + dz * dz);
 		if ((L < 0.0000001)) { return; }
 		float invLength = (float)(1d / (float)Math.Sqrt(L));
 		v[0] = (float)((double)v[0] * invLength);

@@ -1429,12 +1429,12 @@ namespace GLAPPanel {
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		protected void raise_Font2DTypePropertyChanged(System.Object i1, Font2DTypePropertyEventArgs i2) {
+		protected void raise_Font2DTypePropertyChanged(System.Object sender, Font2DTypePropertyEventArgs e) {
 			// The delegate is copied before invoking, so an unsubscribe between the null check and
 			// the call cannot cause a null call.
 			Font2DTypePropertyEventHandler invoker = tcFont2DTypeProperty;
 			if(invoker != null) {
-				invoker(i1, i2);
+				invoker(sender, e);
 			}//END IF
 		}
 
@@ -1453,10 +1453,10 @@ namespace GLAPPanel {
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		protected void raise_Font3DTypePropertyChanged(System.Object i1, Font2DTypePropertyEventArgs i2) {
+		protected void raise_Font3DTypePropertyChanged(System.Object sender, Font2DTypePropertyEventArgs e) {
 			Font2DTypePropertyEventHandler invoker = tcFont3DTypeProperty;
 			if(invoker != null) {
-				invoker(i1, i2);
+				invoker(sender, e);
 			}//END IF
 		}
 		
