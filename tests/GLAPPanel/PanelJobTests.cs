@@ -20,7 +20,7 @@ internal class TestPanel : HKGLAPPanelControl
 	public void Up(int x, int y) => OnMouseUp(new MouseEventArgs(MouseButtons.Middle, 1, x, y, 0));
 	public void Wheel(int delta) => OnMouseWheel(new MouseEventArgs(MouseButtons.None, 0, 0, 0, delta));
 	/// <summary>
-	/// The panel's viewport: its trackball matrix sits at 36 + 40 bytes in (Module1.2.cs).
+	/// The panel's viewport: its trackball matrix sits at 36 + 40 bytes in (Module1.Geometry.cs).
 	/// </summary>
 	public unsafe byte* Viewport => (byte*)TrackBall_Matrix() - 76;
 	public unsafe string ViewTag() => new string(glap::Module1.GetViewportTitle((glap::HKViewport*)Viewport));

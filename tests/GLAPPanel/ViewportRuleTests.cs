@@ -7,7 +7,7 @@ using Xunit;
 
 public unsafe class ViewportRuleTests
 {
-	// Byte offsets from Module1.2.cs: the camera (at 144) and the trackball's axis and angle.
+	// Byte offsets from Module1.Geometry.cs: the camera (at 144) and the trackball's axis and angle.
 	private const int Position = 144 + 8, AxisX = 144 + 20, AxisY = 144 + 32, AxisZ = 144 + 44, CameraMatrix = 144 + 56;
 	private const int TrackAxis = 12, TrackAngle = 24;
 
@@ -156,7 +156,7 @@ public unsafe class ViewportRuleTests
 				if (held != Keys.None) panel.Key(Keys.ShiftKey | held);
 				if (released) panel.KeyRelease(Keys.ShiftKey);
 				panel.Down(50, 50);
-				// Module1.2.cs: the rotating flag is at 432, the panning flag at 433.
+				// Module1.Geometry.cs: the rotating flag is at 432, the panning flag at 433.
 				Assert.Equal(gesture, panel.Viewport[432] != 0 ? "turn" : panel.Viewport[433] != 0 ? "pan" : "none");
 			}
 		});
