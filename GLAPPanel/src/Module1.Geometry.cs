@@ -81,12 +81,10 @@ internal partial class Module1
 	internal static unsafe void MarshalString(string s, std.NativeString* os)
 	{
 		var mem = Marshal.StringToHGlobalAnsi(s);
-		sbyte* psb = (sbyte*)mem.ToPointer();
 
-		AssignCString(os, psb);
+		AssignCString(os, (sbyte*)mem.ToPointer());
 
-		var mem2 = new IntPtr(psb);
-		Marshal.FreeHGlobal(mem2);
+		Marshal.FreeHGlobal(mem);
 	}
 
 	internal static unsafe int MessageBox(HWND__* hWnd, sbyte* lpText, sbyte* lpCaption, uint uType)

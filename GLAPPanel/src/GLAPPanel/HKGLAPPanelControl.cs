@@ -241,10 +241,9 @@ namespace GLAPPanel {
 		}//END KILL 2D FONT
 
 		protected void m_font2d_type_PropertyChanged(object sender, Font2DTypePropertyEventArgs e) {
-			Font2DTypePropertyEventArgs mcvar=e;
 			// Each listed property rebuilds the 2D lists. Other properties, such as Color, only
 			// trigger a repaint, since color is applied per draw call.
-			switch(mcvar.Property)
+			switch(e.Property)
 			{
 				case mcFont2DTypeProperty.Font:
 					Build2DFont();
@@ -280,9 +279,8 @@ namespace GLAPPanel {
 		}//END KILL 3D FONT
 		
 		protected void m_font3d_type_PropertyChanged(object sender, Font2DTypePropertyEventArgs e) {
-			Font2DTypePropertyEventArgs mcvar=e;
 			// Mirror of the 2D handler, but it rebuilds the outline-font lists.
-			switch(mcvar.Property)
+			switch(e.Property)
 			{
 				case mcFont2DTypeProperty.Font:
 					Build3DFont();
@@ -581,8 +579,7 @@ namespace GLAPPanel {
 				// the stored value.
 				if(BackColor != value) {
 					base.BackColor=value;
-					Color tmp_color=this.BackColor;
-					SetGLClearColor(tmp_color);
+					SetGLClearColor(this.BackColor);
 					this.Invalidate();
 				}//END IF
 			}
@@ -768,8 +765,7 @@ namespace GLAPPanel {
 		[DefaultValue(KEYMODIFIERS.Alt)]
 		public KEYMODIFIERS Track_KeyBtn {
 			get {
-				Keys keytmp=TrackKeyBtn;
-		  	switch(keytmp)
+		  	switch(TrackKeyBtn)
 				{
 				  case Keys.None:
 				    return KEYMODIFIERS.None;
@@ -819,8 +815,7 @@ namespace GLAPPanel {
 		[DefaultValue(KEYMODIFIERS.None)]
 		public KEYMODIFIERS SceneSlide_KeyBtn {
 			get {
-				Keys keytmp=SlideKeyBtn;
-		  	switch(keytmp)
+		  	switch(SlideKeyBtn)
 				{
 				  case Keys.None:
 				    return KEYMODIFIERS.None;
@@ -1207,10 +1202,9 @@ namespace GLAPPanel {
 						DrawGLAxis();
 					}//END IF
 					if(IfUse_2D_Font != 0 && IfDrawViewportTag != 0) {
-						HKViewport *vp=ViewPortControl;
 						// The bytes from offset 4 of the viewport are drawn as the zero-terminated
 						// tag label. This offset must match the viewport's layout.
-						Draw_Ortho_2D_Text(10, this.Height-15, (sbyte *)((byte*)(vp)+4));
+						Draw_Ortho_2D_Text(10, this.Height-15, (sbyte *)((byte*)(ViewPortControl)+4));
 					}//END IF
 				}//END IF
 			
@@ -1247,10 +1241,9 @@ namespace GLAPPanel {
 				}//END IF
 
 				if(IfUse_2D_Font != 0 && IfDrawViewportTag != 0) {
-					HKViewport *vp=ViewPortControl;
 					// Same tag text as OnLoad, but placed 5 pixels from the left instead of 10. Y
 					// is Height-15, so the tag sits near one vertical edge of the window.
-					Draw_Ortho_2D_Text(5, this.Height-15, (sbyte *)((byte*)(vp)+4));
+					Draw_Ortho_2D_Text(5, this.Height-15, (sbyte *)((byte*)(ViewPortControl)+4));
 				}//END IF
 			}//END IF
 						
