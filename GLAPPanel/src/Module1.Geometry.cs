@@ -177,7 +177,7 @@ internal partial class Module1
 
 	internal static unsafe void BeginPan(HKViewport* e, int mx, int my)
 	{
-		SetPoint2D((KC2DPoint*)((byte*)e + ViewportPanStart), (float)mx, (float)my);
+		SetPoint2D((KC2DPoint*)((byte*)e + ViewportPanStart), mx, my);
 		*((byte*)e + ViewportPanning) = 1;
 		*((byte*)e + ViewportRotating) = 0;
 	}

@@ -177,12 +177,12 @@ namespace GLAPPanel {
 			
 			// Lighting and line width are saved and restored, so the grid does not change the
 			// caller's state.
-			Module1.glPushAttrib((uint)((int)(GLConst.GL_LIGHTING_BIT) | (int)(GLConst.GL_LINE_BIT)));
- 				Module1.glDisable((uint)GLConst.GL_LIGHTING);
+			Module1.glPushAttrib(GLConst.GL_LIGHTING_BIT | GLConst.GL_LINE_BIT);
+ 				Module1.glDisable(GLConst.GL_LIGHTING);
 				Module1.glLineWidth(1.0f);
 				
 				Module1.glColor3ub(0, 0, 0);
-				Module1.glBegin((uint)GLConst.GL_LINES);
+				Module1.glBegin(GLConst.GL_LINES);
 					Module1.glVertex3f(0.0f, 0.0f, 100.0f); 
 					Module1.glVertex3f(0.0f, 0.0f, -100.0f);
 					Module1.glVertex3f(100.0f, 0.0f, 0.0f); 
@@ -191,12 +191,12 @@ namespace GLAPPanel {
 				
 				Module1.glLineWidth(0.1f);
 				Module1.glColor3f(0.5f, 0.5f, 0.5f);
-				Module1.glBegin((uint)GLConst.GL_LINES);
+				Module1.glBegin(GLConst.GL_LINES);
 					// Gray grid lines sit at ±1 through ±99, 4 lines per step. That is 99*4 = 396
 					// lines on top of the 2 axes, all 200 units long.
 					i=1;
 					do {
-						tmp=(float) i;
+						tmp=i;
 						Module1.glVertex3f(tmp, 0.0f, 100.0f); 
 						Module1.glVertex3f(tmp, 0.0f, -100.0f);
 						
@@ -204,7 +204,7 @@ namespace GLAPPanel {
 						Module1.glVertex3f(tmp, 0.0f, 100.0f); 
 						Module1.glVertex3f(tmp, 0.0f, -100.0f);
 						
-						tmp=(float) i;
+						tmp=i;
 						Module1.glVertex3f(100.0f, 0.0f, tmp); 
 						Module1.glVertex3f(-100.0f, 0.0f, tmp);
 						
@@ -1107,7 +1107,7 @@ namespace GLAPPanel {
 						sbyte *text_end=fmt;
 						while(*text_end != 0) text_end++;
 						
-						Module1.glCallLists((int)(text_end-fmt), GLConst.GL_UNSIGNED_BYTE, (void *)fmt);
+						Module1.glCallLists((int)(text_end-fmt), GLConst.GL_UNSIGNED_BYTE, fmt);
 					Module1.glPopMatrix();
 				Module1.glPopAttrib();
 			}//END IF
@@ -1178,7 +1178,7 @@ namespace GLAPPanel {
 						sbyte *text_end=fmt;
 						while(*text_end != 0) text_end++;
 						
-						Module1.glCallLists((int)(text_end-fmt), GLConst.GL_UNSIGNED_BYTE, (void *)fmt);
+						Module1.glCallLists((int)(text_end-fmt), GLConst.GL_UNSIGNED_BYTE, fmt);
 					Module1.glPopMatrix();
 				Module1.glPopAttrib();
 			}//END IF
@@ -1227,7 +1227,7 @@ namespace GLAPPanel {
 			if(IfDefaultSetting != 0) {
 				// The identity reset comes before the camera transform, so each frame starts from
 				// the view matrix alone.
-				Module1.glClear((uint)((int)(GLConst.GL_COLOR_BUFFER_BIT)|(int)(GLConst.GL_DEPTH_BUFFER_BIT)));
+				Module1.glClear(GLConst.GL_COLOR_BUFFER_BIT|GLConst.GL_DEPTH_BUFFER_BIT);
 				Module1.glLoadIdentity();
 				if(IfDefaultViewport != 0) {
 					Module1.ApplyViewTransform(ViewPortControl);
