@@ -45,16 +45,16 @@ public unsafe class FontRuleTests
 	[InlineData("Charset", FONTCHARSET.RUSSIAN_SET)]
 	public void GlyphSettingRebuildsTheTextLists(string property, object value)
 	{
-		PanelJobTests.Show(panel =>
+		PanelTests.Show(panel =>
 		{
 			Func<int> ink = () =>
 			{
-				PanelJobTests.Text("WMWM", s => panel.Draw_Ortho_2D_Text(10, 10, (sbyte*)s, 255, 255, 255, 255));
+				PanelTests.Text("WMWM", s => panel.Draw_Ortho_2D_Text(10, 10, (sbyte*)s, 255, 255, 255, 255));
 				return Ui.Count(0, 0, 200, 60, (r, g, b) => r + g + b > 0);
 			};
-			int before = PanelJobTests.Paint(panel, ink);
+			int before = PanelTests.Paint(panel, ink);
 			typeof(GARTETROFont2DType).GetProperty(property).SetValue(panel.Font2D_Type, value);
-			Assert.NotEqual(before, PanelJobTests.Paint(panel, ink));
+			Assert.NotEqual(before, PanelTests.Paint(panel, ink));
 		});
 	}
 }

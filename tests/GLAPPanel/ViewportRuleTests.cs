@@ -42,7 +42,7 @@ public unsafe class ViewportRuleTests
 			glap::Module1.DragTrackBall(ball, mx, my);
 			double[] axis = At(b, TrackAxis, 3);
 			double length = Math.Sqrt(Dot(axis, axis));
-			PanelJobTests.Near(new double[] { ax, ay, az }, axis.Select(c => c / length));
+			PanelTests.Near(new double[] { ax, ay, az }, axis.Select(c => c / length));
 			// Half way to the edge: (0.5, 0, cos 45°) against (0, 0, 1), 35.26°.
 			Assert.Equal(35.264, At(b, TrackAngle, 1)[0], 0.001);
 
@@ -60,11 +60,11 @@ public unsafe class ViewportRuleTests
 			glap::Module1.BeginPan(vp, 50, 50);
 			glap::Module1.PanCamera(vp, 60, 70, 100f); // right 10, down 20: -0.1 X, +0.2 Y
 			glap::Module1.PanCamera(vp, 60, 70, 100f); // the anchor moved along: no more
-			PanelJobTests.Near(new[] { -0.1, 15, -0.2 }, At(b, Position, 3));
+			PanelTests.Near(new[] { -0.1, 15, -0.2 }, At(b, Position, 3));
 			glap::Module1.ZoomCamera(vp, 120, 60f); // -2 along Z
-			PanelJobTests.Near(new[] { -0.1, 13, -0.2 }, At(b, Position, 3));
+			PanelTests.Near(new[] { -0.1, 13, -0.2 }, At(b, Position, 3));
 			// The view matrix (column-major) has the axes as rows and moves the eye to the origin.
-			PanelJobTests.Near(new[] { 1, 0, 0, 0, 0, 0, 1, 0, 0, -1, 0, 0, 0.1, -0.2, -13, 1 }, At(b, CameraMatrix, 16));
+			PanelTests.Near(new[] { 1, 0, 0, 0, 0, 0, 1, 0, 0, -1, 0, 0, 0.1, -0.2, -13, 1 }, At(b, CameraMatrix, 16));
 		}
 	}
 
@@ -84,7 +84,7 @@ public unsafe class ViewportRuleTests
 			glap::Module1.SetViewDirection(vp, 7); // not a view: nothing changes
 			Assert.Equal(name, new string(glap::Module1.GetViewportTitle(vp)));
 			double[] eye = { ex, ey, ez };
-			PanelJobTests.Near(eye, At(b, Position, 3));
+			PanelTests.Near(eye, At(b, Position, 3));
 			AssertCameraFrame(b, eye, new double[3], new[] { ux, uy, uz });
 		}
 	}
@@ -108,9 +108,9 @@ public unsafe class ViewportRuleTests
 		double[] x = At(b, AxisX, 3), y = At(b, AxisY, 3), z = At(b, AxisZ, 3);
 		double[] back = eye.Select((e, i) => e - centre[i]).ToArray();
 		double distance = Math.Sqrt(Dot(back, back));
-		PanelJobTests.Near(back.Select(c => c / distance), z);
-		PanelJobTests.Near(new[] { 1.0, 1, 1, 0, 0, 0 }, new[] { Dot(x, x), Dot(y, y), Dot(z, z), Dot(x, y), Dot(y, z), Dot(x, up) });
-		PanelJobTests.Near(z, Cross(x, y));
+		PanelTests.Near(back.Select(c => c / distance), z);
+		PanelTests.Near(new[] { 1.0, 1, 1, 0, 0, 0 }, new[] { Dot(x, x), Dot(y, y), Dot(z, z), Dot(x, y), Dot(y, z), Dot(x, up) });
+		PanelTests.Near(z, Cross(x, y));
 		Assert.True(Dot(y, up) > 0);
 	}
 

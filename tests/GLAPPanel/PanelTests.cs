@@ -26,7 +26,7 @@ internal class TestPanel : HKGLAPPanelControl
 	public unsafe string ViewTag() => new string(glap::Module1.GetViewportTitle((glap::HKViewport*)Viewport));
 }
 
-public unsafe class PanelJobTests
+public unsafe class PanelTests
 {
 	internal delegate void Read3(float* r);
 	internal delegate void Read3D(double* r);
