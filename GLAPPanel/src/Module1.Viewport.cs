@@ -91,7 +91,7 @@ internal partial class Module1
 		NormalizeVector3D(axisX);
 		CrossVector3D(axisZ, axisY, axisX);
 		SetPoint3D((KC3DPoint*)((byte*)camera + CameraPosition), ex, ey, ez);
-		mw(camera);
+		UpdateCameraMatrix(camera);
 		if (clearTrack)
 		{
 			GARTETROTrackBall* ball = (GARTETROTrackBall*)((byte*)e + ViewportTrackBall);
@@ -103,7 +103,7 @@ internal partial class Module1
 	/// <summary>
 	/// Rebuilds the column-major view matrix from the camera's axes (its rows) and position.
 	/// </summary>
-	internal static unsafe void mw(KCCamera* e)
+	internal static unsafe void UpdateCameraMatrix(KCCamera* e)
 	{
 		float* m = (float*)((byte*)e + CameraMatrix);
 		float* p = (float*)((byte*)e + CameraPosition);
@@ -123,11 +123,11 @@ internal partial class Module1
 	/// One drag step: the new hemisphere vector, the axis start × current and the angle between
 	/// them in degrees, for GetTrackBallMatrix to fold in; the current vector becomes the start.
 	/// </summary>
-	internal static unsafe void qf(GARTETROTrackBall* e, int mx, int my)
+	internal static unsafe void DragTrackBall(GARTETROTrackBall* e, int mx, int my)
 	{
 		if (*((byte*)e + TrackBallDragging) == 0) { return; }
 		KC3DVector current;
-		SetVector(mx, my, *(int*)((byte*)e + TrackBallWidth), *(int*)((byte*)e + TrackBallHeight), (float*)&current);
+		MapToHemisphere(mx, my, *(int*)((byte*)e + TrackBallWidth), *(int*)((byte*)e + TrackBallHeight), (float*)&current);
 		KC3DVector* start = (KC3DVector*)e;
 		CrossVector3D(start, (KC3DVector*)((byte*)e + TrackBallAxis), &current);
 		float dot = DotVector3D(start, &current);
@@ -138,7 +138,7 @@ internal partial class Module1
 	/// <summary>
 	/// The vector's direction in radians, from 0 up to 2π counter-clockwise from +X.
 	/// </summary>
-	internal static unsafe float om(KC2DVector* e)
+	internal static unsafe float GetVector2DRadians(KC2DVector* e)
 	{
 		float* v = (float*)e;
 		double angle = Math.Atan2(v[1], v[0]);
@@ -148,12 +148,12 @@ internal partial class Module1
 	/// <summary>
 	/// The direction of the vector projected onto the plane that drops axis (1 X, 2 Y, 3 Z).
 	/// </summary>
-	internal static unsafe float pj(KC3DVector* e, uint axis)
+	internal static unsafe float GetVector3DRadians(KC3DVector* e, uint axis)
 	{
 		KC2DPoint p;
 		ResetPoint2D(&p);
 		ProjectPoint2D(&p, (KC3DPoint*)e, axis);
-		return om((KC2DVector*)&p);
+		return GetVector2DRadians((KC2DVector*)&p);
 	}
 
 	/// <summary>
@@ -168,15 +168,15 @@ internal partial class Module1
 		*(float*)(d + ViewportTrackBall + TrackBallAngle) = 0f;
 	}
 
-	internal static unsafe void GetModelMatrix(HKViewport* e, float* m)
+	internal static unsafe void GetTrackBallRotation(HKViewport* e, float* m)
 	{
-		float* source = GetModelMatrix(e);
+		float* source = GetTrackBallRotation(e);
 		for (int i = 0; i < 16; i++) m[i] = source[i];
 	}
 
-	internal static unsafe void GetAuxMatrix(HKViewport* e, float* m)
+	internal static unsafe void GetCameraMatrix(HKViewport* e, float* m)
 	{
-		float* source = GetAuxMatrix(e);
+		float* source = GetCameraMatrix(e);
 		for (int i = 0; i < 16; i++) m[i] = source[i];
 	}
 
@@ -189,7 +189,7 @@ internal partial class Module1
 	internal static unsafe void GetCameraPositionF(HKViewport* e, float* r) { double* d = stackalloc double[3]; GetCameraPosition(e, d); ToFloat3(d, r); }
 	internal static unsafe void GetRightAxisF(HKViewport* e, float* r) { double* d = stackalloc double[3]; GetRightAxis(e, d); ToFloat3(d, r); }
 	internal static unsafe void GetUpAxisF(HKViewport* e, float* r) { double* d = stackalloc double[3]; GetUpAxis(e, d); ToFloat3(d, r); }
-	internal static unsafe void GetForwardAxisF(HKViewport* e, float* r) { double* d = stackalloc double[3]; GetForwardAxis(e, d); ToFloat3(d, r); }
+	internal static unsafe void GetBackwardAxisF(HKViewport* e, float* r) { double* d = stackalloc double[3]; GetBackwardAxis(e, d); ToFloat3(d, r); }
 
 	private static unsafe void ToFloat3(double* d, float* r)
 	{

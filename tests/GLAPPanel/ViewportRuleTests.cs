@@ -7,7 +7,7 @@ using Xunit;
 
 public unsafe class ViewportRuleTests
 {
-	// Byte offsets from Module1.2.cs: the camera (at 144) and the trackball's axis and angle.
+	// Byte offsets from Module1.Geometry.cs: the camera (at 144) and the trackball's axis and angle.
 	private const int Position = 144 + 8, AxisX = 144 + 20, AxisY = 144 + 32, AxisZ = 144 + 44, CameraMatrix = 144 + 56;
 	private const int TrackAxis = 12, TrackAngle = 24;
 
@@ -35,18 +35,18 @@ public unsafe class ViewportRuleTests
 		{
 			glap::GARTETROTrackBall* ball = (glap::GARTETROTrackBall*)b;
 			glap::Module1.SetTrackBallSize(ball, 200, 100);
-			glap::Module1.qf(ball, mx, my); // no drag started: axis and angle stay 0
+			glap::Module1.DragTrackBall(ball, mx, my); // no drag started: axis and angle stay 0
 			Assert.Equal(new double[4], At(b, TrackAxis, 4));
 
 			glap::Module1.StartTrackBallDrag(ball, 100, 50, 2);
-			glap::Module1.qf(ball, mx, my);
+			glap::Module1.DragTrackBall(ball, mx, my);
 			double[] axis = At(b, TrackAxis, 3);
 			double length = Math.Sqrt(Dot(axis, axis));
-			PanelJobTests.Near(new double[] { ax, ay, az }, axis.Select(c => c / length));
+			PanelTests.Near(new double[] { ax, ay, az }, axis.Select(c => c / length));
 			// Half way to the edge: (0.5, 0, cos 45°) against (0, 0, 1), 35.26°.
 			Assert.Equal(35.264, At(b, TrackAngle, 1)[0], 0.001);
 
-			glap::Module1.qf(ball, mx, my); // the start moved along: no further turn
+			glap::Module1.DragTrackBall(ball, mx, my); // the start moved along: no further turn
 			Assert.True(At(b, TrackAngle, 1)[0] < 0.1);
 		}
 	}
@@ -60,11 +60,11 @@ public unsafe class ViewportRuleTests
 			glap::Module1.BeginPan(vp, 50, 50);
 			glap::Module1.PanCamera(vp, 60, 70, 100f); // right 10, down 20: -0.1 X, +0.2 Y
 			glap::Module1.PanCamera(vp, 60, 70, 100f); // the anchor moved along: no more
-			PanelJobTests.Near(new[] { -0.1, 15, -0.2 }, At(b, Position, 3));
+			PanelTests.Near(new[] { -0.1, 15, -0.2 }, At(b, Position, 3));
 			glap::Module1.ZoomCamera(vp, 120, 60f); // -2 along Z
-			PanelJobTests.Near(new[] { -0.1, 13, -0.2 }, At(b, Position, 3));
+			PanelTests.Near(new[] { -0.1, 13, -0.2 }, At(b, Position, 3));
 			// The view matrix (column-major) has the axes as rows and moves the eye to the origin.
-			PanelJobTests.Near(new[] { 1, 0, 0, 0, 0, 0, 1, 0, 0, -1, 0, 0, 0.1, -0.2, -13, 1 }, At(b, CameraMatrix, 16));
+			PanelTests.Near(new[] { 1, 0, 0, 0, 0, 0, 1, 0, 0, -1, 0, 0, 0.1, -0.2, -13, 1 }, At(b, CameraMatrix, 16));
 		}
 	}
 
@@ -84,7 +84,7 @@ public unsafe class ViewportRuleTests
 			glap::Module1.SetViewDirection(vp, 7); // not a view: nothing changes
 			Assert.Equal(name, new string(glap::Module1.GetViewportTitle(vp)));
 			double[] eye = { ex, ey, ez };
-			PanelJobTests.Near(eye, At(b, Position, 3));
+			PanelTests.Near(eye, At(b, Position, 3));
 			AssertCameraFrame(b, eye, new double[3], new[] { ux, uy, uz });
 		}
 	}
@@ -108,9 +108,9 @@ public unsafe class ViewportRuleTests
 		double[] x = At(b, AxisX, 3), y = At(b, AxisY, 3), z = At(b, AxisZ, 3);
 		double[] back = eye.Select((e, i) => e - centre[i]).ToArray();
 		double distance = Math.Sqrt(Dot(back, back));
-		PanelJobTests.Near(back.Select(c => c / distance), z);
-		PanelJobTests.Near(new[] { 1.0, 1, 1, 0, 0, 0 }, new[] { Dot(x, x), Dot(y, y), Dot(z, z), Dot(x, y), Dot(y, z), Dot(x, up) });
-		PanelJobTests.Near(z, Cross(x, y));
+		PanelTests.Near(back.Select(c => c / distance), z);
+		PanelTests.Near(new[] { 1.0, 1, 1, 0, 0, 0 }, new[] { Dot(x, x), Dot(y, y), Dot(z, z), Dot(x, y), Dot(y, z), Dot(x, up) });
+		PanelTests.Near(z, Cross(x, y));
 		Assert.True(Dot(y, up) > 0);
 	}
 
@@ -124,7 +124,7 @@ public unsafe class ViewportRuleTests
 	public void DirectionRunsCounterClockwiseFromXBetweenZeroAndTwoPi(float x, float y, double radians)
 	{
 		float* v = stackalloc float[2] { x, y };
-		Assert.Equal(radians, glap::Module1.om((glap::KC2DVector*)v), 1e-5);
+		Assert.Equal(radians, glap::Module1.GetVector2DRadians((glap::KC2DVector*)v), 1e-5);
 	}
 
 	[Theory]
@@ -135,7 +135,7 @@ public unsafe class ViewportRuleTests
 	public void ProjectedDirectionDropsTheNumberedAxis(uint axis, float u, float v)
 	{
 		float* p = stackalloc float[5] { 1f, -2f, 3f, u, v };
-		Assert.Equal(glap::Module1.om((glap::KC2DVector*)(p + 3)), glap::Module1.pj((glap::KC3DVector*)p, axis));
+		Assert.Equal(glap::Module1.GetVector2DRadians((glap::KC2DVector*)(p + 3)), glap::Module1.GetVector3DRadians((glap::KC3DVector*)p, axis));
 	}
 
 	[Theory]
@@ -156,7 +156,7 @@ public unsafe class ViewportRuleTests
 				if (held != Keys.None) panel.Key(Keys.ShiftKey | held);
 				if (released) panel.KeyRelease(Keys.ShiftKey);
 				panel.Down(50, 50);
-				// Module1.2.cs: the rotating flag is at 432, the panning flag at 433.
+				// Module1.Geometry.cs: the rotating flag is at 432, the panning flag at 433.
 				Assert.Equal(gesture, panel.Viewport[432] != 0 ? "turn" : panel.Viewport[433] != 0 ? "pan" : "none");
 			}
 		});

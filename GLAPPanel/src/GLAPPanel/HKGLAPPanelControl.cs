@@ -177,12 +177,12 @@ namespace GLAPPanel {
 			
 			// Lighting and line width are saved and restored, so the grid does not change the
 			// caller's state.
-			Module1.glPushAttrib((uint)((int)(GLConst.GL_LIGHTING_BIT) | (int)(GLConst.GL_LINE_BIT)));
- 				Module1.glDisable((uint)GLConst.GL_LIGHTING);
+			Module1.glPushAttrib(GLConst.GL_LIGHTING_BIT | GLConst.GL_LINE_BIT);
+ 				Module1.glDisable(GLConst.GL_LIGHTING);
 				Module1.glLineWidth(1.0f);
 				
 				Module1.glColor3ub(0, 0, 0);
-				Module1.glBegin((uint)GLConst.GL_LINES);
+				Module1.glBegin(GLConst.GL_LINES);
 					Module1.glVertex3f(0.0f, 0.0f, 100.0f); 
 					Module1.glVertex3f(0.0f, 0.0f, -100.0f);
 					Module1.glVertex3f(100.0f, 0.0f, 0.0f); 
@@ -191,12 +191,12 @@ namespace GLAPPanel {
 				
 				Module1.glLineWidth(0.1f);
 				Module1.glColor3f(0.5f, 0.5f, 0.5f);
-				Module1.glBegin((uint)GLConst.GL_LINES);
+				Module1.glBegin(GLConst.GL_LINES);
 					// Gray grid lines sit at ±1 through ±99, 4 lines per step. That is 99*4 = 396
 					// lines on top of the 2 axes, all 200 units long.
 					i=1;
 					do {
-						tmp=(float) i;
+						tmp=i;
 						Module1.glVertex3f(tmp, 0.0f, 100.0f); 
 						Module1.glVertex3f(tmp, 0.0f, -100.0f);
 						
@@ -204,7 +204,7 @@ namespace GLAPPanel {
 						Module1.glVertex3f(tmp, 0.0f, 100.0f); 
 						Module1.glVertex3f(tmp, 0.0f, -100.0f);
 						
-						tmp=(float) i;
+						tmp=i;
 						Module1.glVertex3f(100.0f, 0.0f, tmp); 
 						Module1.glVertex3f(-100.0f, 0.0f, tmp);
 						
@@ -241,10 +241,9 @@ namespace GLAPPanel {
 		}//END KILL 2D FONT
 
 		protected void m_font2d_type_PropertyChanged(object sender, Font2DTypePropertyEventArgs e) {
-			Font2DTypePropertyEventArgs mcvar=e;
 			// Each listed property rebuilds the 2D lists. Other properties, such as Color, only
 			// trigger a repaint, since color is applied per draw call.
-			switch(mcvar.Property)
+			switch(e.Property)
 			{
 				case mcFont2DTypeProperty.Font:
 					Build2DFont();
@@ -280,9 +279,8 @@ namespace GLAPPanel {
 		}//END KILL 3D FONT
 		
 		protected void m_font3d_type_PropertyChanged(object sender, Font2DTypePropertyEventArgs e) {
-			Font2DTypePropertyEventArgs mcvar=e;
 			// Mirror of the 2D handler, but it rebuilds the outline-font lists.
-			switch(mcvar.Property)
+			switch(e.Property)
 			{
 				case mcFont2DTypeProperty.Font:
 					Build3DFont();
@@ -581,8 +579,7 @@ namespace GLAPPanel {
 				// the stored value.
 				if(BackColor != value) {
 					base.BackColor=value;
-					Color tmp_color=this.BackColor;
-					SetGLClearColor(tmp_color);
+					SetGLClearColor(this.BackColor);
 					this.Invalidate();
 				}//END IF
 			}
@@ -768,8 +765,7 @@ namespace GLAPPanel {
 		[DefaultValue(KEYMODIFIERS.Alt)]
 		public KEYMODIFIERS Track_KeyBtn {
 			get {
-				Keys keytmp=TrackKeyBtn;
-		  	switch(keytmp)
+		  	switch(TrackKeyBtn)
 				{
 				  case Keys.None:
 				    return KEYMODIFIERS.None;
@@ -819,8 +815,7 @@ namespace GLAPPanel {
 		[DefaultValue(KEYMODIFIERS.None)]
 		public KEYMODIFIERS SceneSlide_KeyBtn {
 			get {
-				Keys keytmp=SlideKeyBtn;
-		  	switch(keytmp)
+		  	switch(SlideKeyBtn)
 				{
 				  case Keys.None:
 				    return KEYMODIFIERS.None;
@@ -979,13 +974,13 @@ namespace GLAPPanel {
 		///TrackBall Trackbal Matrix
 		///</summary>
 		unsafe public void TrackBall_Matrix(float *_m) {
-			Module1.GetModelMatrix(ViewPortControl, _m);
+			Module1.GetTrackBallRotation(ViewPortControl, _m);
 		}
 		///<summary>
 		///TrackBall Trackbal Matrix
 		///</summary>
 		unsafe public float *TrackBall_Matrix() {
-			return Module1.GetModelMatrix(ViewPortControl);
+			return Module1.GetTrackBallRotation(ViewPortControl);
 		}//END TRACKBALL_MATRIX
 
 
@@ -1014,20 +1009,20 @@ namespace GLAPPanel {
 		///Viewport Camera ZDir Get
 		///</summary>
 		unsafe public void Camera_ZDir(float* _zdir) {
-			Module1.GetForwardAxisF(ViewPortControl, _zdir);
+			Module1.GetBackwardAxisF(ViewPortControl, _zdir);
 		}//END CAMERA ZDIR
 		
 		///<summary>
 		///Viewport Camera Matrix
 		///</summary>
 		unsafe public void Camera_Matrix(float *_m) {
-			Module1.GetAuxMatrix(ViewPortControl, _m);
+			Module1.GetCameraMatrix(ViewPortControl, _m);
 		}
 		///<summary>
 		///Viewport Camera Matrix Get
 		///</summary>
 		unsafe public float * Camera_Matrix() {
-			return Module1.GetAuxMatrix(ViewPortControl);
+			return Module1.GetCameraMatrix(ViewPortControl);
 		}//END CAMERA MATROX
 		
 		
@@ -1056,7 +1051,7 @@ namespace GLAPPanel {
 		///Viewport ModelView ZDir Get
 		///</summary>
 		unsafe public void ModelView_ZDir(double *_zdir) {
-			Module1.GetForwardAxis(ViewPortControl, _zdir);
+			Module1.GetBackwardAxis(ViewPortControl, _zdir);
 		}//END MODEL ZDIR
 		
 		///<summary>
@@ -1112,7 +1107,7 @@ namespace GLAPPanel {
 						sbyte *text_end=fmt;
 						while(*text_end != 0) text_end++;
 						
-						Module1.glCallLists((int)(text_end-fmt), GLConst.GL_UNSIGNED_BYTE, (void *)fmt);
+						Module1.glCallLists((int)(text_end-fmt), GLConst.GL_UNSIGNED_BYTE, fmt);
 					Module1.glPopMatrix();
 				Module1.glPopAttrib();
 			}//END IF
@@ -1183,7 +1178,7 @@ namespace GLAPPanel {
 						sbyte *text_end=fmt;
 						while(*text_end != 0) text_end++;
 						
-						Module1.glCallLists((int)(text_end-fmt), GLConst.GL_UNSIGNED_BYTE, (void *)fmt);
+						Module1.glCallLists((int)(text_end-fmt), GLConst.GL_UNSIGNED_BYTE, fmt);
 					Module1.glPopMatrix();
 				Module1.glPopAttrib();
 			}//END IF
@@ -1207,10 +1202,9 @@ namespace GLAPPanel {
 						DrawGLAxis();
 					}//END IF
 					if(IfUse_2D_Font != 0 && IfDrawViewportTag != 0) {
-						HKViewport *vp=ViewPortControl;
 						// The bytes from offset 4 of the viewport are drawn as the zero-terminated
 						// tag label. This offset must match the viewport's layout.
-						Draw_Ortho_2D_Text(10, this.Height-15, (sbyte *)((byte*)(vp)+4));
+						Draw_Ortho_2D_Text(10, this.Height-15, (sbyte *)((byte*)(ViewPortControl)+4));
 					}//END IF
 				}//END IF
 			
@@ -1233,7 +1227,7 @@ namespace GLAPPanel {
 			if(IfDefaultSetting != 0) {
 				// The identity reset comes before the camera transform, so each frame starts from
 				// the view matrix alone.
-				Module1.glClear((uint)((int)(GLConst.GL_COLOR_BUFFER_BIT)|(int)(GLConst.GL_DEPTH_BUFFER_BIT)));
+				Module1.glClear(GLConst.GL_COLOR_BUFFER_BIT|GLConst.GL_DEPTH_BUFFER_BIT);
 				Module1.glLoadIdentity();
 				if(IfDefaultViewport != 0) {
 					Module1.ApplyViewTransform(ViewPortControl);
@@ -1247,10 +1241,9 @@ namespace GLAPPanel {
 				}//END IF
 
 				if(IfUse_2D_Font != 0 && IfDrawViewportTag != 0) {
-					HKViewport *vp=ViewPortControl;
 					// Same tag text as OnLoad, but placed 5 pixels from the left instead of 10. Y
 					// is Height-15, so the tag sits near one vertical edge of the window.
-					Draw_Ortho_2D_Text(5, this.Height-15, (sbyte *)((byte*)(vp)+4));
+					Draw_Ortho_2D_Text(5, this.Height-15, (sbyte *)((byte*)(ViewPortControl)+4));
 				}//END IF
 			}//END IF
 						
@@ -1429,12 +1422,12 @@ namespace GLAPPanel {
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		protected void raise_Font2DTypePropertyChanged(System.Object i1, Font2DTypePropertyEventArgs i2) {
+		protected void raise_Font2DTypePropertyChanged(System.Object sender, Font2DTypePropertyEventArgs e) {
 			// The delegate is copied before invoking, so an unsubscribe between the null check and
 			// the call cannot cause a null call.
 			Font2DTypePropertyEventHandler invoker = tcFont2DTypeProperty;
 			if(invoker != null) {
-				invoker(i1, i2);
+				invoker(sender, e);
 			}//END IF
 		}
 
@@ -1453,10 +1446,10 @@ namespace GLAPPanel {
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		protected void raise_Font3DTypePropertyChanged(System.Object i1, Font2DTypePropertyEventArgs i2) {
+		protected void raise_Font3DTypePropertyChanged(System.Object sender, Font2DTypePropertyEventArgs e) {
 			Font2DTypePropertyEventHandler invoker = tcFont3DTypeProperty;
 			if(invoker != null) {
-				invoker(i1, i2);
+				invoker(sender, e);
 			}//END IF
 		}
 		

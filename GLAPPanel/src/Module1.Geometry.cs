@@ -81,12 +81,10 @@ internal partial class Module1
 	internal static unsafe void MarshalString(string s, std.NativeString* os)
 	{
 		var mem = Marshal.StringToHGlobalAnsi(s);
-		sbyte* psb = (sbyte*)mem.ToPointer();
 
-		AssignCString(os, psb);
+		AssignCString(os, (sbyte*)mem.ToPointer());
 
-		var mem2 = new IntPtr(psb);
-		Marshal.FreeHGlobal(mem2);
+		Marshal.FreeHGlobal(mem);
 	}
 
 	internal static unsafe int MessageBox(HWND__* hWnd, sbyte* lpText, sbyte* lpCaption, uint uType)
@@ -168,7 +166,7 @@ internal partial class Module1
 
 	internal static unsafe void MoveTrackBall(HKViewport* e, int mx, int my)
 	{
-		qf((GARTETROTrackBall*)((byte*)e + ViewportTrackBall), mx, my);
+		DragTrackBall((GARTETROTrackBall*)((byte*)e + ViewportTrackBall), mx, my);
 	}
 
 	internal static unsafe void EndTrackBallDrag(HKViewport* e, int mx, int my)
@@ -179,7 +177,7 @@ internal partial class Module1
 
 	internal static unsafe void BeginPan(HKViewport* e, int mx, int my)
 	{
-		SetPoint2D((KC2DPoint*)((byte*)e + ViewportPanStart), (float)mx, (float)my);
+		SetPoint2D((KC2DPoint*)((byte*)e + ViewportPanStart), mx, my);
 		*((byte*)e + ViewportPanning) = 1;
 		*((byte*)e + ViewportRotating) = 0;
 	}
@@ -208,29 +206,29 @@ internal partial class Module1
 	/// The offsets are applied directly, then the anchor is reset to the given pixel so the next
 	/// PanCamera delta starts from there.
 	/// </summary>
-	internal static unsafe void PanCameraTo(HKViewport* e, float x0_, float y0_, int ix, int iy)
+	internal static unsafe void PanCameraTo(HKViewport* e, float dx, float dy, int ix, int iy)
 	{
 		float* start = (float*)((byte*)e + ViewportPanStart);
-		TranslateCamera((KCCamera*)((byte*)e + ViewportCamera), -x0_, y0_, 0f);
+		TranslateCamera((KCCamera*)((byte*)e + ViewportCamera), -dx, dy, 0f);
 		start[0] = ix;
 		start[1] = iy;
 	}
 
 	/// <summary>
-	/// A positive bx moves the camera along its negative Z axis by bx/len. For example, 120 with
-	/// len 60 gives -2.
+	/// A positive delta moves the camera along its negative Z axis by delta/len. For example, 120
+	/// with len 60 gives -2.
 	/// </summary>
-	internal static unsafe void ZoomCamera(HKViewport* e, int bx, float len)
+	internal static unsafe void ZoomCamera(HKViewport* e, int delta, float len)
 	{
-		TranslateCamera((KCCamera*)((byte*)e + ViewportCamera), 0f, 0f, -(float)((double)bx / len));
+		TranslateCamera((KCCamera*)((byte*)e + ViewportCamera), 0f, 0f, -(float)((double)delta / len));
 	}
 
-	internal static unsafe float* GetModelMatrix(HKViewport* e)
+	internal static unsafe float* GetTrackBallRotation(HKViewport* e)
 	{
 		return (float*)((byte*)e + ViewportTrackBall + TrackBallMatrix);
 	}
 
-	internal static unsafe float* GetAuxMatrix(HKViewport* e)
+	internal static unsafe float* GetCameraMatrix(HKViewport* e)
 	{
 		return (float*)((byte*)e + ViewportCamera + CameraMatrix);
 	}
@@ -267,7 +265,7 @@ internal partial class Module1
 		r[2] = m[9];
 	}
 
-	internal static unsafe void GetForwardAxis(HKViewport* e, double* r)
+	internal static unsafe void GetBackwardAxis(HKViewport* e, double* r)
 	{
 		double* m = (double*)((byte*)e + ViewportViewMatrix);
 		r[0] = m[2];
@@ -308,32 +306,31 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The offsets map to position, X axis, Y axis and Z axis in that order, whatever the getter
-	/// names say.
+	/// These point into the camera itself: at its position and at its X, Y and Z axes.
 	/// </summary>
-	internal static unsafe KC3DVector* GetCameraRight(KCCamera* e)
+	internal static unsafe KC3DVector* GetCameraPositionVector(KCCamera* e)
 	{
 		return (KC3DVector*)((byte*)e + CameraPosition);
 	}
 
-	internal static unsafe KC3DVector* GetCameraUp(KCCamera* e)
+	internal static unsafe KC3DVector* GetCameraAxisX(KCCamera* e)
 	{
 		return (KC3DVector*)((byte*)e + CameraAxisX);
 	}
 
-	internal static unsafe KC3DVector* GetCameraForward(KCCamera* e)
+	internal static unsafe KC3DVector* GetCameraAxisY(KCCamera* e)
 	{
 		return (KC3DVector*)((byte*)e + CameraAxisY);
 	}
 
-	internal static unsafe KC3DVector* GetCameraTarget(KCCamera* e)
+	internal static unsafe KC3DVector* GetCameraAxisZ(KCCamera* e)
 	{
 		return (KC3DVector*)((byte*)e + CameraAxisZ);
 	}
 
 	/// <summary>
 	/// The offset is given in camera-local axes and turned into a world move by adding x·X + y·Y +
-	/// z·Z to the position. mw is then called with the updated camera.
+	/// z·Z to the position. UpdateCameraMatrix is then called with the updated camera.
 	/// </summary>
 	internal static unsafe void TranslateCamera(KCCamera* e, float x, float y, float z)
 	{
@@ -345,7 +342,7 @@ internal partial class Module1
 			(float)((double)axisX[0] * x + (double)axisY[0] * y + (double)axisZ[0] * z + position[0]),
 			(float)((double)axisX[1] * x + (double)axisY[1] * y + (double)axisZ[1] * z + position[1]),
 			(float)((double)axisX[2] * x + (double)axisY[2] * y + (double)axisZ[2] * z + position[2]));
-		mw(e);
+		UpdateCameraMatrix(e);
 	}
 
 	internal static unsafe void SetPerspective(KCCamera* e, float angle, float aspect, float znear, float zfar)
@@ -496,14 +493,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Model picks the dropped axis: 1 drops X, 2 drops Y and 3 drops Z. Any other value leaves e
+	/// The given axis is dropped: 1 drops X, 2 drops Y and 3 drops Z. Any other value leaves e
 	/// unchanged.
 	/// </summary>
-	internal static unsafe void ProjectPoint2D(KC2DPoint* e, KC3DPoint* r, uint model)
+	internal static unsafe void ProjectPoint2D(KC2DPoint* e, KC3DPoint* r, uint axis)
 	{
 		float* p = (float*)e;
 		float* source = (float*)r;
-		switch (model)
+		switch (axis)
 		{
 			case 1:
 				p[0] = source[1];
@@ -620,14 +617,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Model picks which axis is set to 0: 1 gives (0,x,y), 2 gives (x,0,y) and 3 gives (x,y,0).
+	/// The given axis is set to 0: 1 gives (0,x,y), 2 gives (x,0,y) and 3 gives (x,y,0).
 	/// Any other value leaves e untouched.
 	/// </summary>
-	internal static unsafe void ProjectPoint3D(KC3DPoint* e, KC2DPoint* r, uint model)
+	internal static unsafe void ProjectPoint3D(KC3DPoint* e, KC2DPoint* r, uint axis)
 	{
 		float* p = (float*)e;
 		float* source = (float*)r;
-		switch (model)
+		switch (axis)
 		{
 			case 1:
 				p[0] = 0f;
@@ -675,9 +672,9 @@ internal partial class Module1
 		float dz = (float)((double)p[2] - other[2]);
 		double y = dy;
 		double x = dx;
-		double k = dz;
+		double z = dz;
 		// The tolerance is 0.00001 in distance.
-		if ((float)Math.Sqrt((double)(float)(x * x + y * y + k * k)) < 0.00001) { return true; }
+		if ((float)Math.Sqrt((double)(float)(x * x + y * y + z * z)) < 0.00001) { return true; }
 
 		return false;
 	}
@@ -752,7 +749,7 @@ internal partial class Module1
 
 	internal static unsafe float GetVector2DAngle(KC2DVector* e)
 	{
-		float radians = om(e);
+		float radians = GetVector2DRadians(e);
 
 		return (float)(radians * 180d / FloatPi);
 	}
@@ -805,8 +802,8 @@ internal partial class Module1
 
 	internal static unsafe float GetVector2DAngleDifference(KC2DVector* e, KC2DVector* r)
 	{
-		float first = om(e);
-		float second = om(r);
+		float first = GetVector2DRadians(e);
+		float second = GetVector2DRadians(r);
 
 		float firstDegrees = (float)(first * 180d / FloatPi);
 		float secondDegrees = (float)(second * 180d / FloatPi);
@@ -935,7 +932,7 @@ internal partial class Module1
 
 	internal static unsafe float GetVector3DAngle(KC3DVector* e, uint axis)
 	{
-		float radians = pj(e, axis);
+		float radians = GetVector3DRadians(e, axis);
 		return (float)(radians * 180d / FloatPi);
 	}
 
@@ -951,9 +948,9 @@ internal partial class Module1
 	{
 		float* v = (float*)e;
 		double dy = v[1];
-		double x_y = v[0];
+		double dx = v[0];
 		double dz = v[2];
-		float L = (float)(x_y * x_y + dy * dy + dz * dz);
+		float L = (float)(dx * dx + dy * dy + dz * dz);
 		if ((L < 0.0000001)) { return; }
 		float invLength = (float)(1d / (float)Math.Sqrt(L));
 		v[0] = (float)((double)v[0] * invLength);
@@ -1173,7 +1170,7 @@ internal partial class Module1
 	/// the cosine of the clamped radius times pi/2, and the result is normalized. The centre gives
 	/// (0,0,1), and the edge or beyond gives z=0.
 	/// </summary>
-	internal static unsafe void SetVector(int Sx, int Sy, int w, int h, float* v)
+	internal static unsafe void MapToHemisphere(int Sx, int Sy, int w, int h, float* v)
 	{
 		float width = w;
 		// For example, Sx=600 with w=800 gives (1200-800)/800 = 0.5. A width of 0 gives a
@@ -1203,7 +1200,7 @@ internal partial class Module1
 	internal static unsafe void StartTrackBallDrag(GARTETROTrackBall* e, int mx, int my, int button)
 	{
 		// The drag start vector is written at the trackball's base address, offset 0.
-		SetVector(mx, my, *(int*)((byte*)e + TrackBallWidth), *(int*)((byte*)e + TrackBallHeight), (float*)e);
+		MapToHemisphere(mx, my, *(int*)((byte*)e + TrackBallWidth), *(int*)((byte*)e + TrackBallHeight), (float*)e);
 		*((byte*)e + TrackBallDragging) = 1;
 	}
 
