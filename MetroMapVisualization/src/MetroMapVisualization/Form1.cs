@@ -108,16 +108,13 @@ namespace MetroMapVisualization
 			//
 			this.panel1.BorderStyle = BorderStyle.FixedSingle;
 			this.panel1.Controls.Add(this.hkglapPanelControl1);
-			Color foreColor = SystemColors.ActiveCaptionText;
-			this.panel1.ForeColor = foreColor;
+			this.panel1.ForeColor = SystemColors.ActiveCaptionText;
 
-			Point location = new Point(12, 12);
-			this.panel1.Location = location;
+			this.panel1.Location = new Point(12, 12);
 
 			this.panel1.Name = "panel1";
 
-			Size size = new Size(763, 537);
-			panel1.Size = size;
+			panel1.Size = new Size(763, 537);
 
 			this.panel1.TabIndex = 1;
 			//
@@ -127,8 +124,7 @@ namespace MetroMapVisualization
 			this.hkglapPanelControl1.Alpha_Buffer = BOOLTYPE.False;
 			this.hkglapPanelControl1.Aux_Buffer = BOOLTYPE.False;
 
-			Color color = Color.White;
-			this.hkglapPanelControl1.BackColor = color;
+			this.hkglapPanelControl1.BackColor = Color.White;
 
 			this.hkglapPanelControl1.Color_Bit = COLORBITS.COLOR_BIT_32;
 			this.hkglapPanelControl1.Default_Setting = BOOLTYPE.True;
@@ -140,27 +136,21 @@ namespace MetroMapVisualization
 			this.hkglapPanelControl1.Font2D_Enable = BOOLTYPE.True;
 			this.hkglapPanelControl1.Font2D_Type.Bold = FONTBOLD.DONTCARE;
 			this.hkglapPanelControl1.Font2D_Type.Charset = FONTCHARSET.ANSI_SET;
-			Color color2 = Color.FromArgb(0, 0, 0);
-			this.hkglapPanelControl1.Font2D_Type.Color = color2;
-			Font font = new Font("Arial", 12f, FontStyle.Bold);
-			this.hkglapPanelControl1.Font2D_Type.Font = font;
+			this.hkglapPanelControl1.Font2D_Type.Color = Color.FromArgb(0, 0, 0);
+			this.hkglapPanelControl1.Font2D_Type.Font = new Font("Arial", 12f, FontStyle.Bold);
 			this.hkglapPanelControl1.Font2D_Type.Pitch = FONTPITCH.DEFAULT;
 			this.hkglapPanelControl1.Font3D_DrawMode = OUTLINEFONTDRAWMODE.FONT_LINES;
 			this.hkglapPanelControl1.Font3D_Enable = BOOLTYPE.False;
 			this.hkglapPanelControl1.Font3D_Type.Bold = FONTBOLD.DONTCARE;
 			this.hkglapPanelControl1.Font3D_Type.Charset = FONTCHARSET.ANSI_SET;
-			Color color3 = Color.FromArgb(0, 0, 0);
-			this.hkglapPanelControl1.Font3D_Type.Color = color3;
-			Font font2 = new Font("Arial", 12f, FontStyle.Bold);
-			this.hkglapPanelControl1.Font3D_Type.Font = font2;
+			this.hkglapPanelControl1.Font3D_Type.Color = Color.FromArgb(0, 0, 0);
+			this.hkglapPanelControl1.Font3D_Type.Font = new Font("Arial", 12f, FontStyle.Bold);
 			this.hkglapPanelControl1.Font3D_Type.Pitch = FONTPITCH.DEFAULT;
 
 
-			Color color4 = SystemColors.ButtonHighlight;
-			this.hkglapPanelControl1.ForeColor = color4;
+			this.hkglapPanelControl1.ForeColor = SystemColors.ButtonHighlight;
 
-			Point location2 = new Point(3, 3);
-			this.hkglapPanelControl1.Location = location2;
+			this.hkglapPanelControl1.Location = new Point(3, 3);
 
 			this.hkglapPanelControl1.Name = "hkglapPanelControl1";
 			this.hkglapPanelControl1.SceneSlide_KeyBtn = KEYMODIFIERS.None;
@@ -168,8 +158,7 @@ namespace MetroMapVisualization
 			this.hkglapPanelControl1.SceneSlide_Resolution = 100f;
 			this.hkglapPanelControl1.SceneZoom_Resolution = 1000f;
 
-			Size size2 = new Size(753, 529);
-			this.hkglapPanelControl1.Size = size2;
+			this.hkglapPanelControl1.Size = new Size(753, 529);
 
 			this.hkglapPanelControl1.Stencil_Buffer = BOOLTYPE.False;
 			this.hkglapPanelControl1.TabIndex = 1;
@@ -203,26 +192,22 @@ namespace MetroMapVisualization
 			this.panel2.Controls.Add(this.trackBar1);
 			this.panel2.Controls.Add(this.label1);
 
-			Point location3 = new Point(781, 12);
-			this.panel2.Location = location3;
+			this.panel2.Location = new Point(781, 12);
 
 			this.panel2.Name = "panel2";
 
-			Size size3 = new Size(225, 537);
-			this.panel2.Size = size3;
+			this.panel2.Size = new Size(225, 537);
 
 			this.panel2.TabIndex = 2;
 			//
 			// button3
 			//
 
-			Point location4 = new Point(16, 305);
-			this.button3.Location = location4;
+			this.button3.Location = new Point(16, 305);
 
 			this.button3.Name = "button3";
 
-			Size size4 = new Size(138, 28);
-			this.button3.Size = size4;
+			this.button3.Size = new Size(138, 28);
 
 			this.button3.TabIndex = 13;
 			this.button3.Text = "Update Label";
@@ -233,13 +218,11 @@ namespace MetroMapVisualization
 			// button2
 			//
 
-			Point location5 = new Point(16, 234);
-			this.button2.Location = location5;
+			this.button2.Location = new Point(16, 234);
 
 			this.button2.Name = "button2";
 
-			Size size5 = new Size(138, 31);
-			this.button2.Size = size5;
+			this.button2.Size = new Size(138, 31);
 
 			this.button2.TabIndex = 12;
 			this.button2.Text = "Open Map";
@@ -250,13 +233,11 @@ namespace MetroMapVisualization
 			//
 			this.checkBox3.AutoSize = true;
 
-			Point location6 = new Point(16, 398);
-			this.checkBox3.Location = location6;
+			this.checkBox3.Location = new Point(16, 398);
 
 			this.checkBox3.Name = "checkBox3";
 
-			Size size6 = new Size(118, 16);
-			this.checkBox3.Size = size6;
+			this.checkBox3.Size = new Size(118, 16);
 
 			this.checkBox3.TabIndex = 11;
 			this.checkBox3.Text = "gc->setLabelOrder()";
@@ -268,13 +249,11 @@ namespace MetroMapVisualization
 			//
 			this.checkBox2.AutoSize = true;
 
-			Point location7 = new Point(16, 376);
-			this.checkBox2.Location = location7;
+			this.checkBox2.Location = new Point(16, 376);
 
 			this.checkBox2.Name = "checkBox2";
 
-			Size size7 = new Size(110, 16);
-			this.checkBox2.Size = size7;
+			this.checkBox2.Size = new Size(110, 16);
 
 			this.checkBox2.TabIndex = 10;
 			this.checkBox2.Text = "Rotate screen ratio";
@@ -286,13 +265,11 @@ namespace MetroMapVisualization
 			//
 			this.checkBox1.AutoSize = true;
 
-			Point location8 = new Point(16, 353);
-			this.checkBox1.Location = location8;
+			this.checkBox1.Location = new Point(16, 353);
 
 			this.checkBox1.Name = "checkBox1";
 
-			Size size8 = new Size(138, 16);
-			this.checkBox1.Size = size8;
+			this.checkBox1.Size = new Size(138, 16);
 
 			this.checkBox1.TabIndex = 9;
 			this.checkBox1.Text = "Enable screen Boundary";
@@ -308,13 +285,11 @@ namespace MetroMapVisualization
 			this.radioButton3.Checked = true;
 			this.radioButton3.Font = new Font("PMingLiU", 12f, FontStyle.Regular, GraphicsUnit.Point, 136);
 
-			Point location9 = new Point(16, 193);
-			this.radioButton3.Location = location9;
+			this.radioButton3.Location = new Point(16, 193);
 
 			this.radioButton3.Name = "radioButton3";
 
-			Size size9 = new Size(153, 20);
-			this.radioButton3.Size = size9;
+			this.radioButton3.Size = new Size(153, 20);
 
 			this.radioButton3.TabIndex = 7;
 			this.radioButton3.TabStop = true;
@@ -328,13 +303,11 @@ namespace MetroMapVisualization
 			this.label2.AutoSize = true;
 			this.label2.Font = new Font("PMingLiU", 12f, FontStyle.Regular, GraphicsUnit.Point, 136);
 
-			Point location10 = new Point(13, 83);
-			this.label2.Location = location10;
+			this.label2.Location = new Point(13, 83);
 
 			this.label2.Name = "label2";
 
-			Size size10 = new Size(64, 16);
-			this.label2.Size = size10;
+			this.label2.Size = new Size(64, 16);
 
 			this.label2.TabIndex = 6;
 			this.label2.Text = "Font size";
@@ -342,15 +315,13 @@ namespace MetroMapVisualization
 			// trackBar2
 			//
 
-			Point location11 = new Point(4, 107);
-			this.trackBar2.Location = location11;
+			this.trackBar2.Location = new Point(4, 107);
 
 			this.trackBar2.Maximum = 50;
 			this.trackBar2.Minimum = 1;
 			this.trackBar2.Name = "trackBar2";
 
-			Size size11 = new Size(211, 45);
-			this.trackBar2.Size = size11;
+			this.trackBar2.Size = new Size(211, 45);
 
 			this.trackBar2.TabIndex = 5;
 			this.trackBar2.Value = 35;
@@ -359,13 +330,11 @@ namespace MetroMapVisualization
 			// button1
 			//
 
-			Point location12 = new Point(16, 271);
-			this.button1.Location = location12;
+			this.button1.Location = new Point(16, 271);
 
 			this.button1.Name = "button1";
 
-			Size size12 = new Size(138, 28);
-			this.button1.Size = size12;
+			this.button1.Size = new Size(138, 28);
 
 			this.button1.TabIndex = 4;
 			this.button1.Text = "Update Layout";
@@ -378,13 +347,11 @@ namespace MetroMapVisualization
 			this.radioButton2.AutoSize = true;
 			this.radioButton2.Font = new Font("PMingLiU", 12f, FontStyle.Regular, GraphicsUnit.Point, 136);
 
-			Point location13 = new Point(16, 157);
-			this.radioButton2.Location = location13;
+			this.radioButton2.Location = new Point(16, 157);
 
 			this.radioButton2.Name = "radioButton2";
 
-			Size size13 = new Size(74, 20);
-			this.radioButton2.Size = size13;
+			this.radioButton2.Size = new Size(74, 20);
 
 			this.radioButton2.TabIndex = 3;
 			this.radioButton2.Text = "Smooth";
@@ -396,13 +363,11 @@ namespace MetroMapVisualization
 			this.radioButton1.AutoSize = true;
 			this.radioButton1.Font = new Font("PMingLiU", 12f, FontStyle.Regular, GraphicsUnit.Point, 136);
 
-			Point location14 = new Point(119, 157);
-			this.radioButton1.Location = location14;
+			this.radioButton1.Location = new Point(119, 157);
 
 			this.radioButton1.Name = "radioButton1";
 
-			Size size14 = new Size(77, 20);
-			this.radioButton1.Size = size14;
+			this.radioButton1.Size = new Size(77, 20);
 
 			this.radioButton1.TabIndex = 2;
 			this.radioButton1.Text = "Angular";
@@ -413,14 +378,12 @@ namespace MetroMapVisualization
 			// trackBar1
 			//
 
-			Point location15 = new Point(3, 35);
-			this.trackBar1.Location = location15;
+			this.trackBar1.Location = new Point(3, 35);
 
 			this.trackBar1.Maximum = 50;
 			this.trackBar1.Name = "trackBar1";
 
-			Size size15 = new Size(211, 45);
-			this.trackBar1.Size = size15;
+			this.trackBar1.Size = new Size(211, 45);
 
 			this.trackBar1.TabIndex = 1;
 			this.trackBar1.Value = 25;
@@ -431,13 +394,11 @@ namespace MetroMapVisualization
 			this.label1.AutoSize = true;
 			this.label1.Font = new Font("PMingLiU", 12f, FontStyle.Regular, GraphicsUnit.Point, 136);
 
-			Point location16 = new Point(13, 12);
-			this.label1.Location = location16;
+			this.label1.Location = new Point(13, 12);
 
 			this.label1.Name = "label1";
 
-			Size size16 = new Size(95, 16);
-			this.label1.Size = size16;
+			this.label1.Size = new Size(95, 16);
 
 			this.label1.TabIndex = 0;
 			this.label1.Text = "Magnification";
@@ -455,8 +416,7 @@ namespace MetroMapVisualization
 			//
 			this.AutoScaleDimensions = new SizeF(6f, 12f);
 			this.AutoScaleMode = AutoScaleMode.Font;
-			size = new Size(1008, 561);
-			this.ClientSize = size;
+			this.ClientSize = new Size(1008, 561);
 			this.Controls.Add(this.panel2);
 			this.Controls.Add(this.panel1);
 			this.Name = "Form1";
