@@ -1202,9 +1202,8 @@ namespace GLAPPanel {
 						DrawGLAxis();
 					}//END IF
 					if(IfUse_2D_Font != 0 && IfDrawViewportTag != 0) {
-						// The bytes from offset 4 of the viewport are drawn as the zero-terminated
-						// tag label. This offset must match the viewport's layout.
-						Draw_Ortho_2D_Text(10, this.Height-15, (sbyte *)((byte*)(ViewPortControl)+4));
+						// The viewport's zero-terminated title is drawn as the tag label.
+						Draw_Ortho_2D_Text(10, this.Height-15, Module1.GetViewportTitle(ViewPortControl));
 					}//END IF
 				}//END IF
 			
@@ -1243,7 +1242,7 @@ namespace GLAPPanel {
 				if(IfUse_2D_Font != 0 && IfDrawViewportTag != 0) {
 					// Same tag text as OnLoad, but placed 5 pixels from the left instead of 10. Y
 					// is Height-15, so the tag sits near one vertical edge of the window.
-					Draw_Ortho_2D_Text(5, this.Height-15, (sbyte *)((byte*)(ViewPortControl)+4));
+					Draw_Ortho_2D_Text(5, this.Height-15, Module1.GetViewportTitle(ViewPortControl));
 				}//END IF
 			}//END IF
 						
